@@ -1,0 +1,17 @@
+namespace Assets.Scripts.Controllers.CraftResources
+{
+    /// <summary>
+    /// Switches a saved condition when activated.
+    /// </summary>
+    public class WorldItemConditionSwitcher : WorldItem
+    {
+        public string Condition;
+        public bool ValueToSet;
+
+        public void ActivateCondition()
+        {
+            // Always sets the condition to true.
+            _gameManager.SaveLoadManager.SetConditionState(Condition, true);
+        }
+    }
+}

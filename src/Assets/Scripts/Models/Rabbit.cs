@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using Assets.Scripts.Controllers;
+using UnityEngine;
+
+namespace Assets.Scripts.Models
+{
+  public class Rabbit : Animal
+  {
+    /// <summary>
+    /// Integer Range excludes the upper bound. Meat is 1, Cloth 1 or 2 and Jir 3 to 5.
+    /// </summary>
+    protected override void SetDeadReward(Collider colliderObj)
+    {
+      var invBox = colliderObj.gameObject.AddComponent<InventoryBox>();
+      invBox.MaxSlots = 8;
+      invBox.InitialItems = new Dictionary<string, int>();
+      invBox.InitialItems["Meat"] = UnityEngine.Random.Range(1, 2);
+      invBox.InitialItems["Cloth"] = UnityEngine.Random.Range(1, 3);
+      invBox.InitialItems["Jir"] = UnityEngine.Random.Range(3, 6);
+      invBox.Name = AnimalName;
+      invBox.Init(Player.GameManager);
+      invBox.Undestroyable = true;
+    }
+  }
+}

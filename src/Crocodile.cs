@@ -1,0 +1,329 @@
+using System;
+using System.Collections.Generic;
+using Assets.Scripts.Controllers;
+using UnityEngine;
+
+/// <summary>
+/// Attacking variant. Fear means chasing the player, not fleeing, and only a hit widens the attack
+/// range for one check.
+/// </summary>
+public class Crocodile : Animal
+{
+  public float DamagePerSec;
+  public float DamageAnimTime;
+  public String AttackSound;
+
+  /// <summary>
+  /// Squared distance: 400 is 20 units. Hit raises it to 20000 (about 141 units) until the next
+  /// check.
+  /// </summary>
+  private float _defaultDistanceToAttack = 400f;
+  private float _damageTimer;
+  private float _sqrDistToPlayer;
+  private bool _attackInProgress;
+  private float _currentDistanceToAttack;
+
+  private GameManager _gameManager;
+
+  private String _howlSound = "wolf_howling";
+
+  protected override void Init()
+  {
+    AnimationStates = new List<string>() {"Idle", "Walk", "Run", "Death", "Attack", "Swim"};
+
+    SetAnimationState("Idle");
+
+    CurrentIdleTime = 7f;
+    CurrentState = AnimalState.Idle;
+
+    FearAmount = 0;
+    AffraidFearAmount = 1.0f;
+    MaxFearAmount = 2.0f;
+
+    // This override does not draw IdleSoundDelay, so it starts at 0 and any idle sound plays on
+    // the first idle frame.
+    _currentDistanceToAttack = _defaultDistanceToAttack;
+
+    _gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
+  }
+
+  protected override void OnUpdate()
+  {
+    if (!IsDead)
+    {
+      UpdateSqrDistanceToPlayer();
+
+      // 64 squared is 8 units. This is the radius at which the player is told about the animal.
+      if (SqrDistanceToPlayer < 64f)
+      {
+        Player.UpdateNearAnimal(SqrDistanceToPlayer, this);
+      }
+    }
+
+    CalculateFearAmount();
+
+    var isFear = FearAmount > AffraidFearAmount;
+    // This is the distance to the current target point, which is the player's position while
+    // chasing, not the player directly.
+    _sqrDistToPlayer = (TargetPoint - CurrentPoint).sqrMagnitude;
+
+    if (isFear)
+    {
+      // 8 squared is about 2.83 units. Inside that, no new run starts and the attack branch takes
+      // over.
+      if (CurrentState != AnimalState.Run && _sqrDistToPlayer > 8f)
+      {
+        UpdateTargetPoint();
+        CurrentState = AnimalState.Run;
+        MoveSpeed = RunSpeed;
+        SetAnimationState("Run");
+      }
+    }
+    else if (CurrentState == AnimalState.Run)
+    {
+      CurrentState = AnimalState.Idle;
+      MoveSpeed = WalkSpeed;
+      CurrentIdleTime = 7f;
+      SetAnimationState("Idle");
+
+      UpdateTargetPoint();
+      CachedTransform.localRotation = ToRotation;
+    }
+
+    // The wider range after a hit applies only once, because it is reset to the default right
+    // here.
+    if (_sqrDistToPlayer < _currentDistanceToAttack)
+    {
+      _currentDistanceToAttack = _defaultDistanceToAttack;
+
+      if (isFear)
+      {
+        UpdateTargetPoint();
+
+        if (_sqrDistToPlayer > 8f && !_attackInProgress)
+        {
+          CalculateMovement();
+
+          // The attack timer is held full while closing in, so the first bite comes a full
+          // DamageAnimTime after reaching the player.
+          _damageTimer = DamageAnimTime;
+        }
+        else
+        {
+          DamagePlayer();
+        }
+
+        CachedTransform.localRotation = ToRotation;
+
+        return;
+      }
+
+      if (CurrentState == AnimalState.Walk)
+      {
+        // The night check reads the world cycle time. Only above 2400 or below 100 can the howl
+        // play, with a 40 percent chance.
+        if (_gameManager.Player.MainHud.WorldController != null &&
+            (_gameManager.Player.MainHud.WorldController._currentCycleTime > 2400 ||
+             _gameManager.Player.MainHud.WorldController._currentCycleTime < 100))
+        {
+          var rndAnimValue = UnityEngine.Random.Range(0, 100);
+          if (rndAnimValue < 40)
+          {
+            _gameManager.SoundManager.PlaySound(_howlSound, AudioSoure, 1f);
+            SetAnimationState(rndAnimValue < 50 ? "Swim" : "Idle");
+          }
+          else
+          {
+            SetAnimationState("Idle");
+          }
+        }
+        else
+        {
+          SetAnimationState("Idle");
+        }
+
+        CurrentState = AnimalState.Idle;
+
+        return;
+      }
+
+      if (CurrentState == AnimalState.Idle)
+      {
+        if (CurrentIdleTime > 0)
+        {
+          CurrentIdleTime -= Time.deltaTime;
+        }
+        else
+        {
+          UpdateTargetPoint();
+          CurrentIdleTime = 7f;
+          SetAnimationState("Walk");
+          CurrentState = AnimalState.Walk;
+
+          return;
+        }
+      }
+    }
+    else
+    {
+      if (CurrentState == AnimalState.Idle)
+      {
+        if (CurrentIdleTime > 0)
+        {
+          CurrentIdleTime -= Time.deltaTime;
+
+          return;
+        }
+        else
+        {
+          UpdateTargetPoint();
+          CurrentIdleTime = 7f;
+          SetAnimationState("Walk");
+          CurrentState = AnimalState.Walk;
+          return;
+        }
+      }
+      else
+      {
+        CalculateMovement();
+      }
+    }
+  }
+
+  /// <summary>
+  /// A hit adds 10 on top of the base 4 fear, so the chase lasts about 14 seconds of decay.
+  /// </summary>
+  public override void Hit(float damage, Vector3? hitPosition = null)
+  {
+    base.Hit(damage, hitPosition);
+
+    FearAmount += 10f;
+    _currentDistanceToAttack = 20000f;
+  }
+
+  protected override void UpdateTargetPoint()
+  {
+    // With a dead player or no fear, it falls back to wandering the habitat.
+    if (Player.Health <= 0f || FearAmount <= AffraidFearAmount)
+    {
+      base.UpdateTargetPoint();
+
+      return;
+    }
+
+    var playerPos = Player.transform.localPosition;
+    TargetPoint = new Vector3(playerPos.x, 0, playerPos.z);
+    TargetPoint.y = Terrain.activeTerrain.SampleHeight(TargetPoint);
+
+    TargetPoint.y -= 0.1f;
+
+    FromRotation = transform.localRotation;
+
+    MoveDirection = (TargetPoint - CurrentPoint).normalized;
+
+    ToRotation = Quaternion.LookRotation(MoveDirection);
+
+    RotationTime = 0;
+  }
+
+  private void CalculateFearAmount()
+  {
+    if (Player == null)
+    {
+      transform.localPosition = Vector3.zero;
+      return;
+    }
+
+    // Fear builds only while the player is alive and within 10 units.
+    if (Player.Health > 0f && (CachedTransform.localPosition - Player.transform.localPosition).sqrMagnitude < 100f)
+    {
+      if (FearAmount < MaxFearAmount)
+      {
+        FearAmount += Time.deltaTime;
+      }
+    }
+    else if (FearAmount > 0f)
+    {
+      FearAmount -= Time.deltaTime;
+    }
+  }
+
+  /// <summary>
+  /// Hides the base version through a private method of the same name; calls inside this class use
+  /// this one.
+  /// </summary>
+  private void CalculateMovement()
+  {
+    if (RotationTime < 1.0f)
+    {
+      CachedTransform.localRotation = Quaternion.Lerp(FromRotation, ToRotation, RotationTime);
+      RotationTime += Time.deltaTime;
+    }
+
+    CurrentPoint += MoveDirection * MoveSpeed * Time.deltaTime;
+    CurrentPoint.y = Terrain.activeTerrain.SampleHeight(CurrentPoint) + AnimalHeight;
+
+    CachedTransform.localPosition = CurrentPoint;
+  }
+
+  /// <summary>
+  /// Integer Range excludes the upper bound. Meat is 4, Cloth is 10 to 11 and Jir is 6 to 13.
+  /// </summary>
+  protected override void SetDeadReward(Collider colliderObj)
+  {
+    var invBox = colliderObj.gameObject.AddComponent<Assets.Scripts.Models.InventoryBox>();
+    invBox.MaxSlots = 8;
+    invBox.InitialItems = new Dictionary<string, int>();
+    invBox.InitialItems["Meat"] = UnityEngine.Random.Range(4, 5);
+    invBox.InitialItems["Cloth"] = UnityEngine.Random.Range(10, 12);
+    invBox.InitialItems["Jir"] = UnityEngine.Random.Range(6, 14);
+    invBox.Name = AnimalName;
+    invBox.Init(Player.GameManager);
+    invBox.Undestroyable = true;
+  }
+
+  /// <summary>
+  /// Re-aims at the player every frame. Damage lands once each time DamageAnimTime runs down, and
+  /// only if the target is still within about 2.83 units.
+  /// </summary>
+  private void DamagePlayer()
+  {
+    UpdateTargetPoint();
+    CachedTransform.localRotation = ToRotation;
+
+    if (CurrentState != AnimalState.Attack)
+    {
+      CurrentState = AnimalState.Attack;
+      SetAnimationState("Attack");
+      _attackInProgress = true;
+    }
+
+    // The 0.005 margin keeps the attack locked once the timer has started to run, so the crocodile
+    // keeps biting instead of going back to chasing.
+    if (_damageTimer < DamageAnimTime - 0.005f)
+    {
+      _attackInProgress = true;
+    }
+
+    _damageTimer -= Time.deltaTime;
+
+    if (_damageTimer <= 0)
+    {
+      _damageTimer = DamageAnimTime;
+
+      if (!String.IsNullOrEmpty(AttackSound))
+      {
+        _gameManager.SoundManager.PlaySound(AttackSound, null, 1f);
+      }
+
+      if (_sqrDistToPlayer < 8f)
+      {
+        // DamagePerSec is applied once per cycle, so the real rate is DamagePerSec divided by
+        // DamageAnimTime.
+        Player.MakeDamage(DamagePerSec);
+      }
+
+      _attackInProgress = false;
+    }
+  }
+}
