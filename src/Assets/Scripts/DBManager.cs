@@ -14,7 +14,7 @@ namespace Assets.Scripts
         MySqlDataReader rdr;
         MySqlError er;
 
-        private string _connectionString = "Server=db.example;Database=<DATABASE>;Uid=<USER_ID>;Pwd=<PASSWORD>;";
+        private string _connectionString = Environment.GetEnvironmentVariable("DB_CONNECTION_STRING") ?? "Server=db.example;Database=<DATABASE>;Uid=<USER_ID>;Pwd=<PASSWORD>;";
         private int _commandTimeOut = 30;
 
         public DBManager()
@@ -26,6 +26,8 @@ namespace Assets.Scripts
         {
             try
             {
+                // Each query disposes the connection it used, so a new one is opened.
+                _connection = new MySqlConnection(_connectionString);
                 _connection.Open();
             }
             catch (IOException e)
@@ -56,7 +58,7 @@ namespace Assets.Scripts
                 query = "select progress from game_saves where save_id = " + id;
                 if (_connection.State.ToString() != "Open")
                 {
-                    _connection.Open();
+                    Connect();
                 }
                 using (_connection)
                 {
@@ -95,7 +97,7 @@ namespace Assets.Scripts
                 query = "select progress from game_saves where save_id <> " + playerSaveId + " and bundle_version_code <= " + 22 + " ORDER BY RAND() limit 1";
                 if (_connection.State.ToString() != "Open")
                 {
-                    _connection.Open();
+                    Connect();
                 }
                 using (_connection)
                 {
@@ -134,7 +136,7 @@ namespace Assets.Scripts
             {
                 if (_connection.State.ToString() != "Open")
                 {
-                    _connection.Open();
+                    Connect();
                 }
 
                 returnMessage = "select count(*) has_row from game_saves where save_id = " + playerSaveId;
@@ -160,7 +162,7 @@ namespace Assets.Scripts
 
                 if (_connection.State.ToString() != "Open")
                 {
-                    _connection.Open();
+                    Connect();
                 }
 
                 if (!hasRow)

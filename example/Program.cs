@@ -1,0 +1,76 @@
+// The start: does the engine's part for the game's scripts. It lays out the first scene, then runs the frame loop on commands read from standard input, one a line.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        EngineLoop.Reset();
+        Scenes.Start();
+        bool any = false;
+        string line;
+        while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) continue;
+            any = true;
+            try
+            {
+                if (!Command(words)) break;
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine("? " + line + " (" + e.Message + ")");
+            }
+        }
+        if (!any) EngineLoop.Run(3f);
+        Application.Quit();
+        return 0;
+    }
+
+    private static bool Command(string[] words)
+    {
+        switch (words[0])
+        {
+            case "wait":
+                EngineLoop.Run(Seconds(words[1]));
+                break;
+            case "key":
+                Input.PressKey(Key(words[1]));
+                EngineLoop.Step(EngineLoop.FrameTime);
+                Input.ReleaseKey(Key(words[1]));
+                break;
+            case "hold":
+                Input.PressKey(Key(words[1]));
+                EngineLoop.Run(Seconds(words[2]));
+                Input.ReleaseKey(Key(words[1]));
+                break;
+            case "show":
+                Show();
+                break;
+            case "quit":
+                return false;
+            default:
+                Console.WriteLine("? unknown command: " + words[0] + " (wait, key, hold, show, quit)");
+                break;
+        }
+        return true;
+    }
+
+    private static float Seconds(string text)
+    {
+        return float.Parse(text, CultureInfo.InvariantCulture);
+    }
+
+    private static KeyCode Key(string name)
+    {
+        return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+    }
+
+    private static void Show()
+    {
+        Console.WriteLine("scene " + Application.loadedLevelName + ", " + Time.time.ToString("F1", CultureInfo.InvariantCulture) + " s");
+    }
+}

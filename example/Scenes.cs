@@ -1,0 +1,31 @@
+// The scene layout: what the engine would load from a scene file, as prefab roots placed by one method that the start and the tests share.
+using UnityEngine;
+
+public static class Scenes
+{
+    public const string FirstScene = "SmallIsland";
+
+    // Loads the first scene, as the engine does at start-up.
+    public static void Start(string scene = FirstScene)
+    {
+        EngineLoop.SceneLayout = Layout;
+        EngineLoop.LoadScene(scene);
+    }
+
+    // Lays out the roots of a scene: every island scene has the same roots.
+    public static void Layout(string scene)
+    {
+        foreach (string root in new[] { "Terrain", "MainCamera", "FullScreenOption" })
+        {
+            Place("Scene/" + root);
+        }
+    }
+
+    private static GameObject Place(string path)
+    {
+        var prefab = Resources.Load<GameObject>(path);
+        var go = (GameObject)Object.Instantiate(prefab);
+        go.name = prefab.name;
+        return go;
+    }
+}

@@ -1,0 +1,43 @@
+// Stand-in for the engine's audio: clips are named placeholders and a source records what it was told to play.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public bool loop;
+        [NonSerialized] private bool _playing;
+
+        // Host side: every clip this source was told to play, in order.
+        [NonSerialized] public readonly List<AudioClip> played = new List<AudioClip>();
+
+        public bool isPlaying
+        {
+            get { return _playing; }
+        }
+
+        public void Play()
+        {
+            _playing = clip != null;
+            if (clip != null) played.Add(clip);
+        }
+
+        public void Stop()
+        {
+            _playing = false;
+        }
+
+        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
+        {
+            if (oneShot != null) played.Add(oneShot);
+        }
+    }
+}
