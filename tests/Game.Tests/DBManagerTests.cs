@@ -1,3 +1,4 @@
+using System;
 using Assets.Scripts;
 using UnityEngine;
 using Xunit;
@@ -13,23 +14,25 @@ namespace Game.Tests
             int id = PlayerPrefs.GetInt("PlayerSaveId");
             Assert.Equal("first", new DBManager().GetSaveById(id));
 
-            new DBManager().SaveProgress(4, "second");
-            Assert.Equal("second", new DBManager().GetSaveById(id));
+            var db = new DBManager();
+            db.SaveProgress(4, "second");
+            Assert.Equal("second", db.GetSaveById(id));
         }
 
         [Fact]
         public void GetSaveReturnsAnotherPlayersSaveNeverTheOwn()
         {
-            PlayerPrefs.SetInt("PlayerSaveId", 0);
+            string mine = "mine " + Guid.NewGuid();
             new DBManager().SaveProgress(9, "other player");
             PlayerPrefs.DeleteKey("PlayerSaveId");
-            new DBManager().SaveProgress(1, "mine");
+            var db = new DBManager();
+            db.SaveProgress(1, mine);
 
             for (int i = 0; i < 5; i++)
             {
-                string save = new DBManager().GetSave();
+                string save = db.GetSave();
                 Assert.NotEqual(string.Empty, save);
-                Assert.NotEqual("mine", save);
+                Assert.NotEqual(mine, save);
             }
         }
     }
