@@ -47,16 +47,38 @@ public static class Program
                 EngineLoop.Run(Seconds(words[2]));
                 Input.ReleaseKey(Key(words[1]));
                 break;
+            case "click":
+                Tap(words[1], () => UICamera.Click(GameObject.Find(words[1])));
+                break;
+            case "press":
+                Tap(words[1], () =>
+                {
+                    GameObject target = GameObject.Find(words[1]);
+                    if (!UICamera.Press(target)) return false;
+                    EngineLoop.Run(Seconds(words[2]));
+                    return UICamera.Release(target);
+                });
+                break;
+            case "drag":
+                Tap(words[1], () => GameObject.Find(words[2]) != null && UICamera.Drag(GameObject.Find(words[1]), GameObject.Find(words[2])));
+                break;
             case "show":
                 Show();
                 break;
             case "quit":
                 return false;
             default:
-                Console.WriteLine("? unknown command: " + words[0] + " (wait, key, hold, show, quit)");
+                Console.WriteLine("? unknown command: " + words[0] + " (wait, key, hold, click, press, drag, show, quit)");
                 break;
         }
         return true;
+    }
+
+    // A tap is delivered in a frame of its own, as the UI camera does.
+    private static void Tap(string path, Func<bool> deliver)
+    {
+        if (!deliver()) Console.WriteLine("? nothing on screen at " + path);
+        EngineLoop.Step(EngineLoop.FrameTime);
     }
 
     private static float Seconds(string text)
@@ -72,5 +94,14 @@ public static class Program
     private static void Show()
     {
         Console.WriteLine("scene " + Application.loadedLevelName + ", " + Time.time.ToString("F1", CultureInfo.InvariantCulture) + " s");
+        foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+        {
+            if (label.enabled && label.text.Length > 0) Console.WriteLine("  " + Path(label.transform) + ": " + label.text);
+        }
+    }
+
+    private static string Path(Transform t)
+    {
+        return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
     }
 }

@@ -100,6 +100,7 @@ namespace UnityEngine
             RunCoroutines(false);
             RunInvokes();
             CallAll("LateUpdate");
+            CallAll("OnGUI");
             RunCoroutines(true);
             foreach (var entry in _destroyQueue.Where(e => e.Value <= Time.time).ToList())
             {

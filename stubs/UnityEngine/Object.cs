@@ -136,7 +136,7 @@ namespace UnityEngine
                 if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
             }
             copy.name = source.name + "(Clone)";
-            if (parent != null) copy.transform.SetParent(parent, false);
+            if (parent != null) copy.transform.AttachTo(parent);
             if (position.HasValue) copy.transform.position = position.Value;
             if (rotation.HasValue) copy.transform.rotation = rotation.Value;
             EngineLoop.AddToScene(copy);

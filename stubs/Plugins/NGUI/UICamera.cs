@@ -1,0 +1,55 @@
+// Stand-in for NGUI's UICamera and UIEventListener: the host's taps and drags reach the object under them as NGUI's messages and the listener's delegates.
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+    // Host side: a tap on the object: OnPress(true), OnPress(false), then OnClick. False when the object is not on screen.
+    public static bool Click(GameObject target)
+    {
+        return Press(target) && Release(target);
+    }
+
+    public static bool Press(GameObject target)
+    {
+        return Notify(target, "OnPress", true);
+    }
+
+    public static bool Release(GameObject target)
+    {
+        return Notify(target, "OnPress", false) && Notify(target, "OnClick", null);
+    }
+
+    // Host side: a drag from one object and a drop on another.
+    public static bool Drag(GameObject from, GameObject to)
+    {
+        if (!Notify(from, "OnDragStart", null)) return false;
+        Notify(from, "OnDrag", (Vector2)(to.transform.position - from.transform.position));
+        Notify(to, "OnDrop", from);
+        Notify(from, "OnDragEnd", null);
+        return true;
+    }
+
+    private static bool Notify(GameObject target, string message, object value)
+    {
+        if (target == null || !target.activeInHierarchy) return false;
+        target.SendMessage(message, value);
+        return true;
+    }
+}
+
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+
+    public VoidDelegate onClick;
+
+    public static UIEventListener Get(GameObject go)
+    {
+        return go.GetComponent<UIEventListener>() ?? go.AddComponent<UIEventListener>();
+    }
+
+    void OnClick()
+    {
+        if (onClick != null) onClick(gameObject);
+    }
+}

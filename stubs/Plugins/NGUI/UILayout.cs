@@ -1,0 +1,65 @@
+// Stand-in for NGUI's layout parts: UIRoot (the list of UI roots), UIPanel, UIGrid (lays its active children out in rows), UIScrollView, UIDragScrollView and UIScrollBar.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIRoot : MonoBehaviour
+{
+    public static List<UIRoot> list = new List<UIRoot>();
+
+    public float pixelSizeAdjustment
+    {
+        get { return 1f; }
+    }
+
+    void OnEnable()
+    {
+        list.Add(this);
+    }
+
+    void OnDisable()
+    {
+        list.Remove(this);
+    }
+}
+
+public class UIPanel : MonoBehaviour
+{
+}
+
+public class UIGrid : MonoBehaviour
+{
+    public float cellWidth = 200f;
+    public float cellHeight = 200f;
+    public int maxPerLine;
+
+    public void Reposition()
+    {
+        int i = 0;
+        foreach (Transform child in transform)
+        {
+            if (!child.gameObject.activeSelf) continue;
+            int x = maxPerLine > 0 ? i % maxPerLine : i;
+            int y = maxPerLine > 0 ? i / maxPerLine : 0;
+            child.localPosition = new Vector3(cellWidth * x, -cellHeight * y, 0f);
+            i++;
+        }
+    }
+}
+
+public class UIScrollView : MonoBehaviour
+{
+    public void ResetPosition()
+    {
+        transform.localPosition = Vector3.zero;
+    }
+}
+
+public class UIDragScrollView : MonoBehaviour
+{
+    public UIScrollView scrollView;
+}
+
+public class UIScrollBar : MonoBehaviour
+{
+    public float value;
+}

@@ -1,0 +1,31 @@
+// Stand-in for NGUI's widgets: UIWidget with colour, alpha and height, UILabel with its text, UISprite with its sprite name and fill.
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+    public Color color = Color.white;
+    public int height = 100;
+
+    public float alpha
+    {
+        get { return color.a; }
+        set { color.a = value; }
+    }
+}
+
+public class UILabel : UIWidget
+{
+    public string text = "";
+    public Color effectColor = Color.black;
+}
+
+public class UISprite : UIWidget
+{
+    public string spriteName = "";
+    public float fillAmount = 1f;
+
+    // The stand-in has no atlas, so the sprite keeps the size it has.
+    public void MakePixelPerfect()
+    {
+    }
+}
