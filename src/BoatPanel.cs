@@ -1,7 +1,6 @@
 using System;
 using Assets.Scripts;
 using Assets.Scripts.Controllers;
-using Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Items.Food;
 using Assets.Scripts.UI;
 using Assets.Scripts.UI.Menu;

@@ -1,8 +1,11 @@
-// Stand-in for the fastJSON library's JSON class: it hands the work on to Newtonsoft.Json; Parse gives objects as Dictionary<string, object> and arrays as List<object>.
+// Stand-in for the fastJSON library's JSON class: it hands the work on to Newtonsoft.Json; like fastJSON it writes public fields and properties and reads them back through non-public setters; Parse gives objects as Dictionary<string, object> and arrays as List<object>.
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
 
 namespace fastJSON
 {
@@ -15,9 +18,20 @@ namespace fastJSON
     {
         public static readonly JSON Instance = new JSON();
 
+        private class SetterResolver : DefaultContractResolver
+        {
+            protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+            {
+                JsonProperty property = base.CreateProperty(member, memberSerialization);
+                if (member is PropertyInfo p && p.GetSetMethod(true) != null) property.Writable = true;
+                return property;
+            }
+        }
+
         private static readonly JsonSerializerSettings _settings = new JsonSerializerSettings
         {
-            ReferenceLoopHandling = ReferenceLoopHandling.Ignore
+            ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
+            ContractResolver = new SetterResolver()
         };
 
         public JSONParameters Parameters = new JSONParameters();
@@ -32,9 +46,9 @@ namespace fastJSON
             return ToPlain(JToken.Parse(json));
         }
 
-        public T ToObject<T>(string json)
+        public object ToObject(string json, Type type)
         {
-            return JsonConvert.DeserializeObject<T>(json, _settings);
+            return JsonConvert.DeserializeObject(json, type, _settings);
         }
 
         private static object ToPlain(JToken token)

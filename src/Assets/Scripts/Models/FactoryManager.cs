@@ -1,4 +1,5 @@
 using Assets.Scripts.Controllers;
+using Assets.Scripts.Models.Factories;
 using UnityEngine;
 
 namespace Assets.Scripts.Models

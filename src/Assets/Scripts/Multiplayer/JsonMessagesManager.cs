@@ -1,5 +1,5 @@
 using Assets.Scripts.Controllers;
-using Assets.Scripts.Models.FactoryManager;
+using static Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Multiplayer.JsonMessages;
 using fastJSON;
 using System.Collections.Generic;

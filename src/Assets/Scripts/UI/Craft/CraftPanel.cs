@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.FactoryManager;
+using static Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.Items.Сlothing.Backpacks;
 using UnityEngine;

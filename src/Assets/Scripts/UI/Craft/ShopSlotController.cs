@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.FactoryManager;
+using static Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.Items.Other;
 using Assets.Scripts.Models.Items.SandShop;

@@ -1,5 +1,4 @@
 using Assets.Scripts.Models.Items.Construction;
-using Assets.Scripts.Models.Items.Presentation;
 using Assets.Scripts.Models.Items.Weapon;
 using Assets.Scripts.Models.Items.Interior;
 

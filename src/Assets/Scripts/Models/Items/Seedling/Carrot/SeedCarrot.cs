@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Assets.Scripts.Models.Items.Presentation;
 
 namespace Assets.Scripts.Models.Items.Seedling.Carrot
 {

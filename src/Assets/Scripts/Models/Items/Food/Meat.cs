@@ -1,0 +1,20 @@
+namespace Assets.Scripts.Models.Items.Food
+{
+    /// <summary>
+    /// Raw meat taken from killed animals.
+    /// </summary>
+    public class Meat : ConsumableItem
+    {
+        public Meat()
+        {
+            Category = ItemCategory.Food;
+            Name = "Meat";
+            LocalizedName = "item-meat";
+            LocalizedType = "item_type-food";
+            Description = "item_type-food_descr";
+            IconSprite = "Item_Meat";
+            IsStackable = true;
+            HungerEffect = 10;
+        }
+    }
+}
