@@ -94,6 +94,10 @@ public static class Program
     private static void Show()
     {
         Console.WriteLine("scene " + Application.loadedLevelName + ", " + Time.time.ToString("F1", CultureInfo.InvariantCulture) + " s");
+        foreach (Assets.Scripts.UI.UIView view in UnityEngine.Object.FindObjectsOfType<Assets.Scripts.UI.UIView>())
+        {
+            if (view.IsShowing) Console.WriteLine("  view " + view.name);
+        }
         foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
         {
             if (label.enabled && label.text.Length > 0) Console.WriteLine("  " + Path(label.transform) + ": " + label.text);

@@ -12,10 +12,14 @@ public static class Scenes
         EngineLoop.LoadScene(scene);
     }
 
-    // Lays out the roots of a scene: every island scene has the same roots.
+    // Lays out the roots of a scene: every island scene has the same roots. The UI root outlives a scene load.
     public static void Layout(string scene)
     {
-        foreach (string root in new[] { "Terrain", "MainCamera", "FullScreenOption" })
+        if (UIRoot.list.Count == 0)
+        {
+            Place("Scene/UIRoot");
+        }
+        foreach (string root in new[] { "GameManager", "Player", "WorldController", "Terrain", "FullScreenOption" })
         {
             Place("Scene/" + root);
         }

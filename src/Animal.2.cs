@@ -8,7 +8,7 @@ using UnityEngine;
 /// Base creature script. Each frame it wanders inside Habitat, builds fear near the player and runs
 /// when scared. On death it adds a lootable InventoryBox to its collider.
 /// </summary>
-public class Animal : MonoBehaviour
+public partial class Animal : MonoBehaviour
 {
   public PlayerViewController Player;
   public AnimalHabitatController Habitat;

@@ -6,9 +6,7 @@ using UnityEngine;
 /// <summary>
 /// Habitat and Player are assigned by AnimalHabitatController right after spawning.
 /// </summary>
-public abstract class Animal : MonoBehaviour
+public partial class Animal : MonoBehaviour
 {
     public float AttackDamage;
-    public AnimalHabitatController Habitat;
-    public PlayerViewController Player;
 }

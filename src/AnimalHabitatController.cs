@@ -1,6 +1,5 @@
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.World;
-using Assets.Scripts.Controllers.World.Animals;
 using Assets.Scripts.Models;
 using System.Collections;
 using System.Collections.Generic;

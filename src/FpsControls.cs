@@ -1,10 +1,6 @@
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.Craft;
-using Assets.Scripts.Models.HumanInterractions;
-using Assets.Scripts.Models.Items.Potions;
 using Assets.Scripts.Models.MultiplayerWorld;
 using UnityEngine;
-using UnityStandardAssets.Characters.FirstPerson;
 using Random = UnityEngine.Random;
 
 /// <summary>

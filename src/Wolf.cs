@@ -1,7 +1,6 @@
 using System;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.Building;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

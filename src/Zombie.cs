@@ -1,6 +1,5 @@
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models;
-using Assets.Scripts.Models.Building;
 using UnityEngine;
 
 /// <summary>

@@ -40,8 +40,10 @@ public class UICamera : MonoBehaviour
 public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);
+    public delegate void BoolDelegate(GameObject go, bool state);
 
     public VoidDelegate onClick;
+    public BoolDelegate onPress;
 
     public static UIEventListener Get(GameObject go)
     {
@@ -51,5 +53,10 @@ public class UIEventListener : MonoBehaviour
     void OnClick()
     {
         if (onClick != null) onClick(gameObject);
+    }
+
+    void OnPress(bool isPressed)
+    {
+        if (onPress != null) onPress(gameObject, isPressed);
     }
 }

@@ -1,9 +1,10 @@
-// Stand-in for NGUI's widgets: UIWidget with colour, alpha and height, UILabel with its text, UISprite with its sprite name and fill.
+// Stand-in for NGUI's widgets: UIWidget with colour, alpha and size, UILabel with its text, UISprite with its sprite name and fill.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
+    public int width = 100;
     public int height = 100;
 
     public float alpha

@@ -16,7 +16,6 @@ using Assets.Scripts.Models.Items.Recipes.Rugs;
 using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.MultiplayerWorld;
 using Assets.Scripts.Controllers.Mechanics;
-using Assets.Scripts.Controllers.GameObjectsExtension;
 using Assets.Scripts.Controllers.PlayerActions;
 
 namespace Assets.Scripts.Models
@@ -1006,7 +1005,7 @@ namespace Assets.Scripts.Models
                     }
                     // Foundations may be placed freely when the snapped grid position is not
                     // already taken; other parts need a matching slot.
-                    if (constructionItem.ConstructionType == ConstructionType.Foundation &&
+                    if (constructionItem.ConstructionType == ConstructionObjectType.Foundation &&
                         !GameManager.ConstructionManager.IsPlaceBusy(ConstructionTemplate.transform.localPosition))
                     {
                         var item = QuickslotsPanel.ActiveSlot.Item.Item as ConstructionItem;

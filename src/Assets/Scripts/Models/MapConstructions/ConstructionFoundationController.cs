@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models.Items;
-using Events;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -1,14 +1,10 @@
 using System.Collections.Generic;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.CraftResources;
-using Assets.Scripts.Menu.Store;
-using Assets.Scripts.Menu.Worlds;
-using Assets.Scripts.Models.ExtensionMethods;
 using Assets.Scripts.Multiplayer;
 using Assets.Scripts.Multiplayer.JsonMessages;
 using Assets.Scripts.Multiplayer.JsonMessages.InternalData;
 using Assets.Scripts.UI;
-using ExitGames.Client.Photon;
 using UnityEngine;
 
 namespace Assets.Scripts.Models.MultiplayerWorld

@@ -4,10 +4,7 @@ using Assets.Scripts.Models;
 using static Assets.Scripts.Models.FactoryManager;
 using Assets.Scripts.Models.Items;
 using Assets.Scripts.Models.Items.Other;
-using Assets.Scripts.Models.Items.SandShop;
 using Assets.Scripts.Models.Items.ShopItems;
-using Assets.Scripts.Models.ResourceNode;
-using Assets.Scripts.Models.World_objects;
 using Assets.Scripts.UI.Menu;
 
 namespace Assets.Scripts.UI.Craft

@@ -1,7 +1,5 @@
-using HighlightingSystem;
 using UnityEngine;
 using Assets.Scripts.Controllers;
-using Assets.Scripts.UI.Constructor;
 
 namespace Assets.Scripts.UI.Menu
 {

@@ -1,8 +1,6 @@
-using HighlightingSystem;
 using UnityEngine;
 using System.Collections.Generic;
 using Assets.Scripts.Controllers;
-using Assets.Scripts.UI.Constructor;
 
 namespace Assets.Scripts.UI.Menu
 {

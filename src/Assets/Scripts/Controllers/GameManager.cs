@@ -1,0 +1,100 @@
+using System;
+using Assets.Scripts.Controllers.World;
+using Assets.Scripts.Models;
+using Assets.Scripts.Models.MultiplayerWorld;
+using Assets.Scripts.Multiplayer;
+using UnityEngine;
+
+namespace Assets.Scripts.Controllers
+{
+    /// <summary>
+    /// The game of one island scene: it holds the managers, sets them up, starts the player and
+    /// loads the progress. Its object is named and tagged "GameManager"; the managers that are
+    /// components sit on the same object.
+    /// </summary>
+    public class GameManager : MonoBehaviour
+    {
+        public PlayerViewController Player { get; private set; }
+        public SoundManager SoundManager { get; private set; }
+        public DisplayManager DisplayManager { get; private set; }
+        public SaveLoadManager SaveLoadManager { get; private set; }
+        public ConstructionManager ConstructionManager { get; private set; }
+        public JsonMessagesManager JsonMessagesManager { get; private set; }
+        public WorldObjectsCreator WorldObjectsCreator { get; private set; }
+        public AnalyticsSystem Analytics { get; private set; }
+        public ResourcesManager ResourcesManager { get; private set; }
+        public GroundPlacedItemsController GroundPlacedItemsController { get; private set; }
+        public DBManager DbManager { get; private set; }
+        public GooglePlayServicesController GooglePlayServicesController { get; private set; }
+
+        public MultiplayerMode CurrentMultiplayerMode { get; set; }
+
+        /// <summary>
+        /// Raised whenever the caps balance changes.
+        /// </summary>
+        public Action OnChangeCapsAction;
+
+        /// <summary>
+        /// True on a device with cheating tools installed; real-money offers are then not shown.
+        /// This platform has no list of installed applications, so none are found.
+        /// </summary>
+        public bool HasHackTools
+        {
+            get { return false; }
+        }
+
+        private void Start()
+        {
+            SoundManager = GetComponent<SoundManager>();
+            DisplayManager = GetComponent<DisplayManager>();
+            SaveLoadManager = GetComponent<SaveLoadManager>();
+            ConstructionManager = GetComponent<ConstructionManager>();
+            JsonMessagesManager = GetComponent<JsonMessagesManager>();
+            WorldObjectsCreator = GetComponent<WorldObjectsCreator>();
+            Analytics = GetComponent<AnalyticsSystem>();
+            ResourcesManager = new ResourcesManager();
+            GroundPlacedItemsController = new GroundPlacedItemsController();
+            DbManager = new DBManager();
+            GooglePlayServicesController = new GooglePlayServicesController();
+
+            DisplayManager.Init(this);
+            ConstructionManager.Init(this);
+            JsonMessagesManager.Init(this);
+            WorldObjectsCreator.Init(this);
+            SaveLoadManager.Init(this);
+
+            Player = GameObject.Find("Player").GetComponent<PlayerViewController>();
+            Player.BackpackType = SaveLoadManager.GetBackpackType();
+            Player.Init(this);
+
+            var zones = FindObjectOfType<ResourceSpawnZonesAgregator>();
+            if (zones != null)
+            {
+                zones.Init(this);
+            }
+
+            if (PlayerPrefbsManager.IsTrue("AnotherPlayerIslands"))
+            {
+                SaveLoadManager.LoadingProgressOnEnemyIslands();
+            }
+            else
+            {
+                SaveLoadManager.LoadProgress();
+            }
+            Analytics.StartSession();
+        }
+
+        public void SaveProgress(bool onBed, bool saveToDatabase = false)
+        {
+            SaveLoadManager.SaveProgress(onBed, saveToDatabase);
+        }
+
+        /// <summary>
+        /// Forgets the world objects of this scene before the scene is loaded again.
+        /// </summary>
+        public void ClearAllSubmanagers()
+        {
+            WorldObjectsPool.ClearWorld();
+        }
+    }
+}

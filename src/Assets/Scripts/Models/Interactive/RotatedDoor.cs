@@ -1,0 +1,48 @@
+using Assets.Scripts.Controllers;
+using UnityEngine;
+
+namespace Assets.Scripts.Models.Interactive
+{
+    /// <summary>
+    /// A door that swings open and shut on Use. C4 placed on it blows it away.
+    /// </summary>
+    public class RotatedDoor : MonoBehaviour, IBaseInteractive
+    {
+        public float OpenAngle = 90f;
+        public GameObject DoorMesh;
+        public GameObject C4Prefab;
+
+        public bool C4Placed { get; private set; }
+
+        private bool _opened;
+
+        public string IsNotUsingLocalization
+        {
+            get { return null; }
+        }
+
+        public bool Use()
+        {
+            _opened = !_opened;
+            transform.Rotate(new Vector3(0f, _opened ? OpenAngle : -OpenAngle, 0f));
+            return true;
+        }
+
+        public bool IsUsing()
+        {
+            return _opened;
+        }
+
+        public void Hide()
+        {
+        }
+
+        public void PlaceC4()
+        {
+            C4Placed = true;
+            var charge = (GameObject)Instantiate(C4Prefab, transform.position, transform.rotation);
+            var c4 = charge.GetComponent<C4Controller>();
+            c4.StartCoroutine(c4.Explose(gameObject, DoorMesh, null));
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Assets.Scripts.Models.Pets
+{
+    public enum PetState
+    {
+        Idle,
+        Creep,
+        Walk,
+        Run,
+        Seat
+    }
+}
