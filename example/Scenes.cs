@@ -19,6 +19,10 @@ public static class Scenes
         {
             Place("Scene/UIRoot");
         }
+        if (scene == "MainMenuScene")
+        {
+            return;
+        }
         foreach (string root in new[] { "GameManager", "Player", "WorldController", "Terrain", "FullScreenOption" })
         {
             Place("Scene/" + root);

@@ -1,7 +1,7 @@
 namespace Assets.Scripts.Models.Items.Food
 {
     /// <summary>
-    /// Raw meat taken from killed animals.
+    /// Raw meat taken from killed animals; eating it raw hurts a little.
     /// </summary>
     public class Meat : ConsumableItem
     {
@@ -15,6 +15,7 @@ namespace Assets.Scripts.Models.Items.Food
             IconSprite = "Item_Meat";
             IsStackable = true;
             HungerEffect = 10;
+            HealthEffect = -5;
         }
     }
 }

@@ -1,0 +1,211 @@
+using System;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Models;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class PlayerTests : GameTest
+    {
+        private readonly GameManager _game;
+        private readonly PlayerViewController _player;
+
+        public PlayerTests()
+        {
+            _game = StartGame();
+            _player = _game.Player;
+        }
+
+        [Fact]
+        public void TheTouchStickWalksThePlayerForward()
+        {
+            Input.touches = new[] { new Touch { fingerId = 1, phase = TouchPhase.Began, position = new Vector2(200, 200) } };
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Input.touches = new[] { new Touch { fingerId = 1, phase = TouchPhase.Moved, position = new Vector2(200, 300) } };
+            EngineLoop.Run(1f);
+
+            Assert.InRange(_player.transform.position.z, 3.5f, 4.5f);
+        }
+
+        [Fact]
+        public void SpaceSwitchesToKeyboardModeAndWMovesForward()
+        {
+            Input.PressKey(KeyCode.Space);
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Input.ReleaseKey(KeyCode.Space);
+            Input.PressKey(KeyCode.W);
+            EngineLoop.Run(2f);
+
+            Assert.True(_player.MoveController.KeyControls);
+            Assert.InRange(_player.transform.position.z, 7.5f, 8.5f);
+        }
+
+        [Fact]
+        public void TheJumpButtonLiftsThePlayerOffTheGround()
+        {
+            Click("JumpButton");
+            EngineLoop.Run(0.2f);
+            Assert.True(_player.transform.position.y > 1.5f);
+            EngineLoop.Run(3f);
+            Assert.Equal(1f, _player.transform.position.y, 2);
+        }
+
+        [Fact]
+        public void HoldingSprintRunsForwardAtDoubleSpeed()
+        {
+            UICamera.Press(GameObject.Find("SprintButton"));
+            EngineLoop.Run(1f);
+            Assert.Equal(8f, _player.MoveController.Speed);
+            Assert.InRange(_player.transform.position.z, 7.5f, 8.5f);
+
+            UICamera.Release(GameObject.Find("SprintButton"));
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Assert.Equal(4f, _player.MoveController.Speed);
+        }
+
+        [Fact]
+        public void WalkingCountsStepsAndPlaysFootsteps()
+        {
+            Input.PressKey(KeyCode.Space);
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Input.ReleaseKey(KeyCode.Space);
+            EngineLoop.Run(2f);
+            Input.PressKey(KeyCode.W);
+            EngineLoop.Run(2f);
+
+            Assert.InRange(PlayerPrefs.GetInt("AmountMadeSteps"), 3, 5);
+            Assert.Contains(_game.GetComponent<AudioSource>().played, c => c.name.StartsWith("dirt_footsteps"));
+        }
+
+        [Fact]
+        public void StatsFallOverTimeAndAnEmptyStatDrainsHealth()
+        {
+            EngineLoop.Run(100f);
+            Assert.Equal(94f, _player.Energy, 1);
+            Assert.Equal(93f, _player.Hunger, 1);
+            Assert.Equal(92f, _player.Thirst, 1);
+            Assert.Equal(100f, _player.Health, 1);
+            Assert.Equal("94", GameObject.Find("Energy").GetComponent<UILabel>().text);
+
+            _player.Hunger = 0;
+            _player.Thirst = 0;
+            EngineLoop.Run(10f);
+            Assert.Equal(90f, _player.Health, 1);
+        }
+
+        [Fact]
+        public void AirRunsOutUnderWaterAndThenHealthFalls()
+        {
+            _player.IsUnderWater = true;
+            EngineLoop.Run(25f);
+            Assert.Equal(0f, _player.O2Level, 1);
+            EngineLoop.Run(5f);
+            Assert.Equal(85f, _player.Health, 0);
+
+            _player.IsUnderWater = false;
+            EngineLoop.Run(20f);
+            Assert.Equal(100f, _player.O2Level);
+        }
+
+        [Fact]
+        public void WornArmourTakesItsShareOfAHitAndTheBloodFlashes()
+        {
+            _player.Inventory.VestSlot = FactoryManager.ItemHolderFactory.GetItem("LeatherVest");
+            _player.Inventory.HatSlot = FactoryManager.ItemHolderFactory.GetItem("Cap");
+
+            _player.MakeDamage(40f);
+            EngineLoop.Step(EngineLoop.FrameTime);
+
+            Assert.Equal(68f, _player.Health, 3);
+            Assert.True(_player.MainHud.BloodEffectSprite.gameObject.activeSelf);
+            Assert.Contains(_game.GetComponent<AudioSource>().played, c => c.name == "player_hurt");
+            EngineLoop.Run(1f);
+            Assert.False(_player.MainHud.BloodEffectSprite.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void EatingRawMeatFlashesThePoisonSprite()
+        {
+            var meat = FactoryManager.ItemHolderFactory.GetItem("Meat");
+            _player.Inventory.QuickSlots[0] = meat;
+            _player.QuickslotsPanel.Refresh();
+            Click("Slot0");
+            EngineLoop.Run(1.1f);
+
+            Assert.Equal(95f, _player.Health, 1);
+            Assert.True(_player.MainHud.PoisoningEffectSprite.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void AtZeroEnergyThePlayerPassesOutUntilEnergyIsBackAboveFive()
+        {
+            _player.Energy = 0.01f;
+            EngineLoop.Run(1f);
+            Assert.True(_player.IsSleeping);
+            Assert.True(_player.MoveController.Locked);
+            Assert.NotNull(GameObject.Find("FellAsleepPanel(Clone)"));
+
+            _player.Energy = 4f;
+            EngineLoop.Run(1f);
+            Assert.True(_player.IsSleeping);
+
+            _player.Energy = 6f;
+            EngineLoop.Run(1f);
+            Assert.False(_player.IsSleeping);
+            Assert.False(_player.MoveController.Locked);
+            Assert.Null(GameObject.Find("FellAsleepPanel(Clone)"));
+        }
+
+        [Fact]
+        public void DeathShowsThePanelAndItsButtonLoadsTheLastIslandAgain()
+        {
+            _player.Health = 0f;
+            EngineLoop.Run(1f);
+            Assert.True(_player.IsDead);
+            Assert.True(_player.MainHud == null);
+            Assert.True(_player.MoveController.Locked);
+
+            Click("LoadLastSaveButton");
+            EngineLoop.Run(1f);
+
+            var game = GameObject.Find("GameManager").GetComponent<GameManager>();
+            Assert.NotSame(_game, game);
+            Assert.Equal("SmallIsland", Application.loadedLevelName);
+            Assert.Equal(100f, game.Player.Health);
+            Assert.False(game.Player.MoveController.Locked);
+        }
+
+        [Fact]
+        public void EnergyComesBackForTheTimeAwayTwiceAsFastOnABedUpToAHundred()
+        {
+            _player.Energy = 10f;
+            _player.RefreshPlayerEnergy(TimeSpan.FromMinutes(18), false);
+            Assert.Equal(40f, _player.Energy, 3);
+            _player.RefreshPlayerEnergy(TimeSpan.FromMinutes(18), true);
+            Assert.Equal(100f, _player.Energy, 3);
+        }
+
+        [Fact]
+        public void AnOpenInventoryLocksMovementUntilItCloses()
+        {
+            Click("InventoryButton");
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Assert.True(_player.MoveController.Locked);
+
+            Click("InventoryButton");
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Assert.False(_player.MoveController.Locked);
+        }
+
+        [Fact]
+        public void TheCrosshairLabelNamesTheItemInFrontOfThePlayer()
+        {
+            var stone = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Items/Stone"));
+            stone.transform.position = new Vector3(0f, 1.7f, 3f);
+            EngineLoop.Run(1.5f);
+
+            Assert.Equal("item-stone", _player.MainHud.InteractionLabel.text);
+        }
+    }
+}
