@@ -48,19 +48,17 @@ public static class Program
                 Input.ReleaseKey(Key(words[1]));
                 break;
             case "click":
-                Tap(words[1], () => UICamera.Click(GameObject.Find(words[1])));
+                Tap(words[1], 0f);
                 break;
             case "press":
-                Tap(words[1], () =>
-                {
-                    GameObject target = GameObject.Find(words[1]);
-                    if (!UICamera.Press(target)) return false;
-                    EngineLoop.Run(Seconds(words[2]));
-                    return UICamera.Release(target);
-                });
+                Tap(words[1], Seconds(words[2]));
                 break;
             case "drag":
-                Tap(words[1], () => GameObject.Find(words[2]) != null && UICamera.Drag(GameObject.Find(words[1]), GameObject.Find(words[2])));
+                if (GameObject.Find(words[2]) == null || !UICamera.Drag(GameObject.Find(words[1]), GameObject.Find(words[2])))
+                {
+                    Console.WriteLine("? nothing on screen at " + words[1] + " or " + words[2]);
+                }
+                EngineLoop.Step(EngineLoop.FrameTime);
                 break;
             case "show":
                 Show();
@@ -74,10 +72,18 @@ public static class Program
         return true;
     }
 
-    // A tap is delivered in a frame of its own, as the UI camera does.
-    private static void Tap(string path, Func<bool> deliver)
+    // A tap: pressed in one frame, held for the time given, released in a later frame.
+    private static void Tap(string path, float seconds)
     {
-        if (!deliver()) Console.WriteLine("? nothing on screen at " + path);
+        GameObject target = GameObject.Find(path);
+        if (!UICamera.Press(target))
+        {
+            Console.WriteLine("? nothing on screen at " + path);
+            return;
+        }
+        EngineLoop.Step(EngineLoop.FrameTime);
+        EngineLoop.Run(seconds);
+        UICamera.Release(target);
         EngineLoop.Step(EngineLoop.FrameTime);
     }
 

@@ -32,11 +32,29 @@ namespace Game.Tests
             return GameObject.Find("GameManager").GetComponent<GameManager>();
         }
 
-        // A tap on the object of that name, in a frame of its own.
+        // A tap on the object of that name: pressed in one frame, released in the next.
         protected void Click(string name)
         {
-            Assert.True(UICamera.Click(GameObject.Find(name)), name + " is not on screen");
+            var target = GameObject.Find(name);
+            Assert.True(UICamera.Press(target), name + " is not on screen");
             EngineLoop.Step(EngineLoop.FrameTime);
+            UICamera.Release(target);
+            EngineLoop.Step(EngineLoop.FrameTime);
+        }
+
+        // A drag of the object at one path onto the object at another.
+        protected void Drag(string from, string to)
+        {
+            Assert.True(UICamera.Drag(GameObject.Find(from), GameObject.Find(to)), from + " is not on screen");
+            EngineLoop.Step(EngineLoop.FrameTime);
+        }
+
+        // An object of that prefab in the world, where a scene or a drop would put it.
+        protected static GameObject Place(string prefab, Vector3 position)
+        {
+            var placed = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>(prefab));
+            placed.transform.position = position;
+            return placed;
         }
 
         public void Dispose()

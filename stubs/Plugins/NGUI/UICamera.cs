@@ -3,12 +3,7 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-    // Host side: a tap on the object: OnPress(true), OnPress(false), then OnClick. False when the object is not on screen.
-    public static bool Click(GameObject target)
-    {
-        return Press(target) && Release(target);
-    }
-
+    // Host side: a tap on the object is OnPress(true), then in a later frame OnPress(false) and OnClick. False when the object is not on screen.
     public static bool Press(GameObject target)
     {
         return Notify(target, "OnPress", true);

@@ -63,6 +63,12 @@ namespace Assets.Scripts.Controllers
             WorldObjectsCreator.Init(this);
             SaveLoadManager.Init(this);
 
+            // With no save this is a new game.
+            if (!PlayerPrefs.HasKey("Save01") && !PlayerPrefbsManager.IsTrue("AnotherPlayerIslands"))
+            {
+                PlayerPrefbsManager.Clear();
+            }
+
             Player = GameObject.Find("Player").GetComponent<PlayerViewController>();
             Player.BackpackType = SaveLoadManager.GetBackpackType();
             Player.Init(this);

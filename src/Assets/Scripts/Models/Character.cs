@@ -69,7 +69,7 @@ namespace Assets.Scripts.Models
         {
             // The item must be usable, in stock and consumable; otherwise nothing changes and
             // false is returned.
-            if (itemHolder.Item.Usable && itemHolder.Amount > 0 && itemHolder.Item is ConsumableItem)
+            if (itemHolder?.Item != null && itemHolder.Item.Usable && itemHolder.Amount > 0 && itemHolder.Item is ConsumableItem)
             {
                 var consumableItem = itemHolder.Item as ConsumableItem;
 

@@ -246,6 +246,7 @@ namespace Assets.Scripts.Models
             // vest 20 leave 70 percent and a hit of 50 removes 35 health. Resistance over 100 in
             // total makes the factor negative and the hit heals.
             Health -= damage * damageResistencePercent * 0.01f;
+            EquipmentPanel.ChangeDurability();
             ShowDamageEffect();
         }
 
@@ -1564,7 +1565,7 @@ namespace Assets.Scripts.Models
             {
                 return;
             }
-            if (itemHolder.Item is EquipmentItem)
+            if (itemHolder?.Item is EquipmentItem)
             {
                 return;
             }
@@ -1692,7 +1693,7 @@ namespace Assets.Scripts.Models
 
         private bool UseRecipe(ItemHolder itemHolder)
         {
-            if (itemHolder.Item is Recipe)
+            if (itemHolder?.Item is Recipe)
             {
 
                 var recipe = itemHolder.Item as Recipe;

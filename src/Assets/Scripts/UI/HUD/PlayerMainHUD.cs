@@ -35,6 +35,7 @@ namespace Assets.Scripts.UI.HUD
         public GameObject EquipmentButton;
         public GameObject StatsButton;
         public GameObject CraftButton;
+        public GameObject HelpButton;
 
         public GameObject ConstructionHelpButtons;
         public GameObject ConstructionUpButton;
@@ -62,6 +63,7 @@ namespace Assets.Scripts.UI.HUD
             UIEventListener.Get(EquipmentButton).onClick += player.EquipmentButtonClicked;
             UIEventListener.Get(StatsButton).onClick += player.StatsButtonClicked;
             UIEventListener.Get(CraftButton).onClick += OnCraftButtonClick;
+            UIEventListener.Get(HelpButton).onClick += go => gameManager.DisplayManager.ShowView("Prefabs/UI/HelperScreen").Init(gameManager);
             UIEventListener.Get(ConstructionUpButton).onClick += go => _player.ConstructionHeightMod += 1f;
             UIEventListener.Get(ConstructionDownButton).onClick += go => _player.ConstructionHeightMod -= 1f;
             UIEventListener.Get(RotateLeftButton).onClick += go => RotatePlacement(-45f);
