@@ -9,6 +9,7 @@ public static class Program
     {
         EngineLoop.Reset();
         Scenes.Start();
+        EngineLoop.Step(EngineLoop.FrameTime);
         bool any = false;
         string line;
         while (!EngineLoop.QuitRequested && (line = Console.ReadLine()) != null)

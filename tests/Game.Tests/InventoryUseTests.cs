@@ -61,6 +61,7 @@ namespace Game.Tests
             Click("InventoryButton");
 
             Drag("Slot_4", "Slot_5");
+            Assert.Null(GameObject.Find("InventoryDraggableItem(Clone)"));
             Assert.Null(_player.Inventory.Slots[4]);
             Assert.Equal(8, _player.Inventory.Slots[5].Amount);
             Assert.Equal("8", Label("Slot_5/Amount"));

@@ -14,13 +14,13 @@ public class UICamera : MonoBehaviour
         return Notify(target, "OnPress", false) && Notify(target, "OnClick", null);
     }
 
-    // Host side: a drag from one object and a drop on another.
+    // Host side: a drag from one object, released over another: the drag ends, then the drop reaches the object under it.
     public static bool Drag(GameObject from, GameObject to)
     {
         if (!Notify(from, "OnDragStart", null)) return false;
         Notify(from, "OnDrag", (Vector2)(to.transform.position - from.transform.position));
-        Notify(to, "OnDrop", from);
         Notify(from, "OnDragEnd", null);
+        Notify(to, "OnDrop", from);
         return true;
     }
 
