@@ -32,6 +32,14 @@ namespace Game.Tests
             return GameObject.Find("GameManager").GetComponent<GameManager>();
         }
 
+        // The game quits and starts again: only what PlayerPrefs saved to their file remains.
+        protected GameManager Restart()
+        {
+            EngineLoop.Reset();
+            UIRoot.list.Clear();
+            return StartGame();
+        }
+
         // A tap on the object of that name: pressed in one frame, released in the next.
         protected void Click(string name)
         {

@@ -81,6 +81,7 @@ namespace Assets.Scripts.Controllers
 
             if (PlayerPrefbsManager.IsTrue("AnotherPlayerIslands"))
             {
+                PlayerPrefs.SetString("AnotherPlayerIslandSave", DbManager.GetSave());
                 SaveLoadManager.LoadingProgressOnEnemyIslands();
             }
             else
@@ -90,9 +91,20 @@ namespace Assets.Scripts.Controllers
             Analytics.StartSession();
         }
 
+        /// <summary>
+        /// On another player's island only the player's own state is saved; the home position,
+        /// buildings and placed items stay as they were.
+        /// </summary>
         public void SaveProgress(bool onBed, bool saveToDatabase = false)
         {
-            SaveLoadManager.SaveProgress(onBed, saveToDatabase);
+            if (PlayerPrefbsManager.IsTrue("AnotherPlayerIslands"))
+            {
+                SaveLoadManager.SaveProgressOnEnemyIslands();
+            }
+            else
+            {
+                SaveLoadManager.SaveProgress(onBed, saveToDatabase);
+            }
         }
 
         /// <summary>

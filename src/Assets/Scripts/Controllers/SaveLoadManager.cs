@@ -244,6 +244,7 @@ namespace Assets.Scripts.Controllers
             }
             else 
             {
+                CurrentProgress = new PlayerSaveItemModel { Conditions = new Dictionary<string, bool>() };
                 Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("Bayonet", 1, -1));
                 Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("Bottled Water", 1, -1));
                 Player.Inventory.Add(FactoryManager.ItemHolderFactory.GetItem("CoffeePack", 1, -1));

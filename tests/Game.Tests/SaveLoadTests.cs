@@ -1,0 +1,205 @@
+using System;
+using System.Linq;
+using Assets.Scripts;
+using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.CraftResources;
+using Assets.Scripts.Models;
+using Assets.Scripts.Models.MapConstructions;
+using Assets.Scripts.WorkWithFiles;
+using fastJSON;
+using MySql.Data.MySqlClient;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class SaveLoadTests : GameTest
+    {
+        private GameManager _game;
+
+        public SaveLoadTests()
+        {
+            _game = StartGame();
+        }
+
+        private PlayerViewController Player
+        {
+            get { return _game.Player; }
+        }
+
+        // A wood foundation in front of the player, then a wall on its far side, built as a player builds them.
+        private void BuildHouse()
+        {
+            Player.Inventory.QuickSlots[3] = FactoryManager.ItemHolderFactory.GetItem("Wood Foundation");
+            Player.Inventory.QuickSlots[4] = FactoryManager.ItemHolderFactory.GetItem("Wood Wall");
+            Player.QuickslotsPanel.Refresh();
+            Player.MoveController.RotationY = -20;
+            EngineLoop.Run(1f);
+            Click("Slot3");
+            EngineLoop.Run(0.5f);
+            Click("AttackButton");
+            Player.transform.position = new Vector3(2f, 3f, 6f);
+            Player.MoveController.RotationY = 0;
+            EngineLoop.Run(1f);
+            Click("Slot4");
+            Click("AttackButton");
+            EngineLoop.Run(0.5f);
+        }
+
+        private static ConstructionFoundationController House()
+        {
+            return UnityEngine.Object.FindObjectsOfType<ConstructionFoundationController>().Single();
+        }
+
+        [Fact]
+        public void ASavedGameComesBackWithItsInventoryBuildingAndStats()
+        {
+            BuildHouse();
+            Player.Inventory.Slots[5] = FactoryManager.ItemHolderFactory.GetItem("Wood", 7);
+            Player.Inventory.QuickSlots[0] = FactoryManager.ItemHolderFactory.GetItem("Arrow", 12);
+            Player.Inventory.VestSlot = FactoryManager.ItemHolderFactory.GetItem("LeatherVest", 1, 42);
+            Player.Health = 50f;
+            _game.SaveProgress(false);
+
+            _game = Restart();
+
+            Assert.Equal(7, Player.Inventory.Slots[5].Amount);
+            Assert.Equal("Arrow", Player.Inventory.QuickSlots[0].Item.Name);
+            Assert.Equal(42, Player.Inventory.VestSlot.Item.CurrentDurability);
+            Assert.Equal(50f, Player.Health, 1);
+            Assert.Equal(new Vector3(2f, 3f, 6f), Player.transform.position);
+            Assert.Equal("WoodenWall_01(Clone)", House().StagesControllers[0].UWall.name);
+            Assert.Equal("SmallIsland", PlayerPrefs.GetString("LastIsland"));
+        }
+
+        [Fact]
+        public void APlacedBoxComesBackWithItsContents()
+        {
+            Player.Inventory.QuickSlots[0] = FactoryManager.ItemHolderFactory.GetItem("Inventory Box");
+            Player.QuickslotsPanel.Refresh();
+            Click("Slot0");
+            Click("AttackButton");
+            var box = UnityEngine.Object.FindObjectsOfType<InventoryBox>().Single();
+            EngineLoop.Step(EngineLoop.FrameTime);
+            box.GetInventory().Add(FactoryManager.ItemHolderFactory.GetItem("Rope", 3));
+            _game.SaveProgress(false);
+
+            _game = Restart();
+            EngineLoop.Step(EngineLoop.FrameTime);
+
+            box = UnityEngine.Object.FindObjectsOfType<InventoryBox>().Single();
+            Assert.Equal("Rope", box.GetInventory().Slots[0].Item.Name);
+            Assert.Equal(3, box.GetInventory().Slots[0].Amount);
+        }
+
+        [Fact]
+        public void AConditionItemPickedUpInANewGameIsSaved()
+        {
+            var map = new GameObject("Map", typeof(BoxCollider), typeof(WorldItemConditionSwitcher));
+            map.GetComponent<WorldItemConditionSwitcher>().ItemType = "Stone";
+            map.GetComponent<WorldItemConditionSwitcher>().Condition = "map_found";
+            map.transform.position = new Vector3(0f, 1.7f, 2f);
+            Click("UseButton");
+            Assert.True(_game.SaveLoadManager.GetConditionState("map_found"));
+            _game.SaveProgress(false);
+
+            _game = Restart();
+            Assert.True(_game.SaveLoadManager.GetConditionState("map_found"));
+        }
+
+        [Fact]
+        public void TheBackpackSizeIsReadFromTheSaveBeforeTheInventoryIsBuilt()
+        {
+            Player.BackpackType = Assets.Scripts.Models.Items.Сlothing.Backpacks.BackpackType.Big;
+            Player.Inventory.AddSlots(8);
+            Player.Inventory.Slots[19] = FactoryManager.ItemHolderFactory.GetItem("Stone", 2);
+            _game.SaveProgress(false);
+
+            _game = Restart();
+            Assert.Equal(20, Player.Inventory.Slots.Count);
+            Assert.Equal(20, Player.InventoryPanel.Slots.Count);
+            Assert.Equal(2, Player.Inventory.Slots[19].Amount);
+        }
+
+        [Fact]
+        public void TimeAwayMovesTheClockOnAndGivesEnergyBack()
+        {
+            Player.Energy = 20f;
+            _game.SaveProgress(false);
+            var save = PlayerSaveItemModel.ParseJsonStringToSaveItemModel(AES.Decrypt(PlayerPrefs.GetString("Save01"), string.Empty));
+            save.LogoutTs = DateTime.Now.AddMinutes(-10);
+            PlayerPrefs.SetString("Save01", AES.Encrypt(JSON.Instance.ToJSON(save), string.Empty));
+            PlayerPrefs.SetFloat("CurrentCycleTime", 1000f);
+            PlayerPrefs.SetFloat("DrawDistance", 0.5f);
+            PlayerPrefs.Save();
+
+            _game = Restart();
+
+            Assert.InRange(Player.MainHud.WorldController.GetCurrentCycleTime(), 1600f, 1610f);
+            Assert.InRange(Player.Energy, 36.5f, 37f);
+            Assert.Equal(550f, Camera.main.farClipPlane);
+        }
+
+        [Fact]
+        public void TheCloudSaveLoadsWhenTheLocalOneIsGone()
+        {
+            Player.Inventory.Slots[4] = FactoryManager.ItemHolderFactory.GetItem("Rope", 9);
+            _game.SaveLoadManager.SaveProgress(false, false, null, true);
+            PlayerPrefs.DeleteKey("Save01");
+            PlayerPrefs.Save();
+
+            _game = Restart();
+            Assert.Null(Player.Inventory.Slots[4]);
+            _game.SaveLoadManager.LoadProgress(false, true);
+            Assert.Equal(9, Player.Inventory.Slots[4].Amount);
+        }
+
+        [Fact]
+        public void TheOnlineSaveLoadsFromTheDatabase()
+        {
+            Player.Inventory.Slots[4] = FactoryManager.ItemHolderFactory.GetItem("Fiber", 11);
+            _game.SaveProgress(false, true);
+            PlayerPrefs.DeleteKey("Save01");
+            PlayerPrefs.Save();
+
+            _game = Restart();
+            _game.SaveLoadManager.LoadProgress(true);
+            Assert.Equal(11, Player.Inventory.Slots[4].Amount);
+        }
+
+        [Fact]
+        public void AnotherPlayersIslandShowsThatPlayersHouseAndKeepsTheOwnSave()
+        {
+            using (var db = new MySqlConnection(Environment.GetEnvironmentVariable("DB_CONNECTION_STRING")))
+            {
+                db.Open();
+                new MySqlCommand("delete from game_saves", db).ExecuteNonQuery();
+            }
+            BuildHouse();
+            _game.SaveProgress(false, true);
+            PlayerPrefs.DeleteKey("Save01");
+            PlayerPrefs.DeleteKey("PlayerSaveId");
+            PlayerPrefs.Save();
+
+            _game = Restart();
+            Player.Inventory.Slots[4] = FactoryManager.ItemHolderFactory.GetItem("Rope", 5);
+            _game.SaveProgress(false);
+            PlayerPrefs.SetInt("AnotherPlayerIslands", 1);
+            PlayerPrefs.Save();
+
+            _game = Restart();
+            Assert.Equal("WoodenWall_01(Clone)", House().StagesControllers[0].UWall.name);
+            Assert.Equal(5, Player.Inventory.Slots[4].Amount);
+            Assert.Equal(new Vector3(0f, 1f, 50f), Player.transform.position);
+
+            Player.Inventory.Slots[5] = FactoryManager.ItemHolderFactory.GetItem("Wood", 2);
+            _game.SaveProgress(false);
+            PlayerPrefs.SetInt("AnotherPlayerIslands", 0);
+            PlayerPrefs.Save();
+            _game = Restart();
+            Assert.Equal(2, Player.Inventory.Slots[5].Amount);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<ConstructionFoundationController>());
+            Assert.Equal(new Vector3(0f, 1f, 0f), Player.transform.position);
+        }
+    }
+}
