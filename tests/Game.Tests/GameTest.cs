@@ -43,8 +43,12 @@ namespace Game.Tests
         // A tap on the object of that name: pressed in one frame, released in the next.
         protected void Click(string name)
         {
-            var target = GameObject.Find(name);
-            Assert.True(UICamera.Press(target), name + " is not on screen");
+            Click(GameObject.Find(name));
+        }
+
+        protected void Click(GameObject target)
+        {
+            Assert.True(UICamera.Press(target), target + " is not on screen");
             EngineLoop.Step(EngineLoop.FrameTime);
             UICamera.Release(target);
             EngineLoop.Step(EngineLoop.FrameTime);
