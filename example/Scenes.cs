@@ -23,7 +23,7 @@ public static class Scenes
         {
             return;
         }
-        foreach (string root in new[] { "GameManager", "Player", "WorldController", "Terrain", "Markers", "FullScreenOption" })
+        foreach (string root in new[] { "GameManager", "Player", "WorldController", "Terrain", "Markers", "Innos", "FullScreenOption" })
         {
             Place("Scene/" + root);
         }

@@ -37,9 +37,10 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
 
-        // Host side: clears the scene, the clock, input, loaded assets and the PlayerPrefs held in memory.
+        // Host side: destroys the scene, as quitting does, and clears the clock, input, loaded assets and the PlayerPrefs held in memory.
         public static void Reset()
         {
+            foreach (GameObject go in _objects.Where(o => o.transform.parentValue == null).ToList()) DestroyNow(go);
             _objects.Clear();
             _behaviours.Clear();
             _colliders.Clear();

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using Assets.Scripts.Controllers.World;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.MultiplayerWorld;
 using Assets.Scripts.Multiplayer;
+using Soomla.Store;
 using UnityEngine;
 
 namespace Assets.Scripts.Controllers
@@ -57,6 +59,10 @@ namespace Assets.Scripts.Controllers
             DbManager = new DBManager();
             GooglePlayServicesController = new GooglePlayServicesController();
 
+            SoomlaStore.Initialize(new OceanIsHomeAssets());
+            StoreEvents.OnMarketPurchase += OnMarketPurchase;
+            StoreEvents.OnMarketPurchaseCancelled += OnMarketPurchaseCancelled;
+
             DisplayManager.Init(this);
             ConstructionManager.Init(this);
             JsonMessagesManager.Init(this);
@@ -105,6 +111,38 @@ namespace Assets.Scripts.Controllers
             {
                 SaveLoadManager.SaveProgress(onBed, saveToDatabase);
             }
+        }
+
+        /// <summary>
+        /// A bought currency pack adds the caps its name shows ("+300"); the starter pack is
+        /// recorded as bought.
+        /// </summary>
+        private void OnMarketPurchase(PurchasableVirtualItem item, string payload, Dictionary<string, string> extra)
+        {
+            int caps;
+            if (item.ItemId.StartsWith("buy_") && int.TryParse(item.Name, out caps))
+            {
+                PlayerCaps.WriteCaps(PlayerCaps.GetCaps() + caps);
+                if (OnChangeCapsAction != null)
+                {
+                    OnChangeCapsAction();
+                }
+            }
+            else if (item.ItemId == OceanIsHomeAssets.BUY_STARTER_PACK_ID)
+            {
+                PlayerPrefs.SetInt("starter_pack", 1);
+            }
+        }
+
+        private void OnMarketPurchaseCancelled(PurchasableVirtualItem item)
+        {
+            Player.MainHud.InfoLog.ShowText(Localization.Get("purchase_failed"), type: InfoLogTextColor.Red);
+        }
+
+        private void OnDestroy()
+        {
+            StoreEvents.OnMarketPurchase -= OnMarketPurchase;
+            StoreEvents.OnMarketPurchaseCancelled -= OnMarketPurchaseCancelled;
         }
 
         /// <summary>
