@@ -23,7 +23,7 @@ public static class Scenes
         {
             return;
         }
-        foreach (string root in new[] { "GameManager", "Player", "WorldController", "Terrain", "Markers", "Innos", "FullScreenOption" })
+        foreach (string root in new[] { "GameManager", "Player", "WorldController", "Terrain", "Markers", "Innos", "Scenery", "FullScreenOption" })
         {
             Place("Scene/" + root);
         }

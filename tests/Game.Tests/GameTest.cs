@@ -54,6 +54,33 @@ namespace Game.Tests
             EngineLoop.Step(EngineLoop.FrameTime);
         }
 
+        // An item put into a quick slot and chosen, as the player takes it in hand.
+        protected void TakeInHand(GameManager game, int quickSlot, string item, int amount = 1)
+        {
+            game.Player.Inventory.QuickSlots[quickSlot] = Assets.Scripts.Models.FactoryManager.ItemHolderFactory.GetItem(item, amount);
+            game.Player.QuickslotsPanel.Refresh();
+            Click("Slot" + quickSlot);
+        }
+
+        // The player turns to the given yaw and pitch (down is positive) and stands still a moment.
+        protected static void Look(GameManager game, float yaw, float pitchDown)
+        {
+            game.Player.MoveController.RotationX = yaw;
+            game.Player.MoveController.RotationY = -pitchDown;
+            EngineLoop.Run(1f);
+        }
+
+        // A wood foundation built on the ground in front of the player, then the player standing on it, facing its far wall.
+        protected void BuildFoundation(GameManager game)
+        {
+            Look(game, 0f, 20f);
+            TakeInHand(game, 3, "Wood Foundation");
+            EngineLoop.Run(0.5f);
+            Click("AttackButton");
+            game.Player.transform.position = new Vector3(2f, 3f, 6f);
+            Look(game, 0f, 0f);
+        }
+
         // A drag of the object at one path onto the object at another.
         protected void Drag(string from, string to)
         {

@@ -27,21 +27,10 @@ namespace Game.Tests
             get { return _game.Player; }
         }
 
-        // A wood foundation in front of the player, then a wall on its far side, built as a player builds them.
         private void BuildHouse()
         {
-            Player.Inventory.QuickSlots[3] = FactoryManager.ItemHolderFactory.GetItem("Wood Foundation");
-            Player.Inventory.QuickSlots[4] = FactoryManager.ItemHolderFactory.GetItem("Wood Wall");
-            Player.QuickslotsPanel.Refresh();
-            Player.MoveController.RotationY = -20;
-            EngineLoop.Run(1f);
-            Click("Slot3");
-            EngineLoop.Run(0.5f);
-            Click("AttackButton");
-            Player.transform.position = new Vector3(2f, 3f, 6f);
-            Player.MoveController.RotationY = 0;
-            EngineLoop.Run(1f);
-            Click("Slot4");
+            BuildFoundation(_game);
+            TakeInHand(_game, 4, "Wood Wall");
             Click("AttackButton");
             EngineLoop.Run(0.5f);
         }

@@ -551,7 +551,7 @@ namespace Assets.Scripts.Controllers
         /// <summary>
         /// Removal is done in a second pass because a List cannot change while it is enumerated.
         /// </summary>
-        private void RefreshMapConstructions()
+        public void RefreshMapConstructions()
         {
             var toDestroy = new List<ConstructionSquare>();
             foreach (var cSq in ConstructionSquares)

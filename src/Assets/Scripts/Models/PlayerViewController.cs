@@ -1027,6 +1027,7 @@ namespace Assets.Scripts.Models
                         // Links the square to its controller so construction mode and clearing
                         // reach it.
                         GameManager.ConstructionManager.SqToContrLink[constrSquare] = menager;
+                        menager.OnDestroyAction += GameManager.ConstructionManager.RefreshMapConstructions;
                         menager.SendCreateInMPMessage();
 
                         QuickslotsPanel.ActiveSlot.Item.ChangeAmount(-1);

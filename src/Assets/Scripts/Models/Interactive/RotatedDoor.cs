@@ -4,13 +4,16 @@ using UnityEngine;
 namespace Assets.Scripts.Models.Interactive
 {
     /// <summary>
-    /// A door that swings open and shut on Use. C4 placed on it blows it away.
+    /// A door that swings open and shut on Use; a locked one shows its combination lock instead.
+    /// C4 placed on it blows it away.
     /// </summary>
     public class RotatedDoor : MonoBehaviour, IBaseInteractive
     {
         public float OpenAngle = 90f;
         public GameObject DoorMesh;
         public GameObject C4Prefab;
+        public bool Locked;
+        public GameObject LockPanelPrefab;
 
         public bool C4Placed { get; private set; }
 
@@ -23,6 +26,12 @@ namespace Assets.Scripts.Models.Interactive
 
         public bool Use()
         {
+            if (Locked)
+            {
+                var gameManager = FindObjectOfType<GameManager>();
+                gameManager.DisplayManager.ShowView(LockPanelPrefab).Init(gameManager);
+                return true;
+            }
             _opened = !_opened;
             transform.Rotate(new Vector3(0f, _opened ? OpenAngle : -OpenAngle, 0f));
             return true;
