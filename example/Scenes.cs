@@ -5,6 +5,9 @@ public static class Scenes
 {
     public const string FirstScene = "SmallIsland";
 
+    // The islands: the boat and the portal of each lead to the other.
+    public static readonly string[] Islands = { "SmallIsland", "BigIsland" };
+
     // Loads the first scene, as the engine does at start-up.
     public static void Start(string scene = FirstScene)
     {
@@ -23,10 +26,13 @@ public static class Scenes
         {
             return;
         }
-        foreach (string root in new[] { "GameManager", "Player", "WorldController", "Terrain", "Markers", "Innos", "Scenery", "FullScreenOption" })
+        foreach (string root in new[] { "GameManager", "Player", "WorldController", "Terrain", "Markers", "Innos", "Scenery", "Island", "FullScreenOption" })
         {
             Place("Scene/" + root);
         }
+        string otherIsland = scene == Islands[0] ? Islands[1] : Islands[0];
+        GameObject.Find("Boat").GetComponent<BoatInteractive>().IslandName = otherIsland;
+        GameObject.Find("Portal").GetComponent<PortalInteractive>().IslandName = otherIsland;
     }
 
     private static GameObject Place(string path)

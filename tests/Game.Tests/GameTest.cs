@@ -65,7 +65,7 @@ namespace Game.Tests
         // The player turns to the given yaw and pitch (down is positive) and stands still a moment.
         protected static void Look(GameManager game, float yaw, float pitchDown)
         {
-            game.Player.MoveController.RotationX = yaw;
+            game.Player.MoveController.RotationX = yaw - game.Player.MoveController.OriginalRotation;
             game.Player.MoveController.RotationY = -pitchDown;
             EngineLoop.Run(1f);
         }

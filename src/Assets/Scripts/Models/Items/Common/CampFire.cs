@@ -17,6 +17,8 @@ namespace Assets.Scripts.Models.Items.Common
             Description = "item-camp_fire_descr";
             IconSprite = "Item_Camp_Fire";
             CraftTime = 30;
+            GroundPlacementPrefab = "Prefabs/Items/PlacedItems/CampFire/CampFire";
+            GroundPlacementTemplatePrefab = "Prefabs/Items/PlacedItems/CampFire/CampFireTemplate";
             Recipe = new Dictionary<ItemBase, int>();
             Recipe[new StoneResource()] = 5;
             Recipe[new WoodResource()] = 5;

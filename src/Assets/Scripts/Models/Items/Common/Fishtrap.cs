@@ -17,6 +17,8 @@ namespace Assets.Scripts.Models.Items.Common
             Description = "item-fishtrap_descr";
             IconSprite = "Item_Fishtrap";
             CraftTime = 30;
+            GroundPlacementPrefab = "Prefabs/Items/PlacedItems/FishTrap/FishTrap";
+            GroundPlacementTemplatePrefab = "Prefabs/Items/PlacedItems/FishTrap/FishTrapTemplate";
             Recipe = new Dictionary<ItemBase, int>();
             Recipe[new WoodResource()] = 5;
             Recipe[new Rope()] = 3;

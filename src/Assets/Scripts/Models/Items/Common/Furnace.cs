@@ -17,6 +17,8 @@ namespace Assets.Scripts.Models.Items.Common
             Description = "item-furnace_descr";
             IconSprite = "Item_Furnace";
             CraftTime = 60;
+            GroundPlacementPrefab = "Prefabs/Items/PlacedItems/Furnace/Furnace";
+            GroundPlacementTemplatePrefab = "Prefabs/Items/PlacedItems/Furnace/FurnaceTemplate";
             Recipe = new Dictionary<ItemBase, int>();
             Recipe[new StoneResource()] = 20;
             Recipe[new ClayResource()] = 5;

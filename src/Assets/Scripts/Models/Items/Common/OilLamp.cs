@@ -17,6 +17,8 @@ namespace Assets.Scripts.Models.Items.Common
             Description = "item-oil_lamp_descr";
             IconSprite = "Item_Oil_Lamp";
             CraftTime = 30;
+            GroundPlacementPrefab = "Prefabs/Items/PlacedItems/OilLamp/OilLamp";
+            GroundPlacementTemplatePrefab = "Prefabs/Items/PlacedItems/OilLamp/OilLampTemplate";
             Recipe = new Dictionary<ItemBase, int>();
             Recipe[new MetalFragment()] = 3;
             Recipe[new GlassFragment()] = 2;

@@ -17,6 +17,8 @@ namespace Assets.Scripts.Models.Items.Interior
             Description = "item-bed_descr";
             IconSprite = "Item_Bed";
             CraftTime = 60;
+            GroundPlacementPrefab = "Prefabs/Items/PlacedItems/Bed/Bed";
+            GroundPlacementTemplatePrefab = "Prefabs/Items/PlacedItems/Bed/BedTemplate";
             ShopPrice = 200;
             Recipe = new Dictionary<ItemBase, int>();
             Recipe[new WoodPlankItem()] = 10;
