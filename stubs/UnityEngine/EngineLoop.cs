@@ -53,6 +53,7 @@ namespace UnityEngine
             Time.deltaTime = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
+            FrameTime = 1f / 30f;
             Input.Reset();
             Screen.Reset();
             PlayerPrefs.Reload();
