@@ -228,12 +228,12 @@ namespace Game.Tests
         [Fact]
         public void ARaftFloatsOnTheWaterAndShowsItsPanel()
         {
-            var raft = Place("Prefabs/Items/PlacedItems/Raft/Raft", new Vector3(0f, 3f, -100f));
+            var raft = Place("Prefabs/Items/PlacedItems/Raft/Raft", new Vector3(0f, 5f, -82f));
             EngineLoop.Run(1f);
-            Assert.Equal(0.9f, raft.transform.position.y, 3);
+            Assert.Equal(2.9f, raft.transform.position.y, 3);
 
-            Player.transform.position = new Vector3(0f, 1f, -103f);
-            Look(_game, 0f, 20f);
+            Player.transform.position = new Vector3(0f, 1f, -77f);
+            Look(_game, 180f, -20f);
             Click("UseButton");
             Assert.NotNull(GameObject.Find("RaftPanel(Clone)/Root"));
         }
@@ -261,7 +261,7 @@ namespace Game.Tests
         [Fact]
         public void AFishTrapOnWaterCatchesAFishNowAndThenUpToTen()
         {
-            var trap = Place("Prefabs/Items/PlacedItems/FishTrap/FishTrap", new Vector3(0f, 0.8f, -100f)).GetComponent<InventoryFishTrap>();
+            var trap = Place("Prefabs/Items/PlacedItems/FishTrap/FishTrap", new Vector3(0f, 2.8f, -100f)).GetComponent<InventoryFishTrap>();
             EngineLoop.Run(201f);
             Assert.InRange(trap.GetInventory().GetAmountResource(typeof(Fish)), 1, 2);
 
