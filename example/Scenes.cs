@@ -26,7 +26,7 @@ public static class Scenes
         {
             return;
         }
-        foreach (string root in new[] { "GameManager", "Player", "WorldController", "Terrain", "Markers", "Innos", "Scenery", "Island", "ResourceZones", "FullScreenOption" })
+        foreach (string root in new[] { "GameManager", "Player", "WorldController", "Terrain", "Markers", "Innos", "Scenery", "Island", "ResourceZones", "Habitats", "Enemies", "FullScreenOption" })
         {
             Place("Scene/" + root);
         }
