@@ -51,7 +51,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnAnimalNearThePlayerTakesFrightAndCalmsDownWhenLeftAlone()
+        public void AnAnimalNearThePlayerTakesFrightCalmsDownWhenLeftAloneAndWandersOn()
         {
             var deer = Spawn<Animal>("Deer", new Vector3(0f, 0f, 5f));
             EngineLoop.Run(1.5f);
@@ -60,6 +60,8 @@ namespace Game.Tests
             Player.transform.position = new Vector3(200f, 1f, 200f);
             EngineLoop.Run(3f);
             Assert.Equal("Idle", deer.GetComponent<Animator>().lastTrigger);
+            var triggers = Enumerable.Range(0, 100).Select(i => { EngineLoop.Run(0.1f); return deer.GetComponent<Animator>().lastTrigger; });
+            Assert.Contains("Walk", triggers.ToList());
         }
 
         [Fact]
@@ -121,6 +123,32 @@ namespace Game.Tests
             Assert.True(Player.Health < 100f);
             Assert.Equal(0f, (100f - Player.Health) % 8.5f, 2);
             Assert.Contains(_game.GetComponent<AudioSource>().played, c => c.name == "wolf_attack");
+        }
+
+        [Fact]
+        public void AZombieLeavesAPlayerIndoorsAloneAndBitesOutside()
+        {
+            BuildFoundation(_game);
+            Input.PressKey(KeyCode.Space);
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Input.ReleaseKey(KeyCode.Space);
+            EngineLoop.Run(1f);
+            Player.transform.position = new Vector3(2f, 3f, 7.5f);
+            Input.PressKey(KeyCode.S); // a few steps on the floor
+            EngineLoop.Run(0.7f);
+            Input.ReleaseKey(KeyCode.S);
+            Spawn<Zombie>("Zombie", new Vector3(2f, 0f, 11f));
+            EngineLoop.Run(4f);
+            Assert.True(Player.InHouse);
+            Assert.Equal(100f, Player.Health);
+
+            Player.transform.position = new Vector3(-2f, 1f, 6f);
+            Input.PressKey(KeyCode.S); // and a few on the ground beside it
+            EngineLoop.Run(0.7f);
+            Input.ReleaseKey(KeyCode.S);
+            EngineLoop.Run(6f);
+            Assert.False(Player.InHouse);
+            Assert.True(Player.Health < 100f);
         }
 
         [Fact]

@@ -116,7 +116,10 @@ namespace Game.Tests
             Assert.Null(Player.Inventory.Slots[4]);
             Assert.Same(pig.ItemModel, pigsty.Inventory.Slots[0]);
             Assert.InRange(pig.transform.position.x, -2.5f, 2.5f);
+            var placedAt = pig.transform.position;
             EngineLoop.Run(10f);
+            Assert.NotEqual(placedAt, pig.transform.position);
+            Assert.InRange(pig.transform.position.x, -2.5f, 2.5f);
             Assert.True(pig.ItemModel.Item.CurrentDurability < pig.ItemModel.Item.Durability);
 
             Click("FarmPanel(Clone)/Root/PlaceButton");
