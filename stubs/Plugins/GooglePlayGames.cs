@@ -41,9 +41,10 @@ namespace GooglePlayGames
             listener.OnRoomConnected(true);
         }
 
+        // Outside a room a message goes nowhere.
         public void SendMessageToAll(bool reliable, byte[] data)
         {
-            Sent.Add(data);
+            if (_listener != null) Sent.Add(data);
         }
 
         // Host side: a message from the partner arrives.

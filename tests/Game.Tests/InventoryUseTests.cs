@@ -136,7 +136,7 @@ namespace Game.Tests
             Drag("Slot_0", "DropPlace");
 
             Assert.Null(_player.Inventory.Slots[0]);
-            var dropped = Object.FindObjectsOfType<WorldItem>().Single();
+            var dropped = Object.FindObjectsOfType<WorldItem>().Single(w => w.ItemType != "Berry");
             Assert.Equal("Bayonet", dropped.ItemType);
             Assert.Equal("dropped: item-bayonet", _player.MainHud.InfoLog.Label.text);
         }

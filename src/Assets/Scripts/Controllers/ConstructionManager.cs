@@ -451,7 +451,7 @@ namespace Assets.Scripts.Controllers
                 AddAdditionalItem(cPM, item.AdditionalItemPrefab);
                 // The stage controller gets the instance with the slot's box collider before the
                 // transform is finally set to the slot.
-                stageController.SetConstructionPart(instance, bCollider);
+                stageController.SetConstructionPart(instance, bCollider, true);
                 instance.transform.position = placerObj.transform.position;
                 instance.transform.localRotation = placerObj.transform.localRotation;
             }

@@ -341,6 +341,7 @@ namespace Assets.Scripts.Models
             {
                 return;
             }
+            DoMultiplayerUpdate();
             if (IsDead)
             {
                 return;
@@ -1872,7 +1873,7 @@ namespace Assets.Scripts.Models
         private void DoMultiplayerUpdate()
         {
             // Setup runs once, on the first update after the session starts.
-            if (LocalMultiplayerController.LocalMpGameWasStarted && !MultiplayerReady)
+            if (LocalMultiplayerController.LocalMpGameWasStarted && !MultiplayerReady && _opponentScripts == null)
             {
                 SetupMultiplayerGame();
             }

@@ -1,5 +1,6 @@
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models;
+using Assets.Scripts.Models.MultiplayerWorld;
 using UnityEngine;
 
 /// <summary>
@@ -25,9 +26,11 @@ public class WorldItem : MonoBehaviour
 
     private void Start()
     {
+        // One placed in the scene joins the shared world pool here, as a resource node does.
         if (_gameManager == null)
         {
             Init(GameObject.FindWithTag("GameManager").GetComponent<GameManager>());
+            WorldObjectsPool.AddWorldItem(this);
         }
     }
 

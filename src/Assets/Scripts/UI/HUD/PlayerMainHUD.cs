@@ -36,6 +36,7 @@ namespace Assets.Scripts.UI.HUD
         public GameObject StatsButton;
         public GameObject CraftButton;
         public GameObject HelpButton;
+        public GameObject MultiplayerButton;
 
         public GameObject ConstructionHelpButtons;
         public GameObject ConstructionUpButton;
@@ -64,6 +65,7 @@ namespace Assets.Scripts.UI.HUD
             UIEventListener.Get(StatsButton).onClick += player.StatsButtonClicked;
             UIEventListener.Get(CraftButton).onClick += OnCraftButtonClick;
             UIEventListener.Get(HelpButton).onClick += go => gameManager.DisplayManager.ShowView("Prefabs/UI/HelperScreen").Init(gameManager);
+            UIEventListener.Get(MultiplayerButton).onClick += go => gameManager.DisplayManager.ShowView("Prefabs/UI/IngameMultiplayerPanel").Init(gameManager);
             UIEventListener.Get(ConstructionUpButton).onClick += go => _player.ConstructionHeightMod += 1f;
             UIEventListener.Get(ConstructionDownButton).onClick += go => _player.ConstructionHeightMod -= 1f;
             UIEventListener.Get(RotateLeftButton).onClick += go => RotatePlacement(-45f);
