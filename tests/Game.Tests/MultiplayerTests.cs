@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.CraftResources;
 using Assets.Scripts.Models;
 using Assets.Scripts.Models.MapConstructions;
 using Assets.Scripts.Multiplayer;
@@ -151,8 +152,30 @@ namespace Game.Tests
             _game.WorldObjectsCreator.CreateWorldItem(FactoryManager.ItemHolderFactory.GetItem("Wood", 2), new Vector3(5f, 1f, 5f), Vector3.zero);
             var wood = Object.FindObjectsOfType<WorldItem>().Single(w => w.ItemType == "Wood");
             Assert.Equal(51, wood.GlobalId);
+            Assert.Equal(2, SentTypes().Count(t => t == "JM_CreateWorldItem"));
             FromPartner(new JM_RemoveWorldItem { ItemIds = new List<int> { 51 } });
             Assert.DoesNotContain(Object.FindObjectsOfType<WorldItem>(), w => w.ItemType == "Wood");
+        }
+
+        [Fact]
+        public void ASpentResourceNodeGoesOnBothSides()
+        {
+            Join(true);
+            var nodes = Object.FindObjectsOfType<CraftResourceSpawner>();
+            var tree = nodes.Single(n => n.transform.position == new Vector3(30f, 0f, 20f));
+            var rock = nodes.Single(n => n.transform.position == new Vector3(50f, 0f, 20f));
+            tree.Amount = 1;
+            _game.Player.transform.position = new Vector3(30f, 1f, 17f);
+            Look(_game, 0f, 0f);
+            TakeInHand(_game, 0, "Metal Hatchet");
+            Click("AttackButton");
+            EngineLoop.Run(0.7f);
+
+            var removed = SentWorldMessages().Single(m => (string)m["MessageType"] == "JM_RemoveResourceSpawner");
+            Assert.Equal(new List<object> { (long)tree.GlobalId }, removed["ItemIds"]);
+            FromPartner(new JM_RemoveResourceSpawner { ItemIds = new List<int> { rock.GlobalId } });
+            EngineLoop.Run(1f);
+            Assert.True(rock == null);
         }
 
         [Fact]
@@ -198,7 +221,7 @@ namespace Game.Tests
         [Fact]
         public void EachWorldMessageComesBackFromItsJsonAsItWasBuilt()
         {
-            var node = Object.FindObjectsOfType<Assets.Scripts.Controllers.CraftResources.CraftResourceSpawner>().First();
+            var node = Object.FindObjectsOfType<CraftResourceSpawner>().First();
             _game.WorldObjectsCreator.CreateWorldItem(FactoryManager.ItemHolderFactory.GetItem("Wood", 2), new Vector3(5f, 1f, 5f), Vector3.zero);
             var item = Object.FindObjectsOfType<WorldItem>().Single(w => w.ItemType == "Wood");
             var square = new ConstructionSquare();
@@ -211,8 +234,8 @@ namespace Game.Tests
             {
                 { "JM_CreateWorldItem", new List<WorldItem> { item } },
                 { "JM_RemoveWorldItem", new List<WorldItem> { item } },
-                { "JM_CreateResourceSpawner", new List<Assets.Scripts.Controllers.CraftResources.CraftResourceSpawner> { node } },
-                { "JM_RemoveResourceSpawner", new List<Assets.Scripts.Controllers.CraftResources.CraftResourceSpawner> { node } },
+                { "JM_CreateResourceSpawner", new List<CraftResourceSpawner> { node } },
+                { "JM_RemoveResourceSpawner", new List<CraftResourceSpawner> { node } },
                 { "JM_CreateConstructions", new List<ConstructionSquare> { square } },
                 { "JM_DestroyConstructions", new List<ConstructionSquare> { square } },
                 { "JM_CreateFoundation", square },
