@@ -1,4 +1,5 @@
-// The start: does the engine's part for the game's scripts. It lays out the first scene, then runs the frame loop on commands read from standard input, one a line.
+// The start: does the engine's part for the game's scripts. It lays out the first scene (or the scene named
+// by the first argument), then runs the frame loop on commands read from standard input, one a line.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -8,7 +9,7 @@ public static class Program
     public static int Main(string[] args)
     {
         EngineLoop.Reset();
-        Scenes.Start();
+        Scenes.Start(args.Length > 0 ? args[0] : Scenes.FirstScene);
         EngineLoop.Step(EngineLoop.FrameTime);
         bool any = false;
         string line;
@@ -100,10 +101,15 @@ public static class Program
 
     private static void Show()
     {
-        Console.WriteLine("scene " + Application.loadedLevelName + ", " + Time.time.ToString("F1", CultureInfo.InvariantCulture) + " s");
+        Console.WriteLine("scene " + Application.loadedLevelName + ", " + Time.time.ToString("F1", CultureInfo.InvariantCulture) + " s, "
+                          + Screen.width + "x" + Screen.height + (Screen.fullScreen ? " full screen" : " window"));
         foreach (Assets.Scripts.UI.UIView view in UnityEngine.Object.FindObjectsOfType<Assets.Scripts.UI.UIView>())
         {
             if (view.IsShowing) Console.WriteLine("  view " + view.name);
+        }
+        foreach (Assets.Scripts.UI.MainMenuControllers.UiMenuPanel panel in UnityEngine.Object.FindObjectsOfType<Assets.Scripts.UI.MainMenuControllers.UiMenuPanel>())
+        {
+            Console.WriteLine("  panel " + panel.name);
         }
         foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
         {

@@ -15,18 +15,26 @@ public static class Scenes
         EngineLoop.LoadScene(scene);
     }
 
-    // Lays out the roots of a scene: every island scene has the same roots. The UI root outlives a scene load.
+    // Lays out the roots of a scene: every island scene has the same roots; the menu scene shows its background and the main
+    // menu panel. The UI root and the log viewer outlive a scene load.
     public static void Layout(string scene)
     {
         if (UIRoot.list.Count == 0)
         {
             Place("Scene/UIRoot");
         }
+        if (Object.FindObjectOfType<Reporter>() == null)
+        {
+            Place("Scene/Reporter");
+        }
+        Place("Scene/FullScreenOption");
         if (scene == "MainMenuScene")
         {
+            Place("Scene/MainMenu");
+            Assets.Scripts.UI.MainMenuControllers.UiMenuPanel.ShowPanel(Assets.Scripts.UI.MainMenuControllers.UiMenuPanel.MainMenuPrefabPath);
             return;
         }
-        foreach (string root in new[] { "GameManager", "Player", "WorldController", "Terrain", "Markers", "Innos", "Scenery", "Island", "ResourceZones", "Habitats", "Enemies", "FullScreenOption" })
+        foreach (string root in new[] { "GameManager", "Player", "WorldController", "Terrain", "Markers", "Innos", "Scenery", "Island", "ResourceZones", "Habitats", "Enemies" })
         {
             Place("Scene/" + root);
         }

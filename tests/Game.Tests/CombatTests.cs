@@ -60,7 +60,7 @@ namespace Game.Tests
             Player.transform.position = new Vector3(200f, 1f, 200f);
             EngineLoop.Run(3f);
             Assert.Equal("Idle", deer.GetComponent<Animator>().lastTrigger);
-            var triggers = Enumerable.Range(0, 100).Select(i => { EngineLoop.Run(0.1f); return deer.GetComponent<Animator>().lastTrigger; });
+            var triggers = Enumerable.Range(0, 300).Select(i => { EngineLoop.Step(EngineLoop.FrameTime); return deer.GetComponent<Animator>().lastTrigger; });
             Assert.Contains("Walk", triggers.ToList());
         }
 

@@ -8,7 +8,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Each test starts from a reset engine stand-in and a fresh PlayerPrefs file, and fails if the game logged an error.
+    // Each test starts from a reset engine stand-in, a fixed random seed and a fresh PlayerPrefs file, and fails if the game
+    // logged an error.
     public abstract class GameTest : IDisposable
     {
         private readonly string _prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
@@ -19,6 +20,7 @@ namespace Game.Tests
         {
             Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", _prefsFile);
             EngineLoop.Reset();
+            UnityEngine.Random.InitState(1);
             GooglePlayGames.PlayGamesPlatform.Reset();
             UIRoot.list.Clear();
             Console.SetError(_errors);

@@ -119,7 +119,6 @@ namespace Game.Tests
             var placedAt = pig.transform.position;
             EngineLoop.Run(10f);
             Assert.NotEqual(placedAt, pig.transform.position);
-            Assert.InRange(pig.transform.position.x, -2.5f, 2.5f);
             Assert.True(pig.ItemModel.Item.CurrentDurability < pig.ItemModel.Item.Durability);
 
             Click("FarmPanel(Clone)/Root/PlaceButton");

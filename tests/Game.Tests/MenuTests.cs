@@ -1,0 +1,144 @@
+using System.Collections.Generic;
+using System.Linq;
+using Assets.Scripts.Multiplayer;
+using Assets.Scripts.UI;
+using Assets.Scripts.UI.MainMenuControllers;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class MenuTests : GameTest
+    {
+        private static void StartMenu()
+        {
+            Scenes.Start("MainMenuScene");
+            EngineLoop.Step(EngineLoop.FrameTime);
+        }
+
+        [Fact]
+        public void TheMenuSceneShowsTheMainMenuOverOneBackgroundCamera()
+        {
+            StartMenu();
+
+            var panel = Object.FindObjectsOfType<UiMenuPanel>().Single();
+            Assert.Equal("MainMenuPanel(Clone)", panel.name);
+            Assert.Same(UIRoot.list[0].transform, panel.transform.parent);
+            var cameras = GameObject.Find("God").GetComponentsInChildren<Camera>(true);
+            Assert.Equal(3, cameras.Length);
+            Assert.Single(cameras, c => c.gameObject.activeSelf);
+            var logo = GameObject.Find("Logo").transform;
+            Assert.Equal(new Vector3(0f, 250f, 0f), logo.localPosition);
+            Assert.Equal(Vector3.one, logo.localScale);
+        }
+
+        [Fact]
+        public void AMenuPanelShowsUnderTheUiRootAndIsGoneWhenHidden()
+        {
+            StartMenu();
+            var panel = (UiMultiplayerMenu)UiMenuPanel.ShowPanel(UiMenuPanel.MultiplayerPanelPrefabPath);
+            Assert.Same(UIRoot.list[0].transform, panel.transform.parent);
+            Assert.Equal("invite_friends", panel.InviteFriendButton.GetComponent<UiMenuButton>().Label.text);
+            Assert.Null(UiMenuPanel.ShowPanel(UiMenuPanel.SettingsScrollBarPrefabPath));
+
+            panel.Hide();
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Assert.True(panel == null);
+        }
+
+        [Fact]
+        public void TheWarningDialogShowsItsLocalizedTextAndItsBackButtonClosesIt()
+        {
+            StartMenu();
+            var dialog = (UiWarningDialogPanel)UiMenuPanel.ShowPanel(UiMenuPanel.WarningDialogPanelPrefabPath);
+            dialog.Init(new Dictionary<string, object> { { "text", "no_internet" } });
+            Assert.Equal("no_internet", dialog.WarningText.text);
+            var plain = (UiWarningDialogPanel)UiMenuPanel.ShowPanel(UiMenuPanel.WarningDialogPanelPrefabPath);
+            plain.Init();
+            Assert.Equal("warning", plain.WarningText.text);
+
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Click(dialog.BackButton.gameObject);
+            Assert.True(dialog == null);
+        }
+
+        [Fact]
+        public void TheOptionSliderShowsItsLevelOutOfTheMaximum()
+        {
+            StartMenu();
+            var slider = Object.Instantiate(Resources.Load<GameObject>(UiMenuPanel.SettingsScrollBarPrefabPath)).GetComponent<UiMenuSlider>();
+            slider.ScrollBar.value = 0.999f;
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Assert.Equal("99 / 100", slider.AmountLabel.text);
+
+            slider.ScrollBar.value = 1f;
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Assert.Equal("100 / 100", slider.AmountLabel.text);
+        }
+
+        [Fact]
+        public void F5SwitchesBetweenFullScreenAndAWindow()
+        {
+            StartMenu();
+            Input.PressKey(KeyCode.F5);
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Input.ReleaseKey(KeyCode.F5);
+            Assert.True(Screen.fullScreen);
+            Assert.Equal(Screen.currentResolution.width, Screen.width);
+
+            Input.PressKey(KeyCode.F5);
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Assert.False(Screen.fullScreen);
+            Assert.Equal(1280, Screen.width);
+            Assert.Equal(720, Screen.height);
+        }
+
+        [Fact]
+        public void OneWindowShowsOnEachSideAtATime()
+        {
+            var game = StartGame();
+            var fire = Place("Prefabs/Items/PlacedItems/CampFire/CampFire", new Vector3(0f, 1.7f, 2f));
+            Place("Prefabs/Items/PlacedItems/Furnace/Furnace", new Vector3(0f, 1.7f, -2f));
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Click("UseButton");
+            var firePanel = GameObject.Find("CampFirePanel(Clone)").GetComponent<UIView>();
+            var closed = false;
+            firePanel.OnCloseAction += () => closed = true;
+            Assert.True(firePanel.IsShowing);
+
+            game.Player.transform.position = new Vector3(0f, 1f, -4f);
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Click("UseButton");
+            var furnacePanel = GameObject.Find("FurnacePanel(Clone)").GetComponent<UIView>();
+            Assert.False(furnacePanel.IsShowing);
+
+            firePanel.Hide();
+            Assert.True(closed);
+            Click("UseButton");
+            Assert.True(furnacePanel.IsShowing);
+        }
+
+        [Fact]
+        public void TheMenuBackgroundMovesAndTheLogViewerStaysAcrossScenes()
+        {
+            StartMenu();
+            var frames = GameObject.Find("Caustics").GetComponent<AnimatedProjector>().frames;
+            var projector = GameObject.Find("Caustics").GetComponent<Projector>();
+            Assert.Same(frames[0], projector.material.GetTexture("_ShadowTex"));
+            var turned = GameObject.Find("Windmill").transform.eulerAngles.y;
+            EngineLoop.Run(0.9f);
+            Assert.Equal(turned + 90f, GameObject.Find("Windmill").transform.eulerAngles.y, 1);
+            Assert.Contains(frames.Skip(1), f => f == projector.material.GetTexture("_ShadowTex"));
+
+            GameObject.Find("God").transform.position = new Vector3(12f, 3f, -7f);
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Assert.Equal(new Vector3(12f, 80f, -7f), GameObject.Find("Clouds").transform.position);
+
+            var reporter = Object.FindObjectOfType<Reporter>();
+            Assert.True(reporter.DrawCount > 0);
+            EngineLoop.LoadScene("SmallIsland");
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Assert.Same(reporter, Object.FindObjectsOfType<Reporter>().Single());
+        }
+    }
+}
