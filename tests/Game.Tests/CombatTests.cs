@@ -129,23 +129,17 @@ namespace Game.Tests
         public void AZombieLeavesAPlayerIndoorsAloneAndBitesOutside()
         {
             BuildFoundation(_game);
-            Input.PressKey(KeyCode.Space);
-            EngineLoop.Step(EngineLoop.FrameTime);
-            Input.ReleaseKey(KeyCode.Space);
+            Key(KeyCode.Space);
             EngineLoop.Run(1f);
             Player.transform.position = new Vector3(2f, 3f, 7.5f);
-            Input.PressKey(KeyCode.S); // a few steps on the floor
-            EngineLoop.Run(0.7f);
-            Input.ReleaseKey(KeyCode.S);
+            Hold(KeyCode.S, 0.7f); // a few steps on the floor
             Spawn<Zombie>("Zombie", new Vector3(2f, 0f, 11f));
             EngineLoop.Run(4f);
             Assert.True(Player.InHouse);
             Assert.Equal(100f, Player.Health);
 
             Player.transform.position = new Vector3(-2f, 1f, 6f);
-            Input.PressKey(KeyCode.S); // and a few on the ground beside it
-            EngineLoop.Run(0.7f);
-            Input.ReleaseKey(KeyCode.S);
+            Hold(KeyCode.S, 0.7f); // and a few on the ground beside it
             EngineLoop.Run(6f);
             Assert.False(Player.InHouse);
             Assert.True(Player.Health < 100f);
@@ -223,13 +217,9 @@ namespace Game.Tests
         {
             Player.transform.position = new Vector3(0f, 1f, -27f);
             Look(_game, 180f, 0f);
-            Input.PressKey(KeyCode.Space);
-            EngineLoop.Step(EngineLoop.FrameTime);
-            Input.ReleaseKey(KeyCode.Space);
+            Key(KeyCode.Space);
             EngineLoop.Run(2f);
-            Input.PressKey(KeyCode.W);
-            EngineLoop.Run(1.5f);
-            Input.ReleaseKey(KeyCode.W);
+            Hold(KeyCode.W, 1.5f);
             EngineLoop.Run(1.5f);
 
             Assert.Equal(40f, Player.Health, 1);

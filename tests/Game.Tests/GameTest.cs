@@ -83,6 +83,22 @@ namespace Game.Tests
             Look(game, 0f, 0f);
         }
 
+        // A key pressed for one frame, as the example's "key" command does.
+        protected static void Key(KeyCode key)
+        {
+            Input.PressKey(key);
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Input.ReleaseKey(key);
+        }
+
+        // A key held down while time passes, as the example's "hold" command does.
+        protected static void Hold(KeyCode key, float seconds)
+        {
+            Input.PressKey(key);
+            EngineLoop.Run(seconds);
+            Input.ReleaseKey(key);
+        }
+
         // A drag of the object at one path onto the object at another.
         protected void Drag(string from, string to)
         {

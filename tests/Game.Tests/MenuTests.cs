@@ -80,14 +80,11 @@ namespace Game.Tests
         public void F5SwitchesBetweenFullScreenAndAWindow()
         {
             StartMenu();
-            Input.PressKey(KeyCode.F5);
-            EngineLoop.Step(EngineLoop.FrameTime);
-            Input.ReleaseKey(KeyCode.F5);
+            Key(KeyCode.F5);
             Assert.True(Screen.fullScreen);
             Assert.Equal(Screen.currentResolution.width, Screen.width);
 
-            Input.PressKey(KeyCode.F5);
-            EngineLoop.Step(EngineLoop.FrameTime);
+            Key(KeyCode.F5);
             Assert.False(Screen.fullScreen);
             Assert.Equal(1280, Screen.width);
             Assert.Equal(720, Screen.height);

@@ -31,11 +31,8 @@ namespace Game.Tests
         [Fact]
         public void SpaceSwitchesToKeyboardModeAndWMovesForward()
         {
-            Input.PressKey(KeyCode.Space);
-            EngineLoop.Step(EngineLoop.FrameTime);
-            Input.ReleaseKey(KeyCode.Space);
-            Input.PressKey(KeyCode.W);
-            EngineLoop.Run(2f);
+            Key(KeyCode.Space);
+            Hold(KeyCode.W, 2f);
 
             Assert.True(_player.MoveController.KeyControls);
             Assert.InRange(_player.transform.position.z, 7.5f, 8.5f);
@@ -67,12 +64,9 @@ namespace Game.Tests
         [Fact]
         public void WalkingCountsStepsAndPlaysFootsteps()
         {
-            Input.PressKey(KeyCode.Space);
-            EngineLoop.Step(EngineLoop.FrameTime);
-            Input.ReleaseKey(KeyCode.Space);
+            Key(KeyCode.Space);
             EngineLoop.Run(2f);
-            Input.PressKey(KeyCode.W);
-            EngineLoop.Run(2f);
+            Hold(KeyCode.W, 2f);
 
             Assert.InRange(PlayerPrefs.GetInt("AmountMadeSteps"), 3, 5);
             Assert.Contains(_game.GetComponent<AudioSource>().played, c => c.name.StartsWith("dirt_footsteps"));

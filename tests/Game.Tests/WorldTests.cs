@@ -177,12 +177,9 @@ namespace Game.Tests
         {
             Player.transform.position = new Vector3(0f, 1f, -78f);
             Look(_game, 180f, 0f);
-            Input.PressKey(KeyCode.Space);
-            EngineLoop.Step(EngineLoop.FrameTime);
-            Input.ReleaseKey(KeyCode.Space);
+            Key(KeyCode.Space);
             EngineLoop.Run(2f);
-            Input.PressKey(KeyCode.W);
-            EngineLoop.Run(3f);
+            Hold(KeyCode.W, 3f);
 
             Assert.True(Player.MoveController.InWaterMode);
             Assert.True(Player.IsUnderWater);
