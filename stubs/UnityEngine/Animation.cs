@@ -1,56 +1,28 @@
-// Stand-in for the engine's Animator, Animation and ParticleSystem: they record the parameters, triggers and states that were set or played; no event is raised.
+// Stand-in for the engine's Animator, Animation and ParticleSystem: they record the last trigger set and the clip played; no event is raised.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        [NonSerialized] public readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         [NonSerialized] public string lastTrigger;
-        [NonSerialized] public string lastState;
 
         public void SetTrigger(string name)
         {
-            parameters[name] = true;
             lastTrigger = name;
         }
 
         public void ResetTrigger(string name)
         {
-            parameters[name] = false;
-        }
-
-        public void SetBool(string name, bool value)
-        {
-            parameters[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            return parameters.TryGetValue(name, out object v) && (bool)v;
         }
 
         public void SetFloat(string name, float value)
         {
-            parameters[name] = value;
-        }
-
-        public void SetInteger(string name, int value)
-        {
-            parameters[name] = value;
-        }
-
-        public void Play(string stateName)
-        {
-            lastState = stateName;
         }
 
         public void Rebind()
         {
-            parameters.Clear();
             lastTrigger = null;
-            lastState = null;
         }
     }
 
@@ -75,11 +47,6 @@ namespace UnityEngine
             lastPlayed = animation;
             _playing = true;
             return true;
-        }
-
-        public bool IsPlaying(string name)
-        {
-            return _playing && lastPlayed == name;
         }
 
         public void Stop()

@@ -32,7 +32,6 @@ namespace UnityEngine
         private static readonly HashSet<KeyCode> _held = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> _down = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> _up = new HashSet<KeyCode>();
-        private static readonly Dictionary<string, float> _axes = new Dictionary<string, float>();
         private static Touch[] _touches = new Touch[0];
 
         public static Vector3 mousePosition { get; set; }
@@ -43,21 +42,8 @@ namespace UnityEngine
             set { _touches = value ?? new Touch[0]; }
         }
 
-        public static int touchCount
-        {
-            get { return _touches.Length; }
-        }
-
         public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
         public static bool GetKey(KeyCode key) { return _held.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return _up.Contains(key); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-
-        public static float GetAxis(string axisName)
-        {
-            return _axes.TryGetValue(axisName, out float v) ? v : 0f;
-        }
 
         // Host side: a key goes down now, is seen by GetKeyDown in the next frame, and stays held until released.
         public static void PressKey(KeyCode key)
@@ -68,11 +54,6 @@ namespace UnityEngine
         public static void ReleaseKey(KeyCode key)
         {
             if (_held.Remove(key)) _up.Add(key);
-        }
-
-        public static void SetAxis(string axisName, float value)
-        {
-            _axes[axisName] = value;
         }
 
         internal static void EndFrame()
@@ -86,7 +67,6 @@ namespace UnityEngine
             _held.Clear();
             _down.Clear();
             _up.Clear();
-            _axes.Clear();
             _touches = new Touch[0];
             mousePosition = Vector3.zero;
         }

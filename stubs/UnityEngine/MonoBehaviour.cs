@@ -54,10 +54,5 @@ namespace UnityEngine
         {
             return EngineLoop.IsInvoking(this, methodName);
         }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 }

@@ -96,12 +96,6 @@ namespace UnityEngine
             EngineLoop.ScheduleDestroy(obj, Time.time + t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (obj == null) return;
-            EngineLoop.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;

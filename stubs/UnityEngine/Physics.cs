@@ -103,11 +103,6 @@ namespace UnityEngine
             set { _enabled = value; }
         }
 
-        public Rigidbody attachedRigidbody
-        {
-            get { return GetComponentInParent<Rigidbody>(); }
-        }
-
         public virtual Bounds bounds
         {
             get { return new Bounds(transform.position, Vector3.Scale(transform.lossyScale, Vector3.one)); }
@@ -222,8 +217,6 @@ namespace UnityEngine
     public enum CollisionFlags
     {
         None = 0,
-        Sides = 1,
-        Above = 2,
         Below = 4
     }
 
@@ -291,25 +284,16 @@ namespace UnityEngine
         }
     }
 
-    public enum ForceMode
-    {
-        Force,
-        Impulse,
-        VelocityChange,
-        Acceleration
-    }
-
     public class Rigidbody : Component
     {
         public bool isKinematic;
         public bool useGravity = true;
-        public float mass = 1f;
         public Vector3 velocity;
-        public Vector3 angularVelocity;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        // No dynamics: a force only adds to the recorded velocity.
+        public void AddForce(Vector3 force)
         {
-            velocity += mode == ForceMode.VelocityChange || mode == ForceMode.Acceleration ? force : force / mass;
+            velocity += force;
         }
     }
 

@@ -8,7 +8,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
 
         public static Camera main
@@ -26,11 +25,6 @@ namespace UnityEngine
             float tan = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
             Vector3 local = new Vector3((position.x * 2f - 1f) * tan * aspect, (position.y * 2f - 1f) * tan, 1f);
             return new Ray(transform.position, transform.TransformDirection(local));
-        }
-
-        public Ray ScreenPointToRay(Vector3 position)
-        {
-            return ViewportPointToRay(new Vector3(position.x / Screen.width, position.y / Screen.height, 0f));
         }
     }
 

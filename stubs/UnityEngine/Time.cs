@@ -12,10 +12,5 @@ namespace UnityEngine
         {
             get { return deltaTime; }
         }
-
-        public static float realtimeSinceStartup
-        {
-            get { return time; }
-        }
     }
 }

@@ -87,16 +87,6 @@ namespace UnityEngine
             get { return parentValue == null ? this : parentValue.root; }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {
             Vector3 pos = position;
@@ -171,11 +161,6 @@ namespace UnityEngine
         public void Rotate(Vector3 eulerAngles)
         {
             localRotation = localRotationValue * Quaternion.Euler(eulerAngles);
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            position += TransformDirection(translation);
         }
 
         public IEnumerator GetEnumerator()
