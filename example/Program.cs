@@ -49,18 +49,21 @@ public static class Program
                 EngineLoop.Run(Seconds(words[2]));
                 Input.ReleaseKey(Key(words[1]));
                 break;
+            case "mouse":
+                Input.mousePosition = new Vector3(Seconds(words[1]), Seconds(words[2]), 0f);
+                EngineLoop.Step(EngineLoop.FrameTime);
+                break;
+            case "touch":
+                Touch(new Vector2(Seconds(words[1]), Seconds(words[2])), new Vector2(Seconds(words[3]), Seconds(words[4])), Seconds(words[5]));
+                break;
             case "click":
-                Tap(words[1], 0f);
+                Tap(Join(words, 1, words.Length), 0f);
                 break;
             case "press":
-                Tap(words[1], Seconds(words[2]));
+                Tap(Join(words, 1, words.Length - 1), Seconds(words[words.Length - 1]));
                 break;
             case "drag":
-                if (GameObject.Find(words[2]) == null || !UICamera.Drag(GameObject.Find(words[1]), GameObject.Find(words[2])))
-                {
-                    Console.WriteLine("? nothing on screen at " + words[1] + " or " + words[2]);
-                }
-                EngineLoop.Step(EngineLoop.FrameTime);
+                Drag(words);
                 break;
             case "show":
                 Show();
@@ -68,16 +71,30 @@ public static class Program
             case "quit":
                 return false;
             default:
-                Console.WriteLine("? unknown command: " + words[0] + " (wait, key, hold, click, press, drag, show, quit)");
+                Console.WriteLine("? unknown command: " + words[0] + " (wait, key, hold, mouse, touch, click, press, drag, show, quit)");
                 break;
         }
         return true;
     }
 
+    // One finger: down at one point, moved to another in the next frame, held there while time passes, lifted.
+    private static void Touch(Vector2 from, Vector2 to, float seconds)
+    {
+        Input.touches = new[] { new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Began, position = from } };
+        EngineLoop.Step(EngineLoop.FrameTime);
+        Input.touches = new[] { new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Moved, position = to, deltaPosition = to - from } };
+        EngineLoop.Step(EngineLoop.FrameTime);
+        Input.touches = new[] { new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Moved, position = to } };
+        EngineLoop.Run(seconds);
+        Input.touches = new[] { new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Ended, position = to } };
+        EngineLoop.Step(EngineLoop.FrameTime);
+        Input.touches = null;
+    }
+
     // A tap: pressed in one frame, held for the time given, released in a later frame.
     private static void Tap(string path, float seconds)
     {
-        GameObject target = GameObject.Find(path);
+        GameObject target = Find(path);
         if (!UICamera.Press(target))
         {
             Console.WriteLine("? nothing on screen at " + path);
@@ -87,6 +104,52 @@ public static class Program
         EngineLoop.Run(seconds);
         UICamera.Release(target);
         EngineLoop.Step(EngineLoop.FrameTime);
+    }
+
+    // Both paths may hold spaces: the first split at which both name an object on screen.
+    private static void Drag(string[] words)
+    {
+        for (int i = 2; i < words.Length; i++)
+        {
+            GameObject from = Find(Join(words, 1, i)), to = Find(Join(words, i, words.Length));
+            if (from != null && to != null && UICamera.Drag(from, to))
+            {
+                EngineLoop.Step(EngineLoop.FrameTime);
+                return;
+            }
+        }
+        Console.WriteLine("? nothing on screen at " + Join(words, 1, words.Length));
+    }
+
+    private static string Join(string[] words, int from, int to)
+    {
+        return string.Join(" ", words, from, to - from);
+    }
+
+    // The object at a hierarchy path as show prints it: a name that repeats among its siblings carries #N.
+    private static GameObject Find(string path)
+    {
+        if (!path.Contains('#')) return GameObject.Find(path);
+        string[] names = path.Trim('/').Split('/');
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            if (Matches(t, names, names.Length - 1)) return t.gameObject;
+        }
+        return null;
+    }
+
+    private static bool Matches(Transform t, string[] names, int i)
+    {
+        return i < 0 || t != null && Name(t) == names[i] && Matches(t.parent, names, i - 1);
+    }
+
+    private static string Name(Transform t)
+    {
+        var siblings = new System.Collections.Generic.List<Transform>();
+        if (t.parent == null) siblings.AddRange(Array.FindAll(UnityEngine.Object.FindObjectsOfType<Transform>(), r => r.parent == null));
+        else foreach (Transform child in t.parent) if (child.gameObject.activeInHierarchy) siblings.Add(child);
+        var same = siblings.FindAll(s => s.name == t.name);
+        return same.Count > 1 ? t.name + "#" + same.IndexOf(t) : t.name;
     }
 
     private static float Seconds(string text)
@@ -103,6 +166,17 @@ public static class Program
     {
         Console.WriteLine("scene " + Application.loadedLevelName + ", " + Time.time.ToString("F1", CultureInfo.InvariantCulture) + " s, "
                           + Screen.width + "x" + Screen.height + (Screen.fullScreen ? " full screen" : " window"));
+        FpsControls player = UnityEngine.Object.FindObjectOfType<FpsControls>();
+        if (player != null)
+        {
+            float pitch = player.CameraPivot.localEulerAngles.x;
+            Console.WriteLine("  player at " + player.transform.position + ", yaw " + player.transform.eulerAngles.y.ToString("F0", CultureInfo.InvariantCulture)
+                              + ", pitch " + (pitch > 180f ? pitch - 360f : pitch).ToString("F0", CultureInfo.InvariantCulture) + " down");
+        }
+        foreach (Assets.Scripts.Models.OpponentViewController opponent in UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Models.OpponentViewController>())
+        {
+            Console.WriteLine("  opponent " + opponent.name + " at " + opponent.transform.position);
+        }
         foreach (Assets.Scripts.UI.UIView view in UnityEngine.Object.FindObjectsOfType<Assets.Scripts.UI.UIView>())
         {
             if (view.IsShowing) Console.WriteLine("  view " + view.name);
@@ -119,6 +193,6 @@ public static class Program
 
     private static string Path(Transform t)
     {
-        return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+        return t.parent == null ? Name(t) : Path(t.parent) + "/" + Name(t);
     }
 }

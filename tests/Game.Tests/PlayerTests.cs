@@ -18,24 +18,28 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheTouchStickWalksThePlayerForward()
+        public void AFingerOnTheRightHalfTurnsThePlayerAndTheStickOnTheLeftWalksThatWay()
         {
-            Input.touches = new[] { new Touch { fingerId = 1, phase = TouchPhase.Began, position = new Vector2(200, 200) } };
-            EngineLoop.Step(EngineLoop.FrameTime);
-            Input.touches = new[] { new Touch { fingerId = 1, phase = TouchPhase.Moved, position = new Vector2(200, 300) } };
-            EngineLoop.Run(1f);
+            Touch(new Vector2(900, 300), new Vector2(977, 300), 0.5f);
+            Touch(new Vector2(200, 200), new Vector2(200, 300), 1f);
 
-            Assert.InRange(_player.transform.position.z, 3.5f, 4.5f);
+            Assert.InRange(_player.transform.eulerAngles.y, 85f, 95f);
+            Assert.InRange(_player.transform.position.x, 3.5f, 4.5f);
+            Assert.InRange(_player.transform.position.z, -0.5f, 0.5f);
         }
 
         [Fact]
-        public void SpaceSwitchesToKeyboardModeAndWMovesForward()
+        public void SpaceSwitchesToKeyboardModeWhereTheMouseTurnsAndWMovesForward()
         {
             Key(KeyCode.Space);
+            Input.mousePosition = new Vector3(-90f, -20f, 0f);
+            EngineLoop.Run(0.5f);
             Hold(KeyCode.W, 2f);
 
             Assert.True(_player.MoveController.KeyControls);
-            Assert.InRange(_player.transform.position.z, 7.5f, 8.5f);
+            Assert.InRange(_player.transform.eulerAngles.y, 269f, 271f);
+            Assert.InRange(_player.MoveController.CameraPivot.localEulerAngles.x, 19f, 21f);
+            Assert.InRange(_player.transform.position.x, -8.5f, -7.5f);
         }
 
         [Fact]
