@@ -78,7 +78,7 @@ public static class Program
     }
 
     // One finger: down at one point, moved to another in the next frame, held there while time passes, lifted.
-    private static void Touch(Vector2 from, Vector2 to, float seconds)
+    public static void Touch(Vector2 from, Vector2 to, float seconds)
     {
         Input.touches = new[] { new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Began, position = from } };
         EngineLoop.Step(EngineLoop.FrameTime);

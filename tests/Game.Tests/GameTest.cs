@@ -99,21 +99,6 @@ namespace Game.Tests
             Input.ReleaseKey(key);
         }
 
-        // One finger down at one point, moved to another in the next frame, held there while time passes and lifted, as the
-        // example's "touch" command does.
-        protected static void Touch(Vector2 from, Vector2 to, float seconds)
-        {
-            Input.touches = new[] { new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Began, position = from } };
-            EngineLoop.Step(EngineLoop.FrameTime);
-            Input.touches = new[] { new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Moved, position = to, deltaPosition = to - from } };
-            EngineLoop.Step(EngineLoop.FrameTime);
-            Input.touches = new[] { new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Moved, position = to } };
-            EngineLoop.Run(seconds);
-            Input.touches = new[] { new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Ended, position = to } };
-            EngineLoop.Step(EngineLoop.FrameTime);
-            Input.touches = null;
-        }
-
         // A drag of the object at one path onto the object at another.
         protected void Drag(string from, string to)
         {

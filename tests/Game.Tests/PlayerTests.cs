@@ -20,8 +20,8 @@ namespace Game.Tests
         [Fact]
         public void AFingerOnTheRightHalfTurnsThePlayerAndTheStickOnTheLeftWalksThatWay()
         {
-            Touch(new Vector2(900, 300), new Vector2(977, 300), 0.5f);
-            Touch(new Vector2(200, 200), new Vector2(200, 300), 1f);
+            Program.Touch(new Vector2(900, 300), new Vector2(977, 300), 0.5f);
+            Program.Touch(new Vector2(200, 200), new Vector2(200, 300), 1f);
 
             Assert.InRange(_player.transform.eulerAngles.y, 85f, 95f);
             Assert.InRange(_player.transform.position.x, 3.5f, 4.5f);
@@ -200,8 +200,8 @@ namespace Game.Tests
         public void TheCrosshairLabelNamesTheItemInFrontOfThePlayer()
         {
             var stone = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Items/Stone"));
-            stone.transform.position = new Vector3(0f, 1.7f, 3f);
-            EngineLoop.Run(1.5f);
+            stone.transform.position = new Vector3(0f, 1f, 4f);
+            Look(_game, 0f, 20f);
 
             Assert.Equal("item-stone", _player.MainHud.InteractionLabel.text);
         }
