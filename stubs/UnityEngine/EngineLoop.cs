@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         private class InvokeEntry
         {
-            public MonoBehaviour Owner;
+            public Behaviour Owner;
             public string Method;
             public float At;
             public float Rate;
@@ -97,6 +97,7 @@ namespace UnityEngine
                 }
             }
             CallAll("FixedUpdate");
+            Rigidbody.Simulate(Time.deltaTime);
             UpdateContacts();
             CallAll("Update");
             RunCoroutines(false);
@@ -389,12 +390,22 @@ namespace UnityEngine
             _coroutines.RemoveAll(c => c.done);
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
+        // A clip or state starts: the events of the one that played before are dropped, and its own are due from now.
+        internal static void PlayEvents(Behaviour animation, string clip, AnimationEvent[] events)
+        {
+            CancelInvoke(animation, null);
+            foreach (AnimationEvent e in events ?? new AnimationEvent[0])
+            {
+                if (e.clip == clip) AddInvoke(animation, e.functionName, e.time, -1f);
+            }
+        }
+
+        internal static void AddInvoke(Behaviour owner, string method, float time, float rate)
         {
             _invokes.Add(new InvokeEntry { Owner = owner, Method = method, At = Time.time + time, Rate = rate });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        internal static void CancelInvoke(Behaviour owner, string method)
         {
             _invokes.RemoveAll(i => i.Owner == owner && (method == null || i.Method == method));
         }
@@ -411,7 +422,8 @@ namespace UnityEngine
                 if (entry.At > Time.time || !_invokes.Contains(entry)) continue;
                 if (entry.Rate < 0f) _invokes.Remove(entry);
                 else entry.At = Math.Max(entry.At + entry.Rate, Time.time + 1e-4f);
-                if (!entry.Owner.destroyed) Call(entry.Owner, entry.Method, null);
+                if (entry.Owner is MonoBehaviour mb && !mb.destroyed) Call(mb, entry.Method, null);
+                else if (!(entry.Owner is MonoBehaviour) && !entry.Owner.destroyed && entry.Owner.isActiveAndEnabled) entry.Owner.gameObject.SendMessage(entry.Method);
             }
         }
 

@@ -1,4 +1,5 @@
-// Stand-in for the engine's physics: colliders as bounds, geometric ray and sphere queries, trigger and contact messages from overlap; no dynamics.
+// Stand-in for the engine's physics: colliders as bounds, geometric ray and sphere queries, trigger and contact messages from overlap;
+// bodies that are not kinematic fall and fly until they land on the terrain or a collider.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -286,14 +287,53 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
+        // The engine's default physics step, over which a force acts.
+        private const float Step = 0.02f;
+        private const float Skin = 0.05f;
+
         public bool isKinematic;
         public bool useGravity = true;
+        public float mass = 1f;
         public Vector3 velocity;
 
-        // No dynamics: a force only adds to the recorded velocity.
         public void AddForce(Vector3 force)
         {
-            velocity += force;
+            velocity += force / mass * Step;
+        }
+
+        // Each frame: gravity speeds the body up and it moves by its velocity; the lowest point of its colliders stops on the first
+        // solid collider in its way (the terrain among them), where it comes to rest.
+        internal static void Simulate(float deltaTime)
+        {
+            foreach (Rigidbody rb in EngineLoop.FindObjects(typeof(Rigidbody)))
+            {
+                if (!rb.isKinematic) rb.Move(deltaTime);
+            }
+        }
+
+        private void Move(float deltaTime)
+        {
+            if (useGravity) velocity += Physics.gravity * deltaTime;
+            Vector3 motion = velocity * deltaTime;
+            if (motion == Vector3.zero) return;
+            Vector3 position = transform.position;
+            float bottom = position.y;
+            foreach (Collider c in GetComponentsInChildren<Collider>())
+            {
+                if (!c.isTrigger && c.enabled) bottom = Math.Min(bottom, c.bounds.min.y);
+            }
+            Vector3 direction = motion.normalized;
+            var ray = new Ray(new Vector3(position.x, bottom, position.z) - direction * Skin, direction);
+            RaycastHit hit = Physics.RaycastAll(ray, motion.magnitude + Skin)
+                .Where(h => !h.collider.isTrigger && !h.collider.transform.IsChildOf(transform))
+                .OrderBy(h => h.distance).FirstOrDefault();
+            if (hit.collider == null)
+            {
+                transform.position = position + motion;
+                return;
+            }
+            transform.position = position + direction * Math.Max(0f, hit.distance - Skin);
+            velocity = Vector3.zero;
         }
     }
 

@@ -146,20 +146,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AGrenadeHurtsLessWithDistance()
+        public void AThrownGrenadeBurstsWhereItLandsAndHurtsLessWithDistance()
         {
             TakeInHand(_game, 0, "Grenade", 2);
             Click("AttackButton");
             EngineLoop.Run(2.5f);
-            // Bears come near just before it bursts, too late to take fright.
-            var near = Spawn<Animal>("Bear", new Vector3(0f, 0f, 3f));
-            var far = Spawn<Animal>("Bear", new Vector3(0f, 0f, 7f));
+            // Bears come near just before it bursts, too late to take fright: one where it lands, one beside the player.
+            var near = Spawn<Animal>("Bear", new Vector3(0f, 0f, 9f));
+            var far = Spawn<Animal>("Bear", new Vector3(0f, 0f, 2f));
             EngineLoop.Run(1f);
 
             Assert.Equal(1, Player.Inventory.QuickSlots[0].Amount);
             Assert.True(near.Health < far.Health);
             Assert.True(far.Health < 300f);
-            Assert.True(Player.Health < 100f);
+            Assert.True(300f - near.Health > 100f - Player.Health);
         }
 
         [Fact]
@@ -201,15 +201,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheBowDrawsAnArrowOnTheAttackButton()
+        public void TheBowShootsAnArrowAtEachDrawAndHitsTheAnimalInItsPath()
         {
             Player.Inventory.Slots[5] = FactoryManager.ItemHolderFactory.GetItem("Arrow", 3);
             TakeInHand(_game, 0, "Bow");
+            var boar = Spawn<Animal>("Boar", new Vector3(0f, 0f, 12f)); // too far to take fright
+            Look(_game, 0f, 5f);
             Click("AttackButton");
-
-            Assert.True(Player.AttackPlayed);
-            Assert.NotNull(GameObject.Find("ArrowPlacer/Arrow(Clone)"));
             Assert.Contains(_game.GetComponent<AudioSource>().played, c => c.name == "bowstring");
+            EngineLoop.Run(1f);
+            Assert.True(boar.Health < 120f);
+            Assert.Equal(2, Player.Inventory.GetAmountResource(typeof(Arrow)));
+
+            var second = Spawn<Animal>("Boar", new Vector3(0f, 0f, 12f)); // the hit boar ran off
+            Click("AttackButton");
+            EngineLoop.Run(1f);
+            Assert.True(second.Health < 120f);
+            Assert.Equal(1, Player.Inventory.GetAmountResource(typeof(Arrow)));
         }
 
         [Fact]
@@ -280,6 +288,24 @@ namespace Game.Tests
 
             Assert.NotNull(UnityEngine.Object.FindObjectOfType<OtherPlayer>());
             Assert.True(Player.Health < 100f);
+        }
+
+        [Fact]
+        public void AStrangerDancesOverTheDeadPlayerAndThenWalksHome()
+        {
+            var stranger = Place("Prefabs/Enemies/OtherPlayer", new Vector3(0f, 1f, 5f)).GetComponent<OtherPlayer>();
+            var home = GameObject.FindWithTag("OtherPlayerHome").transform;
+            stranger.Init(_game, Player, home);
+            Player.MakeDamage(200f);
+            EngineLoop.Run(1f);
+            Assert.StartsWith("Dance", stranger.Animator.lastTrigger);
+            var dancing = stranger.transform.position;
+            EngineLoop.Run(2f);
+            Assert.Equal(dancing, stranger.transform.position);
+
+            EngineLoop.Run(3f);
+            Assert.Equal("PistolWalk", stranger.Animator.lastTrigger);
+            Assert.True((stranger.transform.position - home.position).magnitude < (dancing - home.position).magnitude - 1f);
         }
 
         [Fact]

@@ -136,7 +136,7 @@ namespace Game.Tests
                 CurrentFreeId = -1,
                 Items = new List<WorldItemCreateCommand>
                 {
-                    new WorldItemCreateCommand { ItemId = "Stone", GlobalItemId = 50, ItemAmount = 3, Durability = -1, PosY = 1f, PosZ = 2f }
+                    new WorldItemCreateCommand { ItemId = "Stone", GlobalItemId = 50, ItemAmount = 3, Durability = -1, PosY = 1f, PosZ = 4f }
                 }
             });
             var stone = Object.FindObjectsOfType<WorldItem>().Single(w => w.GlobalId == 50);

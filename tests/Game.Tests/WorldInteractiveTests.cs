@@ -71,6 +71,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void UseOnAnOpenCampfireClosesItsPanel()
+        {
+            Player.transform.position = new Vector3(0f, 1f, -2f); // the UI must not stand between the player and the fire
+            Place("Prefabs/Items/PlacedItems/CampFire/CampFire", new Vector3(0f, 1.7f, 1f));
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Click("UseButton");
+            var panel = GameObject.Find("CampFirePanel(Clone)").GetComponent<Assets.Scripts.UI.UIView>();
+            Assert.True(panel.IsShowing);
+
+            Click("UseButton");
+            Assert.False(panel.IsShowing);
+            Assert.False(Player.InventoryPanel.IsShowing);
+        }
+
+        [Fact]
         public void WithoutWoodNothingBurnsOrCooks()
         {
             var fire = Place("Prefabs/Items/PlacedItems/CampFire/CampFire", new Vector3(0f, 1.7f, 2f)).GetComponent<CampFireInteractive>();
