@@ -22,7 +22,7 @@ public class UiSleepOnBedView : Assets.Scripts.UI.UIView
     private void SaveAndExitButtonClicked(GameObject go)
     {
         // Progress is saved before anything is destroyed, so the save still reads live game state.
-        GameManager.SaveProgress(true);
+        GameManager.SaveProgress(true, true);
         OnExitClicked();
     }
 

@@ -26,12 +26,14 @@ namespace Game.Tests
             get { return _game.Player; }
         }
 
-        // An animal of that prefab put down in the world, owned by a habitat as the habitats own theirs.
+        // An animal of that prefab put down in the world, owned by a habitat as the habitats own theirs; the habitat brings no
+        // animals of its own.
         private T Spawn<T>(string prefab, Vector3 position) where T : Animal
         {
             var animal = Place("Prefabs/Animals/" + prefab, position).GetComponent<T>();
             animal.Player = Player;
             animal.Habitat = Place("Prefabs/Habitats/Forest", new Vector3(position.x, 0f, position.z)).GetComponent<AnimalHabitatController>();
+            animal.Habitat.enabled = false;
             return animal;
         }
 
@@ -248,7 +250,6 @@ namespace Game.Tests
         [Fact]
         public void AutoAimTurnsTheViewToANearAnimal()
         {
-            Player.AutoAimMode = true;
             Spawn<Animal>("Deer", new Vector3(5f, 1.7f, 0f));
             EngineLoop.Run(1f);
             Assert.True(Player.MoveController.CameraPivot.forward.x > 0.9f);

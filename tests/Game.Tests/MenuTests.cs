@@ -77,6 +77,76 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PlayLeavesTheMenuForTheLastIsland()
+        {
+            PlayerPrefs.SetString("LastIsland", "BigIsland");
+            StartMenu();
+            Click("PlayButton");
+            EngineLoop.Step(EngineLoop.FrameTime);
+
+            Assert.Equal("BigIsland", Application.loadedLevelName);
+            Assert.NotNull(GameObject.Find("GameManager").GetComponent<Assets.Scripts.Controllers.GameManager>().Player);
+            Assert.Empty(Object.FindObjectsOfType<UiMenuPanel>());
+        }
+
+        [Fact]
+        public void ADrawDistanceSetInTheOptionsReachesTheCameraAtTheNextLoad()
+        {
+            StartMenu();
+            Click("OptionsButton");
+            EngineLoop.Run(0.1f);
+            Assert.Equal("100 / 100", GameObject.Find("SettingsScrollBar(Clone)/AmountLabel").GetComponent<UILabel>().text);
+            Drag("SettingsScrollBar(Clone)/ScrollBar", "SettingsScrollBar(Clone)/LeftButton");
+            Click("BackButton");
+            Click("PlayButton");
+            EngineLoop.Step(EngineLoop.FrameTime);
+
+            Assert.Equal(0.4f, PlayerPrefs.GetFloat("DrawDistance"), 3);
+            Assert.Equal(460f, GameObject.Find("Player").GetComponentInChildren<Camera>().farClipPlane, 1);
+        }
+
+        [Fact]
+        public void RandomMatchVisitsAnotherPlayersIslandFromTheDatabase()
+        {
+            using (var db = new MySql.Data.MySqlClient.MySqlConnection(System.Environment.GetEnvironmentVariable("DB_CONNECTION_STRING")))
+            {
+                db.Open();
+                new MySql.Data.MySqlClient.MySqlCommand("delete from game_saves", db).ExecuteNonQuery();
+            }
+            StartGame().SaveProgress(false, true);
+            string otherSave = PlayerPrefs.GetString("Save01");
+            PlayerPrefs.DeleteKey("Save01");
+            PlayerPrefs.DeleteKey("PlayerSaveId");
+            PlayerPrefs.Save();
+            Restart().SaveProgress(false); // this player's own game
+            EngineLoop.Reset();
+            UIRoot.list.Clear();
+
+            StartMenu();
+            Click("MultiplayerButton");
+            Click("RandomMatchButton");
+            EngineLoop.Step(EngineLoop.FrameTime);
+
+            Assert.Equal(otherSave, PlayerPrefs.GetString("AnotherPlayerIslandSave"));
+            Assert.Equal(new Vector3(0f, 1f, 50f), GameObject.Find("Player").transform.position);
+            Assert.Empty(Object.FindObjectsOfType<UiMenuPanel>());
+        }
+
+        [Fact]
+        public void InviteFriendStartsTheGameAndHostsAFriendsGame()
+        {
+            StartMenu();
+            Click("MultiplayerButton");
+            Click("InviteFriendButton");
+            EngineLoop.Run(0.5f);
+
+            var game = GameObject.Find("GameManager").GetComponent<Assets.Scripts.Controllers.GameManager>();
+            Assert.Equal(MultiplayerMode.Host, game.CurrentMultiplayerMode);
+            Assert.NotNull(Object.FindObjectOfType<Assets.Scripts.Models.OpponentViewController>());
+            Assert.Empty(Object.FindObjectsOfType<UiMenuPanel>());
+        }
+
+        [Fact]
         public void F5SwitchesBetweenFullScreenAndAWindow()
         {
             StartMenu();

@@ -197,6 +197,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheRespawnButtonTakesThePlayerBackToTheRespawnPointOnceInTwoMinutes()
+        {
+            _player.transform.position = new Vector3(30f, 1f, 30f);
+            Click("RespawnButton");
+            Assert.True((_player.transform.position - new Vector3(0f, 1f, 0f)).magnitude < 0.1f);
+
+            _player.transform.position = new Vector3(30f, 1f, 30f);
+            Click("RespawnButton");
+            Assert.True((_player.transform.position - new Vector3(30f, 1f, 30f)).magnitude < 0.1f);
+            Assert.StartsWith("Next respawn less in", _player.MainHud.InfoLog.Label.text);
+        }
+
+        [Fact]
         public void TheCrosshairLabelNamesTheItemInFrontOfThePlayer()
         {
             var stone = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Items/Stone"));

@@ -86,6 +86,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABoxPanelIsRefusedWhileTheCraftPanelShows()
+        {
+            Place("Prefabs/Items/PlacedItems/InventoryBox", new Vector3(0f, 1.7f, 2f));
+            Click("CraftButton");
+            Click("UseButton");
+
+            Assert.False(Player.InventoryBoxPanel.IsShowing);
+            Assert.True(Player.MainHud.CraftPanel.IsShowing);
+        }
+
+        [Fact]
         public void WithoutWoodNothingBurnsOrCooks()
         {
             var fire = Place("Prefabs/Items/PlacedItems/CampFire/CampFire", new Vector3(0f, 1.7f, 2f)).GetComponent<CampFireInteractive>();
@@ -153,6 +164,7 @@ namespace Game.Tests
             var save = PlayerSaveItemModel.ParseJsonStringToSaveItemModel(
                 Assets.Scripts.WorkWithFiles.AES.Decrypt(PlayerPrefs.GetString("Save01"), string.Empty));
             Assert.True(save.OnBed);
+            Assert.Equal(PlayerPrefs.GetString("Save01"), new Assets.Scripts.DBManager().GetSaveById(PlayerPrefs.GetInt("PlayerSaveId")));
         }
 
         [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's layout parts: UIRoot (the list of UI roots), UIPanel, UIGrid (lays its active children out in rows), UIScrollView, UIDragScrollView and UIScrollBar.
+// Stand-in for NGUI's layout parts: UIRoot (the list of UI roots), UIPanel, UIGrid (lays its active children out in rows), UIScrollView, UIDragScrollView and UIScrollBar (a drag along it moves its value).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -62,4 +62,12 @@ public class UIDragScrollView : MonoBehaviour
 public class UIScrollBar : MonoBehaviour
 {
     public float value;
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+
+    // The thumb follows the touch: the value moves by the distance dragged over the bar's width (its collider's), then onChange runs.
+    void OnDrag(Vector2 delta)
+    {
+        value = Mathf.Clamp01(value + delta.x / (GetComponent<BoxCollider>().size.x * transform.lossyScale.x));
+        foreach (EventDelegate d in onChange) d.Execute();
+    }
 }

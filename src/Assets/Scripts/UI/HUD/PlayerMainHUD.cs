@@ -37,6 +37,7 @@ namespace Assets.Scripts.UI.HUD
         public GameObject CraftButton;
         public GameObject HelpButton;
         public GameObject MultiplayerButton;
+        public GameObject RespawnButton;
 
         public GameObject ConstructionHelpButtons;
         public GameObject ConstructionUpButton;
@@ -48,6 +49,7 @@ namespace Assets.Scripts.UI.HUD
         public WorldController WorldController { get; private set; }
 
         private PlayerViewController _player;
+        private UIView _multiplayerView;
 
         public void Init(GameManager gameManager, PlayerViewController player)
         {
@@ -65,13 +67,15 @@ namespace Assets.Scripts.UI.HUD
             UIEventListener.Get(StatsButton).onClick += player.StatsButtonClicked;
             UIEventListener.Get(CraftButton).onClick += OnCraftButtonClick;
             UIEventListener.Get(HelpButton).onClick += go => gameManager.DisplayManager.ShowView("Prefabs/UI/HelperScreen").Init(gameManager);
-            UIEventListener.Get(MultiplayerButton).onClick += go => gameManager.DisplayManager.ShowView("Prefabs/UI/IngameMultiplayerPanel").Init(gameManager);
+            UIEventListener.Get(MultiplayerButton).onClick += go => ShowMultiplayerView(gameManager);
+            UIEventListener.Get(RespawnButton).onClick += go => player.Respawn();
             UIEventListener.Get(ConstructionUpButton).onClick += go => _player.ConstructionHeightMod += 1f;
             UIEventListener.Get(ConstructionDownButton).onClick += go => _player.ConstructionHeightMod -= 1f;
             UIEventListener.Get(RotateLeftButton).onClick += go => RotatePlacement(-45f);
             UIEventListener.Get(RotateRightButton).onClick += go => RotatePlacement(45f);
 
             CraftController.Init(gameManager);
+            CraftPanel = (CraftPanel)gameManager.DisplayManager.ShowView("Prefabs/UI/CraftPanel", gameObject);
             CraftPanel.Init(gameManager);
             CraftPanel.Init(player);
             CraftPanel.Hide();
@@ -137,6 +141,20 @@ namespace Assets.Scripts.UI.HUD
             else
             {
                 CraftPanel.Show();
+            }
+        }
+
+        // The multiplayer view is built once; later taps show it again.
+        private void ShowMultiplayerView(GameManager gameManager)
+        {
+            if (_multiplayerView == null)
+            {
+                _multiplayerView = gameManager.DisplayManager.ShowView("Prefabs/UI/IngameMultiplayerPanel");
+                _multiplayerView.Init(gameManager);
+            }
+            else
+            {
+                _multiplayerView.Show();
             }
         }
 

@@ -46,8 +46,11 @@ namespace Assets.Scripts.UI.InventoryControllers
         public override bool Show()
         {
             // The right HUD buttons stay hidden while the box is open. Hide restores them.
+            if (!base.Show())
+            {
+                return false;
+            }
             GameManager.Player.MainHud.SetActiveRightButtons(false);
-            base.Show();
             return true;
         }
 

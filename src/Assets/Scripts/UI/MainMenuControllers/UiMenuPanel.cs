@@ -46,5 +46,14 @@ namespace Assets.Scripts.UI.MainMenuControllers
         {
             Destroy(gameObject);
         }
+
+        /// <summary>
+        /// A Back button: this panel goes and the main menu panel comes back.
+        /// </summary>
+        protected void ShowMainMenu(GameObject go)
+        {
+            Hide();
+            ShowPanel(MainMenuPrefabPath);
+        }
     }
 }
