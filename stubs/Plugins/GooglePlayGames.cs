@@ -1,6 +1,8 @@
-// Stand-in for Google Play Games: sign-in succeeds as a local player, achievements and scores are recorded, saved games keep the committed bytes in memory, and the real-time room keeps what the game sends while a test or the host hands in what the partner sends.
+// Stand-in for Google Play Games: sign-in succeeds as a local player, achievements and scores are recorded, saved games keep the committed bytes in memory, and the real-time room keeps what the game sends while a test or the host hands in what the partner sends; with PLAYGAMES_ROOM naming a folder, that folder is a room that joins two starts on this machine.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
 
 namespace GooglePlayGames
 {
@@ -15,6 +17,9 @@ namespace GooglePlayGames
         public const string PartnerId = "partner";
 
         private IRealTimeListener _listener;
+        private string _ownFile;
+        private string _partnerFile;
+        private long _read;
 
         // Host side: every message the game sent, in order.
         public readonly List<byte[]> Sent = new List<byte[]>();
@@ -24,33 +29,77 @@ namespace GooglePlayGames
         // The invitation is accepted at once by one partner.
         public void CreateWithInvitationScreen(IRealTimeListener listener)
         {
-            Connect(listener);
+            Connect(listener, "host", "guest");
         }
 
         public void AcceptFromInbox(IRealTimeListener listener)
         {
-            Connect(listener);
+            Connect(listener, "guest", "host");
         }
 
-        private void Connect(IRealTimeListener listener)
+        // In a room folder each side appends what it sends to its own file, one message a line, and reads the other's file; the
+        // host starts the room afresh.
+        private void Connect(IRealTimeListener listener, string own, string partner)
         {
             _listener = listener;
             Participants.Clear();
             Participants.Add(PlayGamesPlatform.Instance.LocalUserId);
             Participants.Add(PartnerId);
+            string folder = Environment.GetEnvironmentVariable("PLAYGAMES_ROOM");
+            if (!string.IsNullOrEmpty(folder))
+            {
+                Directory.CreateDirectory(folder);
+                _ownFile = Path.Combine(folder, own);
+                _partnerFile = Path.Combine(folder, partner);
+                _read = 0;
+                File.WriteAllText(_ownFile, "");
+                if (own == "host") File.Delete(_partnerFile);
+                var link = new GameObject("PlayGamesRoom");
+                UnityEngine.Object.DontDestroyOnLoad(link);
+                link.AddComponent<RoomLink>().Room = this;
+            }
             listener.OnRoomConnected(true);
         }
 
         // Outside a room a message goes nowhere.
         public void SendMessageToAll(bool reliable, byte[] data)
         {
-            if (_listener != null) Sent.Add(data);
+            if (_listener == null) return;
+            Sent.Add(data);
+            if (_ownFile != null) File.AppendAllText(_ownFile, Convert.ToBase64String(data) + "\n");
+        }
+
+        // The partner's whole lines written since the last look arrive as its messages.
+        internal void ReadPartner()
+        {
+            if (!File.Exists(_partnerFile)) return;
+            string text;
+            using (var stream = new FileStream(_partnerFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
+            {
+                if (stream.Length < _read) _read = 0;
+                stream.Position = _read;
+                text = new StreamReader(stream).ReadToEnd();
+            }
+            text = text.Substring(0, text.LastIndexOf('\n') + 1);
+            _read += text.Length;
+            foreach (string line in text.Split('\n', StringSplitOptions.RemoveEmptyEntries)) Receive(PartnerId, Convert.FromBase64String(line));
         }
 
         // Host side: a message from the partner arrives.
         public void Receive(string senderId, byte[] data)
         {
             _listener?.OnMessageReceived(senderId, data);
+        }
+    }
+
+    // Looks into the room folder each frame.
+    internal class RoomLink : MonoBehaviour
+    {
+        internal RealTimeRoom Room;
+
+        private void Update()
+        {
+            Room.ReadPartner();
         }
     }
 
