@@ -175,14 +175,15 @@ namespace UnityEngine
             }
         }
 
-        // The engine copies public and [SerializeField] fields of scripts; its own components keep all their settings.
+        // The engine copies public and [SerializeField] fields of scripts (a scene's dictionaries among them); its own components keep
+        // all their settings.
         private static bool IsSerialized(FieldInfo f)
         {
             if (f.IsNotSerialized || f.IsInitOnly || f.IsLiteral) return false;
             if (f.DeclaringType.Assembly == typeof(Object).Assembly) return true;
             if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) return false;
             Type t = f.FieldType;
-            return !typeof(Delegate).IsAssignableFrom(t) && !typeof(IDictionary).IsAssignableFrom(t) && !t.IsInterface;
+            return !typeof(Delegate).IsAssignableFrom(t) && !t.IsInterface;
         }
 
         private static object CopyValue(object value, Dictionary<Object, Object> map, out bool keep)
@@ -195,6 +196,10 @@ namespace UnityEngine
                     return value;
                 case Object o:
                     return map.TryGetValue(o, out Object mapped) ? mapped : o;
+                case IDictionary dictionary:
+                    var newDictionary = (IDictionary)Activator.CreateInstance(value.GetType());
+                    foreach (DictionaryEntry entry in dictionary) newDictionary[entry.Key] = CopyValue(entry.Value, map, out _);
+                    return newDictionary;
                 case Array array:
                     Array newArray = (Array)array.Clone();
                     for (int i = 0; i < newArray.Length; i++) newArray.SetValue(CopyValue(array.GetValue(i), map, out _), i);

@@ -109,12 +109,14 @@ namespace UnityEngine
             get { return new Bounds(transform.position, Vector3.Scale(transform.lossyScale, Vector3.one)); }
         }
 
-        // A ray that starts inside a collider does not hit it, as in the engine.
+        // A ray that starts inside a collider does not hit it, as in the engine; one that starts on its surface does.
         internal virtual bool IntersectRay(Ray ray, out float distance, out Vector3 normal)
         {
             Bounds b = bounds;
+            Vector3 o = ray.origin, lo = b.min, hi = b.max;
             normal = Vector3.zero;
-            if (b.Contains(ray.origin) || !b.IntersectRay(ray, out distance))
+            bool inside = o.x > lo.x && o.x < hi.x && o.y > lo.y && o.y < hi.y && o.z > lo.z && o.z < hi.z;
+            if (inside || !b.IntersectRay(ray, out distance))
             {
                 distance = 0f;
                 return false;

@@ -124,6 +124,12 @@ namespace UnityEngine
                     if (type == typeof(Quaternion)) return Quaternion.Euler(n[0], n[1], n[2]);
                     return ConvertList(e, type, root, pending);
                 default:
+                    if (typeof(IDictionary).IsAssignableFrom(type))
+                    {
+                        var dictionary = (IDictionary)Activator.CreateInstance(type);
+                        foreach (JsonProperty p in e.EnumerateObject()) dictionary[p.Name] = Convert(p.Value, type.GetGenericArguments()[1], root, pending, null);
+                        return dictionary;
+                    }
                     object obj = Activator.CreateInstance(type, true);
                     SetMembers(obj, e, root, pending);
                     return obj;

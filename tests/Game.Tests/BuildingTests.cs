@@ -54,6 +54,41 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NoSecondFoundationGoesIntoAnOccupiedSquare()
+        {
+            BuildFoundation(_game);
+            TakeInHand(_game, 3, "Wood Foundation", 2);
+            Player.transform.position = new Vector3(2f, 1f, 0f);
+            Look(_game, 0f, 0f);
+            Click("AttackButton");
+
+            Assert.Single(_game.ConstructionManager.ConstructionSquares);
+            Assert.Equal(2, Player.Inventory.QuickSlots[3].Amount);
+        }
+
+        [Fact]
+        public void APlayerJumpsOntoAFoundationAndPlacesTheCeilingStandingOnTheFloor()
+        {
+            BuildFoundation(_game);
+            Player.transform.position = new Vector3(2f, 1f, 1f);
+            Key(KeyCode.Space);
+            EngineLoop.Run(1f);
+            Input.PressKey(KeyCode.W);
+            EngineLoop.Run(0.4f);
+            Key(KeyCode.Space);
+            EngineLoop.Run(0.8f);
+            Input.ReleaseKey(KeyCode.W);
+            EngineLoop.Run(0.5f);
+            Assert.Equal(3f, Player.transform.position.y, 1);
+
+            TakeInHand(_game, 4, "Wood Ceiling");
+            Player.transform.position = new Vector3(2f, 3f, 5f);
+            Look(_game, 0f, -50f);
+            Click("AttackButton");
+            Assert.NotNull(House().StagesControllers[0].Ceiling);
+        }
+
+        [Fact]
         public void TheGridSnapPutsAFoundationInTheMiddleOfItsCell()
         {
             var foundation = new WoodFoundation();
@@ -159,6 +194,19 @@ namespace Game.Tests
             Assert.True(Player.CurrentGroundPlacementObject == null);
             Assert.Null(GameObject.Find("RotateButtons"));
             Assert.Equal("Bench", _game.GroundPlacedItemsController.GetItemsToSerialize().Single().ItemName);
+        }
+
+        [Fact]
+        public void APlacedBedStandsUprightFacingAsThePlayerFaces()
+        {
+            Look(_game, 90f, 20f);
+            TakeInHand(_game, 0, "Bed");
+            Click("AttackButton");
+
+            var bed = GameObject.Find("Bed(Clone)").transform.eulerAngles;
+            Assert.Equal(0f, bed.x, 1);
+            Assert.Equal(90f, bed.y, 1);
+            Assert.Equal(0f, bed.z, 1);
         }
 
         [Fact]

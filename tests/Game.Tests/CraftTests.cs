@@ -124,6 +124,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABatchResumedAfterALoadTakesTheTimeOfTheWholeBatch()
+        {
+            Give("Wood", 12);
+            OpenCategory("Resource");
+            var plank = Slot("item-wood_plank");
+            Click(plank.PlusButton);
+            Click(plank.transform.Find("CraftButton").gameObject);
+            _game.SaveProgress(false);
+
+            _game = Restart();
+            EngineLoop.Run(3.5f);
+            Assert.Equal(0, Player.Inventory.GetAmountResource(typeof(WoodPlankItem)));
+            EngineLoop.Run(3f);
+            Assert.Equal(2, Player.Inventory.GetAmountResource(typeof(WoodPlankItem)));
+        }
+
+        [Fact]
         public void ACraftGoesOnAfterALoadAndOneThatFinishedWhileAwayIsCollected()
         {
             Give("Wood", 6);

@@ -66,6 +66,9 @@ namespace Game.Tests
             Assert.Equal(8, _player.Inventory.Slots[5].Amount);
             Assert.Equal("8", Label("Slot_5/Amount"));
 
+            Drag("Slot_5", "Slot_5");
+            Assert.Equal(8, _player.Inventory.Slots[5].Amount);
+
             Drag("Slot_0", "Slot_6");
             Assert.Equal("Bayonet", _player.Inventory.Slots[0].Item.Name);
             Assert.Equal("Bayonet", _player.Inventory.Slots[6].Item.Name);
@@ -136,8 +139,7 @@ namespace Game.Tests
             Drag("Slot_0", "DropPlace");
 
             Assert.Null(_player.Inventory.Slots[0]);
-            var dropped = Object.FindObjectsOfType<WorldItem>().Single(w => w.ItemType != "Berry");
-            Assert.Equal("Bayonet", dropped.ItemType);
+            Assert.Single(Object.FindObjectsOfType<WorldItem>(), w => w.ItemType == "Bayonet");
             Assert.Equal("dropped: item-bayonet", _player.MainHud.InfoLog.Label.text);
         }
 

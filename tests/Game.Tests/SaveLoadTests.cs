@@ -4,7 +4,9 @@ using Assets.Scripts;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Controllers.CraftResources;
 using Assets.Scripts.Models;
+using Assets.Scripts.Models.Interactive;
 using Assets.Scripts.Models.MapConstructions;
+using Assets.Scripts.Models.MultiplayerWorld;
 using Assets.Scripts.WorkWithFiles;
 using fastJSON;
 using MySql.Data.MySqlClient;
@@ -61,6 +63,40 @@ namespace Game.Tests
             Assert.Equal("SmallIsland", PlayerPrefs.GetString("LastIsland"));
         }
 
+        // The boat takes the player to the other island, as its panel does.
+        private void TravelByBoat()
+        {
+            Player.Inventory.Slots[4] = FactoryManager.ItemHolderFactory.GetItem("CoffeePack", 2);
+            EngineLoop.Run(2f);
+            Player.transform.position = new Vector3(36f, 1f, 0f);
+            Look(_game, 90f, 0f);
+            Click("UseButton");
+            Click("BoatPanel(Clone)/Root/TravelButton");
+            EngineLoop.Step(EngineLoop.FrameTime);
+            _game = GameObject.Find("GameManager").GetComponent<GameManager>();
+        }
+
+        [Fact]
+        public void AHouseAndACampfireStayOnTheirIslandThroughARoundTrip()
+        {
+            BuildFoundation(_game);
+            Player.transform.position = new Vector3(-6f, 1f, 0f);
+            TakeInHand(_game, 0, "Camp Fire");
+            Click("AttackButton");
+
+            TravelByBoat();
+            Assert.Equal("BigIsland", Application.loadedLevelName);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<ConstructionFoundationController>());
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<CampFireInteractive>());
+
+            TravelByBoat();
+            Assert.Equal("SmallIsland", Application.loadedLevelName);
+            House();
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<CampFireInteractive>());
+            Assert.All(WorldObjectsPool.ResourceSpawnersPool.Values, node => Assert.True(node != null));
+            Assert.Equal(UnityEngine.Object.FindObjectsOfType<CraftResourceSpawner>().Length, WorldObjectsPool.ResourceSpawnersPool.Count);
+        }
+
         [Fact]
         public void APlacedBoxComesBackWithItsContents()
         {
@@ -68,7 +104,7 @@ namespace Game.Tests
             Player.QuickslotsPanel.Refresh();
             Click("Slot0");
             Click("AttackButton");
-            var box = UnityEngine.Object.FindObjectsOfType<InventoryBox>().Single();
+            var box = UnityEngine.Object.FindObjectsOfType<InventoryBox>().Single(b => b.name != "LootBox");
             EngineLoop.Step(EngineLoop.FrameTime);
             box.GetInventory().Add(FactoryManager.ItemHolderFactory.GetItem("Rope", 3));
             _game.SaveProgress(false);
@@ -76,18 +112,16 @@ namespace Game.Tests
             _game = Restart();
             EngineLoop.Step(EngineLoop.FrameTime);
 
-            box = UnityEngine.Object.FindObjectsOfType<InventoryBox>().Single();
+            box = UnityEngine.Object.FindObjectsOfType<InventoryBox>().Single(b => b.name != "LootBox");
             Assert.Equal("Rope", box.GetInventory().Slots[0].Item.Name);
             Assert.Equal(3, box.GetInventory().Slots[0].Amount);
         }
 
         [Fact]
-        public void AConditionItemPickedUpInANewGameIsSaved()
+        public void TheIslandsConditionItemPickedUpInANewGameIsSaved()
         {
-            var map = new GameObject("Map", typeof(BoxCollider), typeof(WorldItemConditionSwitcher));
-            map.GetComponent<WorldItemConditionSwitcher>().ItemType = "Stone";
-            map.GetComponent<WorldItemConditionSwitcher>().Condition = "map_found";
-            map.transform.position = new Vector3(0f, 1.7f, 2f);
+            Player.transform.position = new Vector3(-4f, 1f, 8f);
+            Look(_game, 0f, 20f);
             Click("UseButton");
             Assert.True(_game.SaveLoadManager.GetConditionState("map_found"));
             _game.SaveProgress(false);

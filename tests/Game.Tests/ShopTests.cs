@@ -157,6 +157,11 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("StarterPackPanel(Clone)/Root"));
             Assert.Null(GameObject.Find("StarterPackButton"));
             Assert.Equal(1, PlayerPrefs.GetInt("starter_pack"));
+
+            PlayerPrefs.Save(); // the game quits before its first save
+            _game = Restart();
+            EngineLoop.Run(0.5f);
+            Assert.Null(GameObject.Find("StarterPackButton"));
         }
 
         [Fact]

@@ -38,6 +38,15 @@ namespace Game.Tests
             Look(_game, yaw, 0f);
         }
 
+        // Standing at the water's edge and facing the water, the player places the item from the hand.
+        private void PlaceOnTheWater(string item)
+        {
+            GoTo(0f, -79f, 180f);
+            TakeInHand(_game, 0, item);
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Click("AttackButton");
+        }
+
         private static int Amount(InventoryBase inventory, System.Type type)
         {
             return inventory.GetAmountResource(type);
@@ -68,6 +77,17 @@ namespace Game.Tests
 
             Click("CampFirePanel(Clone)/Root/StopButton");
             Assert.False(fire.LightGameObject.activeSelf);
+        }
+
+        [Fact]
+        public void TheIslandsLootBoxHoldsStartingItems()
+        {
+            Player.transform.position = new Vector3(5f, 1f, 3f);
+            Look(_game, 0f, 20f);
+            Click("UseButton");
+
+            Assert.True(Player.InventoryBoxPanel.IsShowing);
+            Assert.Equal(10, Amount(GameObject.Find("LootBox").GetComponent<InventoryBox>().GetInventory(), typeof(WoodResource)));
         }
 
         [Fact]
@@ -255,9 +275,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ARaftFloatsOnTheWaterAndShowsItsPanel()
+        public void ARaftPlacedAtTheWatersEdgeFloatsAndShowsItsPanel()
         {
-            var raft = Place("Prefabs/Items/PlacedItems/Raft/Raft", new Vector3(0f, 5f, -82f));
+            PlaceOnTheWater("Raft");
+            var raft = GameObject.Find("Raft(Clone)");
             EngineLoop.Run(1f);
             Assert.Equal(2.9f, raft.transform.position.y, 3);
 
@@ -290,7 +311,8 @@ namespace Game.Tests
         [Fact]
         public void AFishTrapOnWaterCatchesAFishNowAndThenUpToTen()
         {
-            var trap = Place("Prefabs/Items/PlacedItems/FishTrap/FishTrap", new Vector3(0f, 2.8f, -100f)).GetComponent<InventoryFishTrap>();
+            PlaceOnTheWater("Fishtrap");
+            var trap = Object.FindObjectOfType<InventoryFishTrap>();
             EngineLoop.Run(201f);
             Assert.InRange(trap.GetInventory().GetAmountResource(typeof(Fish)), 1, 2);
 

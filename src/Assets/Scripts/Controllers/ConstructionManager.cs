@@ -200,6 +200,11 @@ namespace Assets.Scripts.Controllers
 
             foreach (var constructionSquare in ConstructionSquares)
             {
+                // The squares of another island stay in the list, and so in the save, but stand there only.
+                if (constructionSquare.IslandName != null && constructionSquare.IslandName != Application.loadedLevelName)
+                {
+                    continue;
+                }
                 ConstructionItem factoryItem = null;
                 GameObject prefabT = null;
                 // Any name that is not one of these two strings, null included, falls back to the

@@ -45,6 +45,14 @@ namespace Assets.Scripts.Controllers
             get { return false; }
         }
 
+        // The pools are static: the objects of the scene left behind go, and ids start afresh.
+        private void Awake()
+        {
+            WorldObjectsPool.WorldItemsPool = new Dictionary<int, WorldItem>();
+            WorldObjectsPool.ResourceSpawnersPool = new Dictionary<int, CraftResources.CraftResourceSpawner>();
+            WorldObjectsPool.FreeId = WorldObjectsPool.FreeResSpawnerId = 0;
+        }
+
         private void Start()
         {
             SoundManager = GetComponent<SoundManager>();
@@ -69,10 +77,12 @@ namespace Assets.Scripts.Controllers
             WorldObjectsCreator.Init(this);
             SaveLoadManager.Init(this);
 
-            // With no save this is a new game.
+            // With no save this is a new game; a starter pack bought before the first save stays bought.
             if (!PlayerPrefs.HasKey("Save01") && !PlayerPrefbsManager.IsTrue("AnotherPlayerIslands"))
             {
+                int starterPack = PlayerPrefs.GetInt("starter_pack", 0);
                 PlayerPrefbsManager.Clear();
+                PlayerPrefs.SetInt("starter_pack", starterPack);
             }
 
             Player = GameObject.Find("Player").GetComponent<PlayerViewController>();

@@ -13,6 +13,7 @@ namespace Assets.Scripts.Controllers
     public class GroundPlacedItemsController
     {
         private readonly List<KeyValuePair<ItemBase, GameObject>> _placedItems = new List<KeyValuePair<ItemBase, GameObject>>();
+        private readonly List<GroundItemSaveModel> _otherIslandItems = new List<GroundItemSaveModel>();
 
         public void ItemPlaced(ItemBase item, GameObject placed)
         {
@@ -22,7 +23,7 @@ namespace Assets.Scripts.Controllers
         public List<GroundItemSaveModel> GetItemsToSerialize()
         {
             _placedItems.RemoveAll(p => p.Value == null);
-            return _placedItems.Select(p => ToSaveModel(p.Key, p.Value)).ToList();
+            return _placedItems.Select(p => ToSaveModel(p.Key, p.Value)).Concat(_otherIslandItems).ToList();
         }
 
         private static GroundItemSaveModel ToSaveModel(ItemBase item, GameObject placed)
@@ -66,13 +67,21 @@ namespace Assets.Scripts.Controllers
         }
 
         /// <summary>
-        /// Places the saved items of this island. Items placed on another player's island are not
-        /// kept for the player's own save.
+        /// Places the saved items of this island and keeps those of the other islands for the save. Items placed on
+        /// another player's island are not kept for the player's own save.
         /// </summary>
         public void PlaceSavedItems(List<GroundItemSaveModel> items, GameManager gameManager, bool otherIsland = false)
         {
-            foreach (var saved in items.Where(i => i.IslandName == Application.loadedLevelName))
+            foreach (var saved in items)
             {
+                if (saved.IslandName != Application.loadedLevelName)
+                {
+                    if (!otherIsland)
+                    {
+                        _otherIslandItems.Add(saved);
+                    }
+                    continue;
+                }
                 var item = FactoryManager.ItemBaseFactory.GetItem(saved.ItemName);
                 if (item == null || string.IsNullOrEmpty(item.GroundPlacementPrefab))
                 {

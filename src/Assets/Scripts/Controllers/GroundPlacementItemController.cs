@@ -5,7 +5,7 @@ namespace Assets.Scripts.Controllers
 {
     /// <summary>
     /// The preview of an item to place on the ground: it follows the player and stands on the
-    /// terrain.
+    /// terrain, or floats on the water where a raft or a fish trap finds it below.
     /// </summary>
     public class GroundPlacementItemController : MonoBehaviour
     {
@@ -24,6 +24,14 @@ namespace Assets.Scripts.Controllers
             }
             var position = transform.position;
             position.y = Terrain.activeTerrain.SampleHeight(position);
+            foreach (var water in GameObject.FindGameObjectsWithTag("Water"))
+            {
+                var bounds = water.GetComponent<Collider>().bounds;
+                if (bounds.Contains(new Vector3(position.x, bounds.center.y, position.z)))
+                {
+                    position.y = Mathf.Max(position.y, bounds.max.y);
+                }
+            }
             transform.position = position;
         }
     }

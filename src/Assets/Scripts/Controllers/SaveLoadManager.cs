@@ -525,7 +525,12 @@ namespace Assets.Scripts.Controllers
                 }
                 foreach (var square in constructionSquares)
                 {
-                    square.PrepareToSave(_gameManager.ConstructionManager.SqToContrLink[square]);
+                    // A square of another island stands there only and keeps what it saved.
+                    ConstructionFoundationController foundation;
+                    if (_gameManager.ConstructionManager.SqToContrLink.TryGetValue(square, out foundation))
+                    {
+                        square.PrepareToSave(foundation);
+                    }
                 }
 
                 playerSaveItemModel.ConstructionSquares = constructionSquares;

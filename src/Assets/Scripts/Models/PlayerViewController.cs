@@ -1008,7 +1008,7 @@ namespace Assets.Scripts.Models
                     // Foundations may be placed freely when the snapped grid position is not
                     // already taken; other parts need a matching slot.
                     if (constructionItem.ConstructionType == ConstructionObjectType.Foundation &&
-                        !GameManager.ConstructionManager.IsPlaceBusy(ConstructionTemplate.transform.localPosition))
+                        !GameManager.ConstructionManager.IsPlaceBusy(hit.point))
                     {
                         var item = QuickslotsPanel.ActiveSlot.Item.Item as ConstructionItem;
                         var constrPartPrefab = Resources.Load<GameObject>(constructionItem.ConstructionPrefab);

@@ -239,9 +239,9 @@ namespace Assets.Scripts.UI.Craft
                     // call. Example: started 95 s ago with CraftTime 60 gives passScheinds 95,
                     // which finishes it.
                     var passScheinds = ((System.DateTime.Now - GameManager.Player.StartCraftTime).TotalSeconds);
-                    // This compares against a single unit's CraftTime, not CraftTime times the
-                    // amount, while the slot's progress bar divides by CraftTime times the amount.
-                    if (passScheinds >= item.CraftTime)
+                    // A batch takes CraftTime times the amount, as the slot's progress bar shows.
+                    var craftTime = item.CraftTime * GameManager.Player.currentCraftItemAmount;
+                    if (passScheinds >= craftTime)
                     {
                         // EndCraftAction is invoked only when subscribers exist; Init adds
                         // EndCraft here, so completion places the item into the inventory or the
@@ -257,7 +257,7 @@ namespace Assets.Scripts.UI.Craft
                     }
                     else
                         GameManager.Player.MainHud.CraftController.ConditionCraft(item,
-                            item.CraftTime - (int)passScheinds, GameManager.Player.currentCraftItemAmount);
+                            craftTime - (int)passScheinds, GameManager.Player.currentCraftItemAmount);
                 }
             }
         }

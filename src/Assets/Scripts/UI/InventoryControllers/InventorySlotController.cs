@@ -201,7 +201,8 @@ namespace Assets.Scripts.UI.InventoryControllers
         private void OnDrop(GameObject go)
         {
             var droppedSlot = go.GetComponent<InventorySlotController>();
-            if (droppedSlot != null && droppedSlot.Item != null)
+            // A drag released over its own slot changes nothing.
+            if (droppedSlot != null && droppedSlot != this && droppedSlot.Item != null)
             {
                 if (droppedSlot.Inventory == Inventory)
                 {
