@@ -67,7 +67,7 @@ namespace UnityEngine
         public void Stop()
         {
             _playing = false;
-            EngineLoop.PlayEvents(this, null, null);
+            EngineLoop.CancelInvoke(this, null);
         }
     }
 

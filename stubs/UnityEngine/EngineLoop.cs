@@ -422,8 +422,9 @@ namespace UnityEngine
                 if (entry.At > Time.time || !_invokes.Contains(entry)) continue;
                 if (entry.Rate < 0f) _invokes.Remove(entry);
                 else entry.At = Math.Max(entry.At + entry.Rate, Time.time + 1e-4f);
-                if (entry.Owner is MonoBehaviour mb && !mb.destroyed) Call(mb, entry.Method, null);
-                else if (!(entry.Owner is MonoBehaviour) && !entry.Owner.destroyed && entry.Owner.isActiveAndEnabled) entry.Owner.gameObject.SendMessage(entry.Method);
+                if (entry.Owner.destroyed) continue;
+                if (entry.Owner is MonoBehaviour mb) Call(mb, entry.Method, null);
+                else if (entry.Owner.isActiveAndEnabled) entry.Owner.gameObject.SendMessage(entry.Method);
             }
         }
 

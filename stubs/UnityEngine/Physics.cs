@@ -289,18 +289,17 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        // The engine's default physics step, over which a force acts.
+        // The engine's default physics step, over which a force acts on a body of mass 1.
         private const float Step = 0.02f;
         private const float Skin = 0.05f;
 
         public bool isKinematic;
         public bool useGravity = true;
-        public float mass = 1f;
         public Vector3 velocity;
 
         public void AddForce(Vector3 force)
         {
-            velocity += force / mass * Step;
+            velocity += force * Step;
         }
 
         // Each frame: gravity speeds the body up and it moves by its velocity; the lowest point of its colliders stops on the first
