@@ -112,7 +112,11 @@ namespace UnityEngine
         // A ray that starts inside a collider does not hit it, as in the engine; one that starts on its surface does.
         internal virtual bool IntersectRay(Ray ray, out float distance, out Vector3 normal)
         {
-            Bounds b = bounds;
+            return BoxHit(bounds, ray, out distance, out normal);
+        }
+
+        internal static bool BoxHit(Bounds b, Ray ray, out float distance, out Vector3 normal)
+        {
             Vector3 o = ray.origin, lo = b.min, hi = b.max;
             normal = Vector3.zero;
             bool inside = o.x > lo.x && o.x < hi.x && o.y > lo.y && o.y < hi.y && o.z > lo.z && o.z < hi.z;
@@ -148,6 +152,17 @@ namespace UnityEngine
         public override Bounds bounds
         {
             get { return BoxBounds(transform, center, size); }
+        }
+
+        // The ray meets the box itself: it is tested in the box's own frame, and the hit comes back in world space.
+        internal override bool IntersectRay(Ray ray, out float distance, out Vector3 normal)
+        {
+            Vector3 o = transform.InverseTransformPoint(ray.origin);
+            var local = new Ray(o, transform.InverseTransformPoint(ray.origin + ray.direction) - o);
+            if (!BoxHit(new Bounds(center, size), local, out distance, out normal)) return false;
+            distance = Vector3.Distance(ray.origin, transform.TransformPoint(local.GetPoint(distance)));
+            normal = transform.TransformDirection(normal).normalized;
+            return true;
         }
     }
 

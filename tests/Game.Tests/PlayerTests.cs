@@ -43,6 +43,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AfterTheReadmeBerryWalkTheHoverLabelNamesTheBerriesThoughThePlayerFacesOffAnAxis()
+        {
+            Key(KeyCode.Space);
+            Input.mousePosition = new Vector3(0f, -20f, 0f);
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Input.mousePosition = new Vector3(-39f, -20f, 0f);
+            EngineLoop.Run(1f);
+            Hold(KeyCode.W, 2.2f);
+            EngineLoop.Run(1f);
+
+            Assert.Equal("berry", GameObject.Find("InteractionLabel").GetComponent<UILabel>().text);
+        }
+
+        [Fact]
         public void TheJumpButtonLiftsThePlayerOffTheGround()
         {
             Click("JumpButton");
