@@ -87,7 +87,9 @@ namespace Game.Tests
             Click("UseButton");
 
             Assert.True(Player.InventoryBoxPanel.IsShowing);
-            Assert.Equal(10, Amount(GameObject.Find("LootBox").GetComponent<InventoryBox>().GetInventory(), typeof(WoodResource)));
+            var loot = GameObject.Find("LootBox").GetComponent<InventoryBox>().GetInventory();
+            Assert.Equal(10, Amount(loot, typeof(WoodResource)));
+            Assert.Equal(1, Amount(loot, typeof(Assets.Scripts.Models.Items.Weapon.Pick)));
         }
 
         [Fact]
