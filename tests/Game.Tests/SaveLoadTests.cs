@@ -118,6 +118,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABoughtChairIsPlacedSavedAndLaidOutAgainAfterALoad()
+        {
+            PlayerCaps.WriteCaps(50);
+            Click("InventoryButton");
+            Click("ShopButton");
+            Click("ThingsCategory");
+            Click(UnityEngine.Object.FindObjectsOfType<Assets.Scripts.UI.Craft.ShopSlotController>().Single(s => s.NameLabel.text == "item-chair").BuyButton);
+            Click("IngameShopPanel(Clone)/Root/CloseWindowButton");
+            Drag("Slot_3", "Slot0");
+            Click("InventoryButton");
+            Click("Slot0");
+            Click("AttackButton");
+            var placed = GameObject.Find("Furniture(Clone)").transform.position;
+            _game.SaveProgress(false);
+
+            _game = Restart();
+
+            Assert.Equal(placed, GameObject.Find("Furniture(Clone)").transform.position);
+            Assert.Equal("Chair", _game.GroundPlacedItemsController.GetItemsToSerialize().Single().ItemName);
+        }
+
+        [Fact]
         public void TheIslandsConditionItemPickedUpInANewGameIsSaved()
         {
             Player.transform.position = new Vector3(-4f, 1f, 8f);

@@ -93,6 +93,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APlacedSlotMachineOpensItsPanelOnUse()
+        {
+            Look(_game, 0f, 20f);
+            TakeInHand(_game, 0, "SlotMachine");
+            Click("AttackButton");
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Click("UseButton");
+
+            Assert.NotNull(GameObject.Find("SlotMachinePanel(Clone)/Root"));
+        }
+
+        [Fact]
         public void UseOnAnOpenCampfireClosesItsPanel()
         {
             Player.transform.position = new Vector3(0f, 1f, -2f); // the UI must not stand between the player and the fire

@@ -16,6 +16,8 @@ namespace Assets.Scripts.Models.Items.Interior
             LocalizedType = "item_type-other";
             Description = "item-cupboardroomdivider_descr";
             IconSprite = "Item_Cupboard_Room_Divider";
+            GroundPlacementPrefab = "Prefabs/Items/PlacedItems/Furniture/Furniture";
+            GroundPlacementTemplatePrefab = "Prefabs/Items/PlacedItems/Furniture/FurnitureTemplate";
             CraftTime = 60;
             ShopPrice = 200;
             Recipe = new Dictionary<ItemBase, int>();

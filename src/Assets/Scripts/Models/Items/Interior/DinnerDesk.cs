@@ -16,6 +16,8 @@ namespace Assets.Scripts.Models.Items.Interior
             LocalizedType = "item_type-other";
             Description = "item-dinnerdesk_descr";
             IconSprite = "Item_Dinner_Desk";
+            GroundPlacementPrefab = "Prefabs/Items/PlacedItems/Furniture/Furniture";
+            GroundPlacementTemplatePrefab = "Prefabs/Items/PlacedItems/Furniture/FurnitureTemplate";
             CraftTime = 60;
             ShopPrice = 150;
             Recipe = new Dictionary<ItemBase, int>();

@@ -16,6 +16,8 @@ namespace Assets.Scripts.Models.Items.Interior
             LocalizedType = "item_type-other";
             Description = "item-kitchentable_descr";
             IconSprite = "Item_Kitchen_Table";
+            GroundPlacementPrefab = "Prefabs/Items/PlacedItems/Furniture/Furniture";
+            GroundPlacementTemplatePrefab = "Prefabs/Items/PlacedItems/Furniture/FurnitureTemplate";
             CraftTime = 60;
             ShopPrice = 80;
             Recipe = new Dictionary<ItemBase, int>();

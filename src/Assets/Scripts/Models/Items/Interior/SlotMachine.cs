@@ -13,6 +13,8 @@ namespace Assets.Scripts.Models.Items.Interior
             LocalizedType = "item_type-other";
             Description = "item-slotmachine_descr";
             IconSprite = "Item_Slot_Machine";
+            GroundPlacementPrefab = "Prefabs/Items/PlacedItems/SlotMachine/SlotMachine";
+            GroundPlacementTemplatePrefab = "Prefabs/Items/PlacedItems/SlotMachine/SlotMachineTemplate";
             ShopPrice = 1000;
         }
     }

@@ -13,6 +13,8 @@ namespace Assets.Scripts.Models.Items.Interior
             LocalizedType = "item_type-other";
             Description = "item-sofa_descr";
             IconSprite = "Item_Sofa";
+            GroundPlacementPrefab = "Prefabs/Items/PlacedItems/Furniture/Furniture";
+            GroundPlacementTemplatePrefab = "Prefabs/Items/PlacedItems/Furniture/FurnitureTemplate";
             ShopPrice = 250;
         }
     }

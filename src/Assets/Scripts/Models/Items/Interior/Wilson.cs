@@ -16,6 +16,8 @@ namespace Assets.Scripts.Models.Items.Interior
             LocalizedType = "item_type-other";
             Description = "item-wilson_descr";
             IconSprite = "Item_Wilson";
+            GroundPlacementPrefab = "Prefabs/Items/PlacedItems/Furniture/Furniture";
+            GroundPlacementTemplatePrefab = "Prefabs/Items/PlacedItems/Furniture/FurnitureTemplate";
             CraftTime = 60;
             ShopPrice = 30;
             Recipe = new Dictionary<ItemBase, int>();

@@ -16,6 +16,8 @@ namespace Assets.Scripts.Models.Items.Interior.Rugs
             LocalizedType = "item_type-other";
             Description = "item-rug_descr";
             IconSprite = "Item_CoffeeRug";
+            GroundPlacementPrefab = "Prefabs/Items/PlacedItems/Rug/Rug";
+            GroundPlacementTemplatePrefab = "Prefabs/Items/PlacedItems/Rug/RugTemplate";
             CraftTime = 30;
             ShopPrice = 80;
             Recipe = new Dictionary<ItemBase, int>();
