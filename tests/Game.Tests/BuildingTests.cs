@@ -210,6 +210,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABedPlacedFromAFoundationFloorStandsOnTheFloorAndIsUsedFromThere()
+        {
+            BuildFoundation(_game);
+            Player.transform.position = new Vector3(2f, 3f, 4.5f);
+            Look(_game, 0f, 30f);
+            TakeInHand(_game, 0, "Bed");
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Click("AttackButton");
+
+            Assert.Equal(2f, GameObject.Find("Bed(Clone)").transform.position.y, 2);
+            EngineLoop.Step(EngineLoop.FrameTime);
+            Click("UseButton");
+            Assert.NotNull(GameObject.Find("SleepInBedPanel(Clone)/Root"));
+        }
+
+        [Fact]
         public void HoldingUseCarriesABoxAndTheNextTapPutsItDown()
         {
             var box = Place("Prefabs/Items/PlacedItems/InventoryBox", new Vector3(0f, 1.7f, 2f));
