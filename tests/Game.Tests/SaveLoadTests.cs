@@ -98,15 +98,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APlacedBoxComesBackWithItsContents()
+        public void APlacedBoxAndCampfireComeBackWithTheirContents()
         {
             Player.Inventory.QuickSlots[0] = FactoryManager.ItemHolderFactory.GetItem("Inventory Box");
             Player.QuickslotsPanel.Refresh();
             Click("Slot0");
             Click("AttackButton");
             var box = UnityEngine.Object.FindObjectsOfType<InventoryBox>().Single(b => b.name != "LootBox");
+            Player.transform.position = new Vector3(-6f, 1f, 0f);
+            Look(_game, 0f, 20f);
+            TakeInHand(_game, 1, "Camp Fire");
+            Click("AttackButton");
             EngineLoop.Step(EngineLoop.FrameTime);
             box.GetInventory().Add(FactoryManager.ItemHolderFactory.GetItem("Rope", 3));
+            UnityEngine.Object.FindObjectOfType<CampFireInteractive>().SourceInventory.Add(FactoryManager.ItemHolderFactory.GetItem("Wood", 3));
             _game.SaveProgress(false);
 
             _game = Restart();
@@ -115,6 +120,9 @@ namespace Game.Tests
             box = UnityEngine.Object.FindObjectsOfType<InventoryBox>().Single(b => b.name != "LootBox");
             Assert.Equal("Rope", box.GetInventory().Slots[0].Item.Name);
             Assert.Equal(3, box.GetInventory().Slots[0].Amount);
+            var wood = UnityEngine.Object.FindObjectOfType<CampFireInteractive>().SourceInventory.Slots[0];
+            Assert.Equal("Wood", wood.Item.Name);
+            Assert.Equal(3, wood.Amount);
         }
 
         [Fact]

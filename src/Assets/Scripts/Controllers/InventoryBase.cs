@@ -21,8 +21,8 @@ namespace Assets.Scripts.Controllers
         public Action OnChange;
 
         /// <summary>
-        /// Empties the slots. An inventory with no size set takes its owner's backpack size: 12
-        /// slots, and 4 more for each size above the small one.
+        /// Sizes the slots and keeps the stacks already held. An inventory with no size set takes its
+        /// owner's backpack size: 12 slots, and 4 more for each size above the small one.
         /// </summary>
         public void Init(PlayerViewController owner = null)
         {
@@ -30,7 +30,12 @@ namespace Assets.Scripts.Controllers
             {
                 MaxSlotsAmount = 12 + 4 * (int)owner.BackpackType;
             }
-            Slots = new List<ItemHolder>(new ItemHolder[MaxSlotsAmount]);
+            var slots = new List<ItemHolder>(new ItemHolder[MaxSlotsAmount]);
+            for (int i = 0; i < Slots.Count && i < MaxSlotsAmount; i++)
+            {
+                slots[i] = Slots[i];
+            }
+            Slots = slots;
             Changed();
         }
 
