@@ -179,6 +179,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ANodeUsedUpBeforeAGuestJoinsFallsOnceAndIsNotInTheWorldSentToIt()
+        {
+            var rock = Object.FindObjectsOfType<CraftResourceSpawner>().Single(n => n.transform.position == new Vector3(50f, 0f, 20f));
+            int id = rock.GlobalId;
+            rock.Amount = 1;
+            _game.Player.transform.position = new Vector3(50f, 1f, 17f);
+            Look(_game, 0f, 0f);
+            TakeInHand(_game, 0, "Pick");
+            Click("AttackButton");
+            EngineLoop.Run(0.7f);
+            Click("AttackButton");
+            EngineLoop.Run(2f);
+
+            Assert.True(rock == null);
+            Assert.Equal(1, PlayerPrefs.GetInt("AmountFelledTrees"));
+            Join(true);
+            var sent = (List<object>)SentWorldMessages().Single(m => (string)m["MessageType"] == "JM_CreateResourceSpawner")["Items"];
+            Assert.DoesNotContain(sent, n => (long)((Dictionary<string, object>)n)["GlobalItemId"] == id);
+        }
+
+        [Fact]
         public void APartnersUpdatesMoveTurnAndAnimateItsAvatar()
         {
             Join(true);

@@ -243,8 +243,8 @@ namespace Assets.Scripts.Controllers.CraftResources
             }
             else
             {
-                // Hitting an already empty source starts the fall again.
-                if (Amount <= 0 && SelfDestroyWhenEmpty)
+                // Hitting an empty source that is not falling yet starts its fall.
+                if (Amount <= 0 && SelfDestroyWhenEmpty && !OnDestroyState)
                 {
                     StartCoroutine(SelfDestroy());
                 }

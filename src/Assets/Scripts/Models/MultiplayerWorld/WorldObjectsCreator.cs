@@ -117,6 +117,7 @@ namespace Assets.Scripts.Models.MultiplayerWorld
 
         public void RemoveResourceSpawner(CraftResourceSpawner item)
         {
+            WorldObjectsPool.ResourceSpawnersPool.Remove(item.GlobalId);
             MultiplayerController controller = _gameManager.Player.GetMultiplayerController();
             if (controller != null)
             {
