@@ -144,6 +144,8 @@ namespace Game.Tests
             Assert.Equal(MultiplayerMode.Host, game.CurrentMultiplayerMode);
             Assert.NotNull(Object.FindObjectOfType<Assets.Scripts.Models.OpponentViewController>());
             Assert.Empty(Object.FindObjectsOfType<UiMenuPanel>());
+            var nodes = MultiplayerTests.SentWorldMessages().Single(m => (string)m["MessageType"] == "JM_CreateResourceSpawner")["Items"];
+            Assert.Equal(Object.FindObjectsOfType<Assets.Scripts.Controllers.CraftResources.CraftResourceSpawner>().Length, ((List<object>)nodes).Count);
         }
 
         [Fact]

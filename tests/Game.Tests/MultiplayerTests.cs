@@ -47,7 +47,7 @@ namespace Game.Tests
         }
 
         // The world messages the game has sent, decrypted.
-        private static List<Dictionary<string, object>> SentWorldMessages()
+        internal static List<Dictionary<string, object>> SentWorldMessages()
         {
             return Room.Sent.Where(m => m[0] == 'J')
                 .Select(m => (Dictionary<string, object>)JSON.Instance.Parse(AES.Decrypt(new BinaryReader(new MemoryStream(m, 1, m.Length - 1)).ReadString(), string.Empty)))

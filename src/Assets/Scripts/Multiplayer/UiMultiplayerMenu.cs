@@ -1,5 +1,6 @@
 using System.Collections;
 using Assets.Scripts.Controllers;
+using Assets.Scripts.Controllers.World;
 using Assets.Scripts.UI.MainMenuControllers;
 using UnityEngine;
 
@@ -31,8 +32,9 @@ namespace Assets.Scripts.Multiplayer
         }
 
         /// <summary>
-        /// The game starts on the last island; once its player is set up, a friends game is hosted or
-        /// joined there, as the in-game lobby's Invite and Show-invites buttons do.
+        /// The game starts on the last island; once its player is set up and its resources are laid out,
+        /// a friends game is hosted or joined there, as the in-game lobby's Invite and Show-invites
+        /// buttons do.
         /// </summary>
         private IEnumerator StartFriendsGame(MultiplayerMode mode)
         {
@@ -44,6 +46,11 @@ namespace Assets.Scripts.Multiplayer
                 yield return null;
                 var found = GameObject.FindWithTag("GameManager");
                 gameManager = found == null ? null : found.GetComponent<GameManager>();
+            }
+            var zones = Object.FindObjectOfType<ResourceSpawnZonesAgregator>();
+            while (zones != null && !zones.IsLaidOut)
+            {
+                yield return null;
             }
             var controller = gameManager.Player.LocalMultiplayerController;
             if (!controller.IsAuthenticated())

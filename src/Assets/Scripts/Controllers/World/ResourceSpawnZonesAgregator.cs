@@ -19,6 +19,11 @@ namespace Assets.Scripts.Controllers.World
 
         #endregion Private Fields
 
+        /// <summary>
+        /// True once every zone has spawned its resources.
+        /// </summary>
+        public bool IsLaidOut { get; private set; }
+
         #region Public methods
         public void Init(GameManager gameManager)
         {
@@ -42,6 +47,7 @@ namespace Assets.Scripts.Controllers.World
                 // Spreading the zones over frames keeps all spawning out of a single frame.
                 yield return new WaitForEndOfFrame();
             }
+            IsLaidOut = true;
         }
         #endregion Private methods
     }
