@@ -2,6 +2,7 @@
 // by the first argument), then runs the frame loop on commands read from standard input, one a line.
 using System;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 
 public static class Program
@@ -177,6 +178,7 @@ public static class Program
         {
             Console.WriteLine("  opponent " + opponent.name + " at " + opponent.transform.position);
         }
+        ShowWorld();
         foreach (Assets.Scripts.UI.UIView view in UnityEngine.Object.FindObjectsOfType<Assets.Scripts.UI.UIView>())
         {
             if (view.IsShowing) Console.WriteLine("  view " + view.name);
@@ -189,6 +191,69 @@ public static class Program
         {
             if (label.enabled && label.text.Length > 0) Console.WriteLine("  " + Path(label.transform) + ": " + label.text);
         }
+    }
+
+    private static readonly System.Collections.Generic.Dictionary<AudioSource, int> SoundsShown = new System.Collections.Generic.Dictionary<AudioSource, int>();
+
+    // What a screen shows of the world: the clock, the light and weather, the creatures, what is built and placed, the sounds.
+    private static void ShowWorld()
+    {
+        WorldController world = UnityEngine.Object.FindObjectOfType<WorldController>();
+        if (world != null)
+        {
+            Console.WriteLine("  time " + world.Hours.ToString("00") + ":" + world.Minutes.ToString("00") + ", day " + PlayerPrefs.GetInt("AmountDaysOnIslands", 0));
+        }
+        var sky = UnityEngine.Object.FindObjectOfType<Assets.Scripts.Controllers.World.DayTimeController>();
+        Console.WriteLine("  light: ambient " + F(RenderSettings.ambientIntensity) + (sky != null && sky.Sun != null ? ", sun " + F(sky.Sun.intensity) : "")
+                          + (sky != null && sky.SkyController != null ? ", sky at " + F(sky.SkyController.Cycle.TimeOfDay) + " h" : "")
+                          + (sky != null && sky.SkyWeatherController != null ? ", weather " + sky.SkyWeatherController.Type : ""));
+        foreach (Animal animal in UnityEngine.Object.FindObjectsOfType<Animal>())
+        {
+            Console.WriteLine("  animal " + animal.name + " at " + animal.transform.position + ", health " + F(animal.Health)
+                              + (animal is Assets.Scripts.Models.Animals.Pig ? ", size " + F(animal.transform.localScale.x) : ""));
+        }
+        foreach (ZombieHunter enemy in UnityEngine.Object.FindObjectsOfType<ZombieHunter>())
+        {
+            Console.WriteLine("  enemy " + enemy.name + " at " + enemy.transform.position + ", health " + F(enemy.Health));
+        }
+        foreach (OtherPlayer stranger in UnityEngine.Object.FindObjectsOfType<OtherPlayer>())
+        {
+            Console.WriteLine("  stranger " + stranger.name + " at " + stranger.transform.position + ", health " + F(stranger.Health));
+        }
+        foreach (Assets.Scripts.Controllers.UfoController ufo in UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Controllers.UfoController>())
+        {
+            Console.WriteLine("  ufo at " + ufo.transform.position);
+        }
+        foreach (Assets.Scripts.Models.MapConstructions.ConstructionFoundationController built in UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Models.MapConstructions.ConstructionFoundationController>())
+        {
+            Console.WriteLine("  built " + built.name + " at " + built.transform.position);
+        }
+        foreach (Assets.Scripts.Models.MapConstructions.ConstructionPartMarker part in UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Models.MapConstructions.ConstructionPartMarker>())
+        {
+            Console.WriteLine("  built " + part.name + " at " + part.transform.position);
+        }
+        foreach (GroundItemController placed in UnityEngine.Object.FindObjectsOfType<GroundItemController>())
+        {
+            Light light = placed.GetComponentInChildren<Light>(true);
+            Console.WriteLine("  placed " + placed.name + " at " + placed.transform.position
+                              + (light == null ? "" : light.enabled && light.gameObject.activeInHierarchy ? ", light on" : ", light off"));
+        }
+        var sounds = new System.Collections.Generic.List<string>();
+        foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
+        {
+            SoundsShown.TryGetValue(source, out int shown);
+            for (int i = shown; i < source.played.Count; i++) sounds.Add(source.played[i].name);
+            SoundsShown[source] = source.played.Count;
+        }
+        if (sounds.Count > 0)
+        {
+            Console.WriteLine("  sounds: " + string.Join(", ", sounds.Distinct().Select(n => n + " x" + sounds.Count(s => s == n))));
+        }
+    }
+
+    private static string F(float value)
+    {
+        return value.ToString("0.##", CultureInfo.InvariantCulture);
     }
 
     private static string Path(Transform t)
