@@ -1,4 +1,4 @@
-// Stand-in for the engine's physics: colliders as bounds, geometric ray and sphere queries, trigger and contact messages from overlap;
+// Stand-in for the engine's physics: colliders as bounds (a ray meets a box in its own frame), geometric ray and sphere queries, trigger and contact messages from overlap;
 // bodies that are not kinematic fall and fly until they land on the terrain or a collider.
 using System;
 using System.Collections.Generic;
