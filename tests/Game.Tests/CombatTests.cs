@@ -83,6 +83,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABayonetSwingWoundsAZombieHunterInFront()
+        {
+            var hunter = Place("Prefabs/Enemies/ZombieHunter", new Vector3(0f, 1f, 1.4f)).GetComponent<ZombieHunter>();
+            TakeInHand(_game, 0, "Bayonet");
+            Look(_game, 0f, 10f);
+            Click("AttackButton");
+            EngineLoop.Run(0.7f);
+
+            Assert.True(hunter.Health < 120f);
+        }
+
+        [Fact]
         public void ADeerShotDeadInFrontLeavesMeatInItsBody()
         {
             Player.Inventory.Slots[5] = FactoryManager.ItemHolderFactory.GetItem("CarbineAmmo", 5);
