@@ -179,6 +179,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ATreeTheHostSentFallsWhenTheGuestFellsIt()
+        {
+            var tree = Object.FindObjectsOfType<CraftResourceSpawner>().Single(n => n.transform.position == new Vector3(30f, 0f, 20f));
+            tree.Amount = 1;
+            var world = FactoryManager.JsonMessageFactory.BuildMessage("JM_CreateResourceSpawner", new List<CraftResourceSpawner> { tree });
+            Join(false);
+            FromPartner(new JM_CreateWorldItem { Items = new List<WorldItemCreateCommand>() });
+            FromPartner(world);
+            _game.Player.transform.position = new Vector3(30f, 1f, 17f);
+            Look(_game, 0f, 0f);
+            TakeInHand(_game, 0, "Metal Hatchet");
+            Click("AttackButton");
+            EngineLoop.Run(0.7f);
+
+            Assert.Contains(_game.GetComponent<AudioSource>().played, c => c.name == "tree_fall");
+        }
+
+        [Fact]
         public void ANodeUsedUpBeforeAGuestJoinsFallsOnceAndIsNotInTheWorldSentToIt()
         {
             var rock = Object.FindObjectsOfType<CraftResourceSpawner>().Single(n => n.transform.position == new Vector3(50f, 0f, 20f));

@@ -96,11 +96,12 @@ namespace Assets.Scripts.Controllers.CraftResources
         }
 
         /// <summary>
-        /// Sets only the manager; _player stays unset, and SelfDestroy uses it for sounds.
+        /// Sets the manager and the player, whom SelfDestroy uses for sounds; the amount stays as given.
         /// </summary>
         public void InitGM(GameManager gameManager)
         {
             _gameManager = gameManager;
+            _player = _gameManager.Player;
             _initialized = true;
 
         }
