@@ -92,6 +92,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TwoToolsCraftedAsOneBatchTakeTwoSlotsAndWearApart()
+        {
+            Give("Wood", 4);
+            Give("Stone", 6);
+            OpenCategory("Tools");
+            var hatchet = Slot("item-small_stone_hatchet");
+            Click(hatchet.PlusButton);
+            Click(hatchet.transform.Find("CraftButton").gameObject);
+            EngineLoop.Run(20.5f);
+
+            var made = Player.Inventory.Slots.Where(s => s != null && s.Item.Name == "Small Stone Hatchet").ToList();
+            Assert.Equal(2, made.Count);
+            made[0].Item.CurrentDurability = 0;
+            Assert.Equal(100, made[1].Item.CurrentDurability);
+        }
+
+        [Fact]
         public void ACraftIsRefusedWithoutItsResourcesForTheAmountChosen()
         {
             Give("Wood", 8);

@@ -7,7 +7,7 @@ namespace Assets.Scripts.Controllers
 {
     /// <summary>
     /// A fixed number of slots, each empty (null) or holding one stack. A stackable item joins the
-    /// stack of the same name; anything else takes the first empty slot.
+    /// stack of the same name; anything else takes the first empty slots, one to a slot.
     /// </summary>
     public class InventoryBase
     {
@@ -64,12 +64,17 @@ namespace Assets.Scripts.Controllers
                     return true;
                 }
             }
-            int free = Slots.FindIndex(h => h == null || h.Item == null || h.Amount <= 0);
-            if (free < 0)
+            // An item that is not stackable takes one slot each, every one its own item object with its own wear.
+            int count = item.Item.IsStackable ? 1 : Math.Max(item.Amount, 1);
+            var free = Enumerable.Range(0, Slots.Count).Where(i => Slots[i] == null || Slots[i].Item == null || Slots[i].Amount <= 0).Take(count).ToList();
+            if (free.Count < count)
             {
                 return false;
             }
-            Slots[free] = item;
+            foreach (int index in free)
+            {
+                Slots[index] = count == 1 ? item : FactoryManager.ItemHolderFactory.GetItem(item.Item.Name, 1, item.Item.CurrentDurability);
+            }
             Changed();
             return true;
         }
