@@ -174,6 +174,7 @@ namespace Game.Tests
             Assert.True(near.Health < far.Health);
             Assert.True(far.Health < 300f);
             Assert.True(300f - near.Health > 100f - Player.Health);
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<AudioSource>(), s => s.played.Any(c => c.name == "grenade_explosion"));
         }
 
         [Fact]
