@@ -139,11 +139,19 @@ namespace Game.Tests
             Click("Slot0");
             Click("AttackButton");
             var placed = GameObject.Find("Furniture(Clone)").transform.position;
+            Player.transform.position = new Vector3(0f, 1f, 0.8f);
+            Look(_game, 0f, 30f);
+            TakeInHand(_game, 1, "Bayonet");
+            Click("AttackButton");
+            EngineLoop.Run(0.7f);
+            Assert.Equal(75f, GameObject.Find("Furniture(Clone)").GetComponent<IDestructibleThing>().GetHp());
             _game.SaveProgress(false);
 
             _game = Restart();
 
             Assert.Equal(placed, GameObject.Find("Furniture(Clone)").transform.position);
+            EngineLoop.Run(0.1f);
+            Assert.Equal(75f, GameObject.Find("Furniture(Clone)").GetComponent<IDestructibleThing>().GetHp());
             Assert.Equal("Chair", _game.GroundPlacedItemsController.GetItemsToSerialize().Single().ItemName);
         }
 

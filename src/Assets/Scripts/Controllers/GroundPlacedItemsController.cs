@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Models;
@@ -91,6 +92,11 @@ namespace Assets.Scripts.Controllers
                 placed.transform.position = new Vector3(saved.PosX, saved.PosY, saved.PosZ);
                 placed.transform.eulerAngles = new Vector3(saved.Pitch, saved.Yaw, saved.Roll);
                 (placed.GetComponent<GroundItemController>() ?? placed.AddComponent<GroundItemController>()).IslandName = saved.IslandName;
+                var destructible = placed.GetComponent<IDestructibleThing>();
+                if (destructible != null)
+                {
+                    gameManager.StartCoroutine(PutBackHp(destructible, saved.CurrentHp));
+                }
                 var inventoryThing = placed.GetComponent<IInventoryThing>();
                 if (inventoryThing != null && saved.InventoryList != null)
                 {
@@ -101,6 +107,14 @@ namespace Assets.Scripts.Controllers
                     ItemPlaced(item, placed);
                 }
             }
+        }
+
+        // The saved health goes back a frame later, once the thing's own Start has taken its full strength as its maximum;
+        // every placed thing keeps its health in StrengthPoints.
+        private static IEnumerator PutBackHp(IDestructibleThing destructible, float hp)
+        {
+            yield return null;
+            destructible.GetType().GetField("StrengthPoints").SetValue(destructible, hp);
         }
 
         private static InventoryBase ToInventory(InventoryBaseSaveModel saved)
