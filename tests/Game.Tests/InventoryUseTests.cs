@@ -251,7 +251,7 @@ namespace Game.Tests
         [Fact]
         public void AToolWearsWithEachHit()
         {
-            Place("Prefabs/Items/PlacedItems/InventoryBox", new Vector3(0f, 1.7f, 2f));
+            Place("Prefabs/Items/PlacedItems/InventoryBox", new Vector3(0f, 1.2f, 2f));
             _player.Inventory.QuickSlots[0] = _player.Inventory.Slots[0];
             _player.Inventory.Slots[0] = null;
             _player.QuickslotsPanel.Refresh();
