@@ -1,4 +1,4 @@
-// Stand-in for Google Play Games: sign-in succeeds as a local player, achievements and scores are recorded, saved games keep the committed bytes in memory, and the real-time room keeps what the game sends while a test or the host hands in what the partner sends; with PLAYGAMES_ROOM naming a folder, that folder is a room that joins two starts on this machine.
+// Stand-in for Google Play Games: sign-in succeeds as a local player, achievements and scores are recorded, saved games keep the committed bytes in memory, and the real-time room keeps what the game sends while a test or the host hands in what the partner sends; with PLAYGAMES_ROOM naming a folder, that folder is a room that joins two starts on this machine, connected once both are in it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,14 +38,19 @@ namespace GooglePlayGames
         }
 
         // In a room folder each side appends what it sends to its own file, one message a line, and reads the other's file; the
-        // host starts the room afresh.
+        // host starts the room afresh, and the room is connected, with its partner, once the other side's file is there. A guest
+        // that finds no host is not connected. Without a folder the partner is there at once.
         private void Connect(IRealTimeListener listener, string own, string partner)
         {
+            string folder = Environment.GetEnvironmentVariable("PLAYGAMES_ROOM");
+            if (own == "guest" && !string.IsNullOrEmpty(folder) && !File.Exists(Path.Combine(folder, partner)))
+            {
+                listener.OnRoomConnected(false);
+                return;
+            }
             _listener = listener;
             Participants.Clear();
             Participants.Add(PlayGamesPlatform.Instance.LocalUserId);
-            Participants.Add(PartnerId);
-            string folder = Environment.GetEnvironmentVariable("PLAYGAMES_ROOM");
             if (!string.IsNullOrEmpty(folder))
             {
                 Directory.CreateDirectory(folder);
@@ -57,7 +62,9 @@ namespace GooglePlayGames
                 var link = new GameObject("PlayGamesRoom");
                 UnityEngine.Object.DontDestroyOnLoad(link);
                 link.AddComponent<RoomLink>().Room = this;
+                return;
             }
+            Participants.Add(PartnerId);
             listener.OnRoomConnected(true);
         }
 
@@ -73,6 +80,11 @@ namespace GooglePlayGames
         internal void ReadPartner()
         {
             if (!File.Exists(_partnerFile)) return;
+            if (!Participants.Contains(PartnerId))
+            {
+                Participants.Add(PartnerId);
+                _listener.OnRoomConnected(true);
+            }
             string text;
             using (var stream = new FileStream(_partnerFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
             {
