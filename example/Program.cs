@@ -193,9 +193,10 @@ public static class Program
         }
     }
 
-    private static readonly System.Collections.Generic.Dictionary<AudioSource, int> SoundsShown = new System.Collections.Generic.Dictionary<AudioSource, int>();
+    private static int SoundsShown;
+    private static readonly System.Collections.Generic.Dictionary<GoogleAnalyticsV3, int> LoggedShown = new System.Collections.Generic.Dictionary<GoogleAnalyticsV3, int>();
 
-    // What a screen shows of the world: the clock, the light and weather, the creatures, what is built and placed, the sounds.
+    // What a screen shows of the world: the clock, the light and weather, the creatures, what is built and placed, what was logged, the sounds.
     private static void ShowWorld()
     {
         WorldController world = UnityEngine.Object.FindObjectOfType<WorldController>();
@@ -238,13 +239,22 @@ public static class Program
             Console.WriteLine("  placed " + placed.name + " at " + placed.transform.position
                               + (light == null ? "" : light.enabled && light.gameObject.activeInHierarchy ? ", light on" : ", light off"));
         }
-        var sounds = new System.Collections.Generic.List<string>();
-        foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
+        foreach (FishMovements fish in UnityEngine.Object.FindObjectsOfType<FishMovements>())
         {
-            SoundsShown.TryGetValue(source, out int shown);
-            for (int i = shown; i < source.played.Count; i++) sounds.Add(source.played[i].name);
-            SoundsShown[source] = source.played.Count;
+            Console.WriteLine("  fish " + fish.name + " at " + fish.transform.position);
         }
+        foreach (Assets.Scripts.Models.Pets.Huskies husky in UnityEngine.Object.FindObjectsOfType<Assets.Scripts.Models.Pets.Huskies>())
+        {
+            Console.WriteLine("  husky " + husky.name + " at " + husky.transform.position);
+        }
+        foreach (GoogleAnalyticsV3 analytics in UnityEngine.Object.FindObjectsOfType<GoogleAnalyticsV3>())
+        {
+            LoggedShown.TryGetValue(analytics, out int shown);
+            foreach (string entry in analytics.Logged.Skip(shown)) Console.WriteLine("  logged " + entry);
+            LoggedShown[analytics] = analytics.Logged.Count;
+        }
+        var sounds = AudioSource.allPlayed.Skip(SoundsShown).Select(c => c.name).ToList();
+        SoundsShown = AudioSource.allPlayed.Count;
         if (sounds.Count > 0)
         {
             Console.WriteLine("  sounds: " + string.Join(", ", sounds.Distinct().Select(n => n + " x" + sounds.Count(s => s == n))));

@@ -16,8 +16,9 @@ namespace UnityEngine
         public bool loop;
         [NonSerialized] private bool _playing;
 
-        // Host side: every clip this source was told to play, in order.
+        // Host side: every clip this source was told to play, in order; and every clip any source was told to play.
         [NonSerialized] public readonly List<AudioClip> played = new List<AudioClip>();
+        public static readonly List<AudioClip> allPlayed = new List<AudioClip>();
 
         public bool isPlaying
         {
@@ -28,6 +29,7 @@ namespace UnityEngine
         {
             _playing = clip != null;
             if (clip != null) played.Add(clip);
+            if (clip != null) allPlayed.Add(clip);
         }
 
         public void Stop()
@@ -38,6 +40,7 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
         {
             if (oneShot != null) played.Add(oneShot);
+            if (oneShot != null) allPlayed.Add(oneShot);
         }
     }
 }
