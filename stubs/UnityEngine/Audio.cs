@@ -28,8 +28,11 @@ namespace UnityEngine
         public void Play()
         {
             _playing = clip != null;
-            if (clip != null) played.Add(clip);
-            if (clip != null) allPlayed.Add(clip);
+            if (clip != null)
+            {
+                played.Add(clip);
+                allPlayed.Add(clip);
+            }
         }
 
         public void Stop()
@@ -39,8 +42,11 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
         {
-            if (oneShot != null) played.Add(oneShot);
-            if (oneShot != null) allPlayed.Add(oneShot);
+            if (oneShot != null)
+            {
+                played.Add(oneShot);
+                allPlayed.Add(oneShot);
+            }
         }
     }
 }
