@@ -76,7 +76,7 @@ namespace GooglePlayGames
             if (_ownFile != null) File.AppendAllText(_ownFile, Convert.ToBase64String(data) + "\n");
         }
 
-        // The partner's whole lines written since the last look arrive as its messages.
+        // The partner's whole lines written since the last look arrive as its messages, from the look after the connection on.
         internal void ReadPartner()
         {
             if (!File.Exists(_partnerFile)) return;
@@ -84,6 +84,7 @@ namespace GooglePlayGames
             {
                 Participants.Add(PartnerId);
                 _listener.OnRoomConnected(true);
+                return;
             }
             string text;
             using (var stream = new FileStream(_partnerFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite | FileShare.Delete))
