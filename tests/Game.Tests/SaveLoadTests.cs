@@ -63,6 +63,20 @@ namespace Game.Tests
             Assert.Equal("SmallIsland", PlayerPrefs.GetString("LastIsland"));
         }
 
+        [Fact]
+        public void AFoundationBuiltAtNegativeXComesBackWhereItStood()
+        {
+            Look(_game, 270f, 20f);
+            TakeInHand(_game, 3, "Wood Foundation");
+            EngineLoop.Run(0.5f);
+            Click("AttackButton");
+            _game.SaveProgress(false);
+
+            _game = Restart();
+
+            Assert.Equal(new Vector3(-6f, 2f, 2f), House().transform.position);
+        }
+
         // The boat takes the player to the other island, as its panel does.
         private void TravelByBoat()
         {

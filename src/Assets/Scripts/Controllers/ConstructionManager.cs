@@ -51,12 +51,10 @@ namespace Assets.Scripts.Controllers
         public static Vector3 GetConstrItemPos(ConstructionItem item, Vector3 samplePos)
         {
             float squareX = Mathf.Floor(samplePos.x);
-            // Floor then subtract the remainder gives the cell origin for positive coordinates,
-            // e.g. x = 9.7 gives 9 - 1 = 8. For negative x the C# remainder is negative, so -1.5
-            // gives -2 - (-2) = 0, not -4.
-            squareX -= squareX % SquareSize;
+            // The cell origin floors the division, e.g. x = 9.7 gives 8 and x = -1.5 gives -4.
+            squareX = Mathf.Floor(squareX / SquareSize) * SquareSize;
             float squareZ = Mathf.Floor(samplePos.z);
-            squareZ -= squareZ % SquareSize;
+            squareZ = Mathf.Floor(squareZ / SquareSize) * SquareSize;
             // Offset of the sample inside its cell, compared against the slot offsets, which are
             // cell-local.
             var pos = new Vector3(samplePos.x - squareX, samplePos.y, samplePos.z - squareZ);
@@ -89,9 +87,9 @@ namespace Assets.Scripts.Controllers
         public bool IsPlaceBusy(Vector3 samplePos)
         {
             float squareX = Mathf.Floor(samplePos.x);
-            squareX -= squareX%SquareSize;
+            squareX = Mathf.Floor(squareX / SquareSize) * SquareSize;
             float squareZ = Mathf.Floor(samplePos.z);
-            squareZ -= squareZ % SquareSize;
+            squareZ = Mathf.Floor(squareZ / SquareSize) * SquareSize;
             int intX = (int) squareX;
             int intZ = (int) squareZ;
             foreach (var square in ConstructionSquares)
@@ -112,9 +110,9 @@ namespace Assets.Scripts.Controllers
         public ConstructionSquare PlaceFoundation(Vector3 pos, ConstructionItem item)
         {
             float squareX = Mathf.Floor(pos.x);
-            squareX -= squareX % SquareSize;
+            squareX = Mathf.Floor(squareX / SquareSize) * SquareSize;
             float squareZ = Mathf.Floor(pos.z);
-            squareZ -= squareZ % SquareSize;
+            squareZ = Mathf.Floor(squareZ / SquareSize) * SquareSize;
             int intX = (int)squareX;
             int intZ = (int)squareZ;
 
