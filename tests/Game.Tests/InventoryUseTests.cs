@@ -166,14 +166,21 @@ namespace Game.Tests
             Assert.True(stone != null);
         }
 
-        [Fact]
-        public void AStackMovesFromABoxThroughTheAmountPanelAndTakeAllEmptiesTheBox()
+        // An inventory box in front of the player, holding 10 wood and 2 ropes.
+        private static InventoryBase BoxWithWoodAndRopes()
         {
             var box = Place("Prefabs/Items/PlacedItems/InventoryBox", new Vector3(0f, 1.7f, 2f));
             EngineLoop.Step(EngineLoop.FrameTime);
-            var boxInventory = box.GetComponent<InventoryBox>().GetInventory();
-            boxInventory.Add(FactoryManager.ItemHolderFactory.GetItem("Wood", 10));
-            boxInventory.Add(FactoryManager.ItemHolderFactory.GetItem("Rope", 2));
+            var inventory = box.GetComponent<InventoryBox>().GetInventory();
+            inventory.Add(FactoryManager.ItemHolderFactory.GetItem("Wood", 10));
+            inventory.Add(FactoryManager.ItemHolderFactory.GetItem("Rope", 2));
+            return inventory;
+        }
+
+        [Fact]
+        public void AStackMovesFromABoxThroughTheAmountPanelAndTakeAllEmptiesTheBox()
+        {
+            var boxInventory = BoxWithWoodAndRopes();
 
             Click("UseButton");
             Assert.True(_player.InventoryBoxPanel.IsShowing);
@@ -191,6 +198,22 @@ namespace Game.Tests
             Assert.True(boxInventory.Slots.All(s => s == null));
             Assert.Equal(10, _player.Inventory.Slots[5].Amount);
             Assert.Equal(2, _player.Inventory.GetAmountResource(typeof(Assets.Scripts.Models.Items.Resource.Rope)));
+        }
+
+        [Fact]
+        public void TakeAllIntoAFullInventoryLeavesWhatDoesNotFitInTheBox()
+        {
+            var boxInventory = BoxWithWoodAndRopes();
+            for (int i = 0; i < _player.Inventory.Slots.Count; i++)
+            {
+                if (_player.Inventory.Slots[i] == null) Give("Wood", 1, i);
+            }
+
+            Click("UseButton");
+            Click("GetAllButton");
+            Assert.Null(boxInventory.Slots[0]);
+            Assert.Equal("Rope", boxInventory.Slots[1].Item.Name);
+            Assert.Equal(0, _player.Inventory.GetAmountResource(typeof(Assets.Scripts.Models.Items.Resource.Rope)));
         }
 
         [Fact]

@@ -30,13 +30,13 @@ namespace Assets.Scripts.UI.InventoryControllers
 
         private void OnGetAllButtonClick(GameObject go)
         {
-            // Moves every filled slot into the player's inventory. The box entry is removed from
-            // its inventory and the slot is emptied, so nothing is copied twice.
+            // Moves every filled slot that the player's inventory takes into it. The box entry is removed
+            // from its inventory and the slot is emptied, so nothing is copied twice; what does not fit stays.
             foreach (var slot in Slots)
             {
-                if (slot.Item != null && slot.Item.Item != null)
+                if (slot.Item != null && slot.Item.Item != null
+                    && GameManager.Player.Inventory.AddCraftItem(slot.Item.Item, slot.Item.Amount, GameManager.Player.EquipmentPanel))
                 {
-                    GameManager.Player.Inventory.AddCraftItem(slot.Item.Item, slot.Item.Amount, GameManager.Player.EquipmentPanel);
                     slot.Inventory.Remove(slot.Item);
                     slot.Item = null;
                 }
