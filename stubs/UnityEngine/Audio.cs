@@ -25,8 +25,10 @@ namespace UnityEngine
             get { return _playing; }
         }
 
+        // A source that is not active and enabled plays nothing, as in the engine.
         public void Play()
         {
+            if (!isActiveAndEnabled) return;
             _playing = clip != null;
             if (clip != null)
             {
@@ -42,7 +44,7 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
         {
-            if (oneShot != null)
+            if (oneShot != null && isActiveAndEnabled)
             {
                 played.Add(oneShot);
                 allPlayed.Add(oneShot);
