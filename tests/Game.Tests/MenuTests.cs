@@ -133,6 +133,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void RandomMatchWithTheDatabaseUnreachableStillLandsOnTheIsland()
+        {
+            string reachable = System.Environment.GetEnvironmentVariable("DB_CONNECTION_STRING");
+            System.Environment.SetEnvironmentVariable("DB_CONNECTION_STRING", "Server=127.0.0.1;Port=1;Database=game;Uid=game;Pwd=game;");
+            try
+            {
+                StartMenu();
+                Click("MultiplayerButton");
+                Click("RandomMatchButton");
+                EngineLoop.Step(EngineLoop.FrameTime);
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("DB_CONNECTION_STRING", reachable);
+            }
+
+            Assert.Equal(string.Empty, PlayerPrefs.GetString("AnotherPlayerIslandSave", "none"));
+            Assert.Equal(11, Object.FindObjectOfType<WorldController>().Hours);
+        }
+
+        [Fact]
         public void InviteFriendStartsTheGameAndHostsAFriendsGame()
         {
             StartMenu();

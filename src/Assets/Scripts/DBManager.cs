@@ -80,7 +80,7 @@ namespace Assets.Scripts
 
                 return returnValue;
             }
-            catch (IOException e)
+            catch (MySqlException e)
             {
                 return returnValue;
             }
@@ -119,7 +119,7 @@ namespace Assets.Scripts
 
                 return returnValue;
             }
-            catch (IOException e)
+            catch (MySqlException e)
             {
                 return returnValue;
             }
@@ -195,7 +195,7 @@ namespace Assets.Scripts
                     }
                 }
             }
-            catch (IOException e)
+            catch (MySqlException e)
             {
             }
         }
