@@ -128,6 +128,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APartnerTakingAWallDownLeavesTheEmptySlotsShutOutsideConstructionMode()
+        {
+            Join(true);
+            FromPartner(new JM_CreateFoundation { PosX = 0, PosZ = 4, Height = 2f, IslandName = "SmallIsland" });
+            var wall = new List<ConstructionPartChangeCommand>
+            {
+                new ConstructionPartChangeCommand { PosX = 0, PosZ = 4, Stage = 0, PartId = (int)ConstructionPartType.UWall, ItemName = "Wood Wall" }
+            };
+            FromPartner(new JM_CreateConstructionPart { ConstructionParts = wall });
+            FromPartner(new JM_DestroyConstructionPart { ConstructionParts = wall });
+
+            var floor = Object.FindObjectOfType<ConstructionFoundationController>().StagesControllers[0];
+            Assert.Null(floor.UWall);
+            Assert.False(floor.UWallCollider.enabled);
+            Assert.False(floor.DWallCollider.enabled);
+        }
+
+        [Fact]
         public void APartnersDroppedItemAppearsAndAPickUpRemovesItOnBothSides()
         {
             Join(true);

@@ -397,7 +397,7 @@ namespace Assets.Scripts.Models.MapConstructions
 
         /// <summary>
         /// Removes one part because of a remote change: no drops and no message back, then
-        /// colliders are reset for every empty slot.
+        /// the colliders of empty slots follow the construction mode.
         /// </summary>
         public void ClearPart(ConstructionPartType partType)
         {
@@ -432,7 +432,7 @@ namespace Assets.Scripts.Models.MapConstructions
                 var marker = part.GetComponent<ConstructionPartMarker>();
                 PartWasDestroyed(marker, true);
                 marker.Clear();
-                UpdateColliders();
+                UpdateConstructionMode(_constructionMode);
             }
         }
     }
