@@ -10,8 +10,7 @@ namespace Assets.Scripts.Controllers.CraftResources
 
         public void ActivateCondition()
         {
-            // Always sets the condition to true.
-            _gameManager.SaveLoadManager.SetConditionState(Condition, true);
+            _gameManager.SaveLoadManager.SetConditionState(Condition, ValueToSet);
         }
     }
 }
