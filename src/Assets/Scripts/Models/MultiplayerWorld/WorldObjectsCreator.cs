@@ -43,6 +43,7 @@ namespace Assets.Scripts.Models.MultiplayerWorld
                 worldItem.GlobalId = itemId;
             }
             resultObject.transform.position = position;
+            resultObject.transform.rotation = Quaternion.Euler(rotation);
 
             WorldObjectsPool.AddWorldItem(worldItem, itemId);
 
@@ -137,7 +138,7 @@ namespace Assets.Scripts.Models.MultiplayerWorld
                 {
                     if (!GameResourcesPaths.Paths.ContainsKey(r.PrefabName))
                     {
-                        return;
+                        continue;
                     }
                     _prefabsDictionary[r.PrefabName] = Resources.Load<GameObject>(GameResourcesPaths.Paths[r.PrefabName]);
                 }
