@@ -8,6 +8,7 @@ public class WorldController : MonoBehaviour
     public int Hours { get; private set; }
     public int Minutes { get; private set; }
     private float _currentMinuteInc;
+    private bool _hourTaken;
 
     public float _fullCycleTime = 50.0f;
     public float _currentCycleTime = 25.0f;
@@ -125,7 +126,8 @@ public class WorldController : MonoBehaviour
         {
             Hours = hour;
 
-            if(SendDayCycleToLeaderboard)
+            // The first update takes the loaded hour; only later changes count.
+            if(SendDayCycleToLeaderboard && _hourTaken)
             {
                 var lastHour = PlayerPrefs.GetInt("CurrentHouse", 0);
                 lastHour = lastHour + 1;
@@ -140,6 +142,7 @@ public class WorldController : MonoBehaviour
                 }
             }
         }
+        _hourTaken = true;
 
         Minutes = Mathf.FloorToInt(percent * 24 * 60) - Hours * 60;
     }
