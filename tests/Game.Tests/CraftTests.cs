@@ -174,7 +174,7 @@ namespace Game.Tests
             OpenCategory("Resource");
             Click(Slot("item-wood_plank").transform.Find("CraftButton").gameObject);
             _game.SaveProgress(false);
-            PlayerPrefs.SetString("StartCraftTime", DateTime.Now.AddMinutes(-1).ToString());
+            PlayerPrefs.SetString("StartCraftTime", DateTime.Now.AddMinutes(-1).ToString(System.Globalization.CultureInfo.InvariantCulture));
             PlayerPrefs.Save();
 
             _game = Restart();

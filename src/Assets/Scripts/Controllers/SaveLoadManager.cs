@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Assets.Scripts.Controllers;
 using Assets.Scripts.Models;
@@ -274,8 +275,8 @@ namespace Assets.Scripts.Controllers
             }
 
             
-            var startCraftTime = PlayerPrefs.GetString("StartCraftTime", DateTime.Now.ToString());
-            Player.StartCraftTime = DateTime.Parse(startCraftTime);
+            var startCraftTime = PlayerPrefs.GetString("StartCraftTime", DateTime.Now.ToString(CultureInfo.InvariantCulture));
+            Player.StartCraftTime = DateTime.Parse(startCraftTime, CultureInfo.InvariantCulture);
 
             // Current Craft Item Points reset after game load
             Player.CurrentCraftItem = PlayerPrefs.GetString("CurrentCraftItem", string.Empty);
@@ -446,8 +447,8 @@ namespace Assets.Scripts.Controllers
             }
 
             // Current Craft Item Points reset after game load
-            var startCraftTime = PlayerPrefs.GetString("StartCraftTime", DateTime.Now.ToString());
-            Player.StartCraftTime = DateTime.Parse(startCraftTime);
+            var startCraftTime = PlayerPrefs.GetString("StartCraftTime", DateTime.Now.ToString(CultureInfo.InvariantCulture));
+            Player.StartCraftTime = DateTime.Parse(startCraftTime, CultureInfo.InvariantCulture);
             Player.CurrentCraftItem = PlayerPrefs.GetString("CurrentCraftItem", string.Empty);
             Player.currentCraftItemAmount = PlayerPrefs.GetInt("CurrentCraftItemAmount", 1);
 
@@ -620,7 +621,7 @@ namespace Assets.Scripts.Controllers
                 playerSaveItemModel.LearnedRecipes.Add(new ItemBaseSaveModel { ItemName = recipe });
             }
 
-            playerSaveItemModel.StartCraftTime = Player.StartCraftTime.ToString();
+            playerSaveItemModel.StartCraftTime = Player.StartCraftTime.ToString(CultureInfo.InvariantCulture);
             playerSaveItemModel.CurrentCraftItem = Player.CurrentCraftItem;
             playerSaveItemModel.CurrentCraftItemAmount = Player.currentCraftItemAmount;
 
