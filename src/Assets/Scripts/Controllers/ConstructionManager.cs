@@ -567,6 +567,7 @@ namespace Assets.Scripts.Controllers
             foreach (var cSq in toDestroy)
             {
                 ConstructionSquares.Remove(cSq);
+                SqToContrLink.Remove(cSq);
             }
         }
 
