@@ -128,18 +128,32 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APartnerTakingAWallDownLeavesTheEmptySlotsShutOutsideConstructionMode()
+        public void TheHostsHouseAndAWallItTakesDownLeaveTheEmptySlotsShutOutsideConstructionMode()
         {
-            Join(true);
-            FromPartner(new JM_CreateFoundation { PosX = 0, PosZ = 4, Height = 2f, IslandName = "SmallIsland" });
-            var wall = new List<ConstructionPartChangeCommand>
+            Join(false);
+            var stage = new Dictionary<string, string>
             {
-                new ConstructionPartChangeCommand { PosX = 0, PosZ = 4, Stage = 0, PartId = (int)ConstructionPartType.UWall, ItemName = "Wood Wall" }
+                { ConstructionSquare.Uwall, "Wood Wall" }, { ConstructionSquare.Dwall, "" }, { ConstructionSquare.Lwall, "" },
+                { ConstructionSquare.Rwall, "" }, { ConstructionSquare.Ceil, "" }, { ConstructionSquare.Stairs, "" }
             };
-            FromPartner(new JM_CreateConstructionPart { ConstructionParts = wall });
-            FromPartner(new JM_DestroyConstructionPart { ConstructionParts = wall });
-
+            FromPartner(new JM_CreateConstructions
+            {
+                Constructions = new List<ConstructionSquareCreateCommand>
+                {
+                    new ConstructionSquareCreateCommand { PosX = 0, PosZ = 4, Height = 2f, IslandName = "SmallIsland", ItemName = "Wood Foundation", StagesList = new List<Dictionary<string, string>> { stage } }
+                }
+            });
             var floor = Object.FindObjectOfType<ConstructionFoundationController>().StagesControllers[0];
+            Assert.NotNull(floor.UWall);
+            Assert.False(floor.DWallCollider.enabled);
+
+            FromPartner(new JM_DestroyConstructionPart
+            {
+                ConstructionParts = new List<ConstructionPartChangeCommand>
+                {
+                    new ConstructionPartChangeCommand { PosX = 0, PosZ = 4, Stage = 0, PartId = (int)ConstructionPartType.UWall }
+                }
+            });
             Assert.Null(floor.UWall);
             Assert.False(floor.UWallCollider.enabled);
             Assert.False(floor.DWallCollider.enabled);

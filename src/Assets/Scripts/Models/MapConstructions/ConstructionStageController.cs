@@ -202,16 +202,16 @@ namespace Assets.Scripts.Models.MapConstructions
         }
 
         /// <summary>
-        /// Enables colliders for every empty slot whatever the construction mode.
+        /// Enables colliders for every empty slot in construction mode, and for none outside it.
         /// </summary>
         public void UpdateColliders()
         {
-            UWallCollider.enabled = UWall == null;
-            DWallCollider.enabled = DWall == null;
-            LWallCollider.enabled = LWall == null;
-            RWallCollider.enabled = RWall == null;
-            CeilingCollider.enabled = Ceiling == null;
-            StairsCollider.enabled = Stairs == null;
+            UWallCollider.enabled = UWall == null && _constructionMode;
+            DWallCollider.enabled = DWall == null && _constructionMode;
+            LWallCollider.enabled = LWall == null && _constructionMode;
+            RWallCollider.enabled = RWall == null && _constructionMode;
+            CeilingCollider.enabled = Ceiling == null && _constructionMode;
+            StairsCollider.enabled = Stairs == null && _constructionMode;
         }
 
         /// <summary>
@@ -432,7 +432,7 @@ namespace Assets.Scripts.Models.MapConstructions
                 var marker = part.GetComponent<ConstructionPartMarker>();
                 PartWasDestroyed(marker, true);
                 marker.Clear();
-                UpdateConstructionMode(_constructionMode);
+                UpdateColliders();
             }
         }
     }
