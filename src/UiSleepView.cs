@@ -22,6 +22,7 @@ public class UiSleepView : UIView
         SaveExitLabel.text = Localization.Get(_isAnotherIslands ? "menu-exit" : "menu-save_game");
         LeaveProgressLabel.enabled = _isAnotherIslands;
 
+        UIEventListener.Get(CloseWindowButton).onClick += CloseWindow;
         UIEventListener.Get(SaveAndExitButton).onClick += SaveAndExitButtonClicked;
         UIEventListener.Get(OpenShopButton).onClick += OpenShopButtonClicked;
     }

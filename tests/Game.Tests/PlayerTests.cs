@@ -157,6 +157,8 @@ namespace Game.Tests
             Assert.True(_player.IsSleeping);
             Assert.True(_player.MoveController.Locked);
             Assert.NotNull(GameObject.Find("FellAsleepPanel(Clone)"));
+            Click("FellAsleepPanel(Clone)/Root/CloseWindowButton");
+            Assert.Null(GameObject.Find("FellAsleepPanel(Clone)"));
 
             _player.Energy = 4f;
             EngineLoop.Run(1f);
