@@ -226,6 +226,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AHitOnAPlacedShelterShowsItsHealthOutOfItsFullStrength()
+        {
+            Look(_game, 0f, 20f);
+            TakeInHand(_game, 0, "Shelter");
+            Click("AttackButton");
+            TakeInHand(_game, 1, "Bayonet");
+            Click("AttackButton");
+            EngineLoop.Run(1f);
+
+            Assert.Equal("Damaged (275/300)", Player.MainHud.InfoLog.Label.text);
+        }
+
+        [Fact]
         public void HoldingUseCarriesABoxAndTheNextTapPutsItDown()
         {
             var box = Place("Prefabs/Items/PlacedItems/InventoryBox", new Vector3(0f, 1.7f, 2f));

@@ -11,6 +11,11 @@ namespace Assets.Scripts.Models.Interactive
 
         private float _maxHp;
 
+        private void Start()
+        {
+            _maxHp = StrengthPoints;
+        }
+
         /// <summary>
         /// Damage comes from the hitting item's DamagePoints. The shelter is destroyed once
         /// strength reaches zero or below.
