@@ -77,6 +77,12 @@ namespace Game.Tests
             Drag("Slot_5", "Slot_0");
             Assert.Equal("Wood", _player.Inventory.Slots[0].Item.Name);
             Assert.Equal("Bayonet", _player.Inventory.Slots[5].Item.Name);
+
+            Give("Crowbar", 1, 7);
+            Assert.NotNull(GameObject.Find("Slot_7/Durability"));
+            Drag("Slot_0", "Slot_7");
+            Assert.Equal("Wood", _player.Inventory.Slots[7].Item.Name);
+            Assert.Null(GameObject.Find("Slot_7/Durability"));
         }
 
         [Fact]

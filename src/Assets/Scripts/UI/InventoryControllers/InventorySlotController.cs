@@ -113,6 +113,7 @@ namespace Assets.Scripts.UI.InventoryControllers
                 {
                     // Durability is shown only for resources and tools. A value of -1 in either
                     // field means the item has no durability bar.
+                    DurabilityObject.SetActive(false);
                     if (Item.Item.Category == ItemCategory.Resource || Item.Item.Category == ItemCategory.Tool)
                     {
                         if (Item.Item.Durability != -1 && Item.Item.CurrentDurability != -1)
