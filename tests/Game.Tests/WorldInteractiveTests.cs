@@ -170,7 +170,9 @@ namespace Game.Tests
             Give(4, "Pig", 1);
             EngineLoop.Step(EngineLoop.FrameTime);
             Click("UseButton");
+            Assert.Equal("1", GameObject.Find("FarmPanel(Clone)/Root/Available/FarmItem(Clone)/Amount").GetComponent<UILabel>().text);
             Click("FarmPanel(Clone)/Root/PlaceButton");
+            Assert.Equal("1", GameObject.Find("FarmPanel(Clone)/Root/Pen/Cell0/Amount").GetComponent<UILabel>().text);
 
             var pig = Object.FindObjectsOfType<Assets.Scripts.Models.Animals.Pig>().Single();
             Assert.Null(Player.Inventory.Slots[4]);

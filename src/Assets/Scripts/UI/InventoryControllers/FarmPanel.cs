@@ -49,7 +49,10 @@ namespace Assets.Scripts.UI.InventoryControllers
             else
             {
                 if (AmountLabel != null)
+                {
                     AmountLabel.enabled = true;
+                    AmountLabel.text = ItemHolder.Amount.ToString();
+                }
                 Icon.enabled = true;
                 Icon.spriteName = ItemHolder.Item.IconSprite;
                 if (AgeSprite != null)
@@ -213,6 +216,7 @@ namespace Assets.Scripts.UI.InventoryControllers
                     else
                     {
                         _availableItems[0].ItemHolder.ChangeAmount(-1);
+                        _availableItems[0].UpdateView();
                     }
                     Interactive.AddAnimal(true, null);
                 }
