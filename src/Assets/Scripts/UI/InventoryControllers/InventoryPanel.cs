@@ -335,15 +335,16 @@ namespace Assets.Scripts.UI.InventoryControllers
 
         private void UpdateBackpack(BackpackType type)
         {
-            // Each upgrade adds one row of 4 slots. For example, Medium turns 12 into 16 and Big
-            // turns 16 into 20. SetBackPackView then sets the count and background for the type.
+            // Each upgrade adds the rows of 4 slots up to its size. For example, Medium turns 12 into
+            // 16 and Big turns 12 or 16 into 20. SetBackPackView then sets the count and background
+            // for the type.
             if (type == BackpackType.Medium && SlotsCount < 16)
             {
                 AddSlots(4);
             }
             if (type == BackpackType.Big && SlotsCount < 20)
             {
-                AddSlots(4);
+                AddSlots(20 - SlotsCount);
             }
             SetBackPackView();
         }
