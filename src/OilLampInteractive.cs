@@ -168,7 +168,7 @@ public class OilLampInteractive : MonoBehaviour, IDestructibleThing, IInventoryT
                 isCooked = true;
                 // The check is strict, so energy equal to EnergyToCook is not enough. For example,
                 // with EnergyToCook 5, 5 banked does nothing, while 6 cooks one unit and leaves 1.
-                if (itemHolder.Item.EnergyToCook < _energyAccumulated)
+                while (itemHolder.Amount > 0 && itemHolder.Item.EnergyToCook < _energyAccumulated)
                 {
                     _energyAccumulated -= itemHolder.Item.EnergyToCook;
                     itemHolder.ChangeAmount(-1);
