@@ -9,7 +9,7 @@ namespace Assets.Scripts.Models.Items.ShopItems
     {
         public GrenadePackage(int amount = 10)
         {
-            Name = "ArrowsPackage";
+            Name = "GrenadePackage";
             IconSprite = "grenade_icon";
             LocalizationName = "grenades";
             Description = "item_type-weapon_descr";
