@@ -34,7 +34,10 @@ public class BoatInteractive : MonoBehaviour, IBaseInteractive
         {
             return false;
         }
-        _boatPanel.Show();
+        if (_boatPanel != null)
+        {
+            _boatPanel.Show();
+        }
         return true;
     }
 
@@ -44,8 +47,8 @@ public class BoatInteractive : MonoBehaviour, IBaseInteractive
     }
 
     /// <summary>
-    /// The panel is built after a 1.7 s delay plus a frame, then hidden. Use() before then finds no
-    /// panel.
+    /// The panel is built after a 1.7 s delay plus a frame, then hidden. Use() before then shows
+    /// nothing.
     /// </summary>
     private IEnumerator Init()
     {
