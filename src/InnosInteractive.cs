@@ -27,7 +27,10 @@ public class InnosInteractive : MonoBehaviour, Assets.Scripts.Models.Interactive
 
     public bool Use()
     {
-        _innosPanel.Show();
+        if (_innosPanel != null)
+        {
+            _innosPanel.Show();
+        }
         return true;
     }
 
@@ -37,8 +40,8 @@ public class InnosInteractive : MonoBehaviour, Assets.Scripts.Models.Interactive
     }
 
     /// <summary>
-    /// _innosPanel is set only after the two-second wait and one more frame, so Use relies on being
-    /// called after that.
+    /// _innosPanel is set only after the two-second wait and one more frame; Use before then shows
+    /// nothing.
     /// </summary>
     IEnumerator Init()
     {
