@@ -48,7 +48,10 @@ public class PortalInteractive : MonoBehaviour, Assets.Scripts.Models.Interactiv
         {
             return false;
         }
-        _portalPanel.Show();
+        if (_portalPanel != null)
+        {
+            _portalPanel.Show();
+        }
         return true;
     }
 
@@ -59,7 +62,7 @@ public class PortalInteractive : MonoBehaviour, Assets.Scripts.Models.Interactiv
 
     /// <summary>
     /// The panel is set up after a delay, so _portalPanel stays null for the first 1.5 seconds plus
-    /// one frame. Calling Use in that time would fail.
+    /// one frame. Calling Use in that time shows nothing.
     /// </summary>
     IEnumerator Init()
     {
