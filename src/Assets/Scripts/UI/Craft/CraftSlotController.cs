@@ -100,6 +100,7 @@ namespace Assets.Scripts.UI.Craft
                 if (MaxLabel != null)
                 {
                     MaxLabel.enabled = ItemIsMaxBackpack();
+                    RecipeItemsGrid.gameObject.SetActive(!ItemIsMaxBackpack());
                 }
             }
         }
