@@ -110,6 +110,10 @@ namespace Assets.Scripts.UI.InventoryControllers
                     // instead of 0.
                     DurabilityProgress.fillAmount = (float)Item.Item.CurrentDurability / Item.Item.Durability;
                 }
+                else
+                {
+                    DurabilityObject.SetActive(false);
+                }
                 GameHelper.SetSpriteSizeByHeight(ItemIcon, _startIconHeight);
             }
             else
