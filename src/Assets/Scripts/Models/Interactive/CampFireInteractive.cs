@@ -290,6 +290,7 @@ namespace Assets.Scripts.Models.Interactive
 
         private void SelfDestroy()
         {
+            Destroy(_panel.gameObject);
             Destroy(gameObject);
         }
     }
