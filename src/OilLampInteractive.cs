@@ -291,6 +291,7 @@ public class OilLampInteractive : MonoBehaviour, IDestructibleThing, IInventoryT
 
     void SelfDestroy()
     {
+        Destroy(_panel.gameObject);
         Destroy(gameObject);
     }
 }
