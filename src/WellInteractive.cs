@@ -139,6 +139,7 @@ public class WellInteractive : MonoBehaviour, IDestructibleThing, IInventoryThin
 
     void SelfDestroy()
     {
+        Destroy(_panel.gameObject);
         Destroy(gameObject);
     }
 
