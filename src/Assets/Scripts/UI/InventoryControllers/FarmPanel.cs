@@ -27,6 +27,7 @@ namespace Assets.Scripts.UI.InventoryControllers
             ItemHolder = itemHolder;
             UpdateView();
             _onClickAction = onClickAction;
+            UIEventListener.Get(Collider.gameObject).onClick -= OnClickItem;
             UIEventListener.Get(Collider.gameObject).onClick += OnClickItem;
         }
 
