@@ -49,7 +49,7 @@ public class Crocodile : Animal
 
   protected override void OnUpdate()
   {
-    if (!IsDead)
+    if (!IsDead && Player != null)
     {
       UpdateSqrDistanceToPlayer();
 
@@ -61,6 +61,10 @@ public class Crocodile : Animal
     }
 
     CalculateFearAmount();
+    if (Player == null)
+    {
+      return;
+    }
 
     var isFear = FearAmount > AffraidFearAmount;
     // This is the distance to the current target point, which is the player's position while

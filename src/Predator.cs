@@ -47,7 +47,7 @@ public class Predator : Animal
 
   protected override void OnUpdate()
   {
-    if (!IsDead)
+    if (!IsDead && Player != null)
     {
       UpdateSqrDistanceToPlayer();
 
@@ -58,6 +58,10 @@ public class Predator : Animal
     }
 
     CalculateFearAmount();
+    if (Player == null)
+    {
+      return;
+    }
 
     // Being inside a house turns off the chase even at full fear.
     var isFear = FearAmount > AffraidFearAmount && !Player.InHouse;

@@ -44,7 +44,7 @@ public class Wolf : Animal
 
     protected override void OnUpdate()
     {
-        if (IsDead == false)
+        if (IsDead == false && Player != null)
         {
 
             UpdateSqrDistanceToPlayer();
@@ -58,6 +58,10 @@ public class Wolf : Animal
 
         // Runs even when the wolf is dead, so FearAmount keeps changing after death.
         CalculateFearAmount();
+        if (Player == null)
+        {
+            return;
+        }
 
         var run = FearAmount > AffraidFearAmount;
         // Distance to the current target point, not to the player; it only equals the player

@@ -40,7 +40,7 @@ public class Zombie : Animal
 
     protected override void OnUpdate()
     {
-        if (IsDead == false)
+        if (IsDead == false && Player != null)
         {
 
             UpdateSqrDistanceToPlayer();
@@ -52,6 +52,10 @@ public class Zombie : Animal
         }
 
         CalculateFearAmount();
+        if (Player == null)
+        {
+            return;
+        }
 
         // A player indoors stops the chase even when fear is high.
         var run = FearAmount > AffraidFearAmount && !Player.InHouse;
