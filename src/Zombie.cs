@@ -76,7 +76,7 @@ public class Zombie : Animal
         }
         else
         {
-            if (CurrentState == AnimalState.Run)
+            if (CurrentState == AnimalState.Run || CurrentState == AnimalState.Attack || CurrentState == AnimalState.Hit)
             {
 
                 CurrentState = AnimalState.Idle;
@@ -178,8 +178,8 @@ public class Zombie : Animal
         if (IsDead == false)
         {
             SetAnimationState("Hit");
-            // Hit freezes movement in CalculateMovement; only a bite or a change of state from run
-            // ends it.
+            // Hit freezes movement in CalculateMovement; only a bite, a change of state to run or
+            // the end of the chase ends it.
             CurrentState = AnimalState.Hit;
         }
     }

@@ -147,10 +147,19 @@ namespace Game.Tests
             EngineLoop.Run(1f);
             Player.transform.position = new Vector3(2f, 3f, 7.5f);
             Hold(KeyCode.S, 0.7f); // a few steps on the floor
-            Spawn<Zombie>("Zombie", new Vector3(2f, 0f, 11f));
+            var zombie = Spawn<Zombie>("Zombie", new Vector3(2f, 0f, 11f));
             EngineLoop.Run(4f);
             Assert.True(Player.InHouse);
             Assert.Equal(100f, Player.Health);
+
+            Player.Inventory.Slots[5] = FactoryManager.ItemHolderFactory.GetItem("ColtAmmo", 9);
+            TakeInHand(_game, 0, "Colt");
+            EngineLoop.Run(3.5f);
+            Hold(KeyCode.W, 0.4f); // to the floor's edge, where the aim clears it
+            Click("AttackButton"); // shot from indoors, it flinches and then stands about
+            EngineLoop.Run(1f);
+            Assert.True(zombie.Health < 100f);
+            Assert.Equal("Idle", zombie.GetComponent<Animator>().lastTrigger);
 
             Player.transform.position = new Vector3(-2f, 1f, 6f);
             Hold(KeyCode.S, 0.7f); // and a few on the ground beside it
