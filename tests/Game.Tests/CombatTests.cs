@@ -205,6 +205,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMp44FiresOneStreamWhileHeldThoughPressedAgainAndStopsWhenAnotherSlotIsChosen()
+        {
+            Player.Inventory.Slots[5] = FactoryManager.ItemHolderFactory.GetItem("Mp44Ammo", 30);
+            TakeInHand(_game, 0, "Mp44");
+            EngineLoop.Run(3.5f);
+            var attack = GameObject.Find("AttackButton");
+            Click(attack);
+            UICamera.Press(attack); // pressed again within the fire delay, and held
+            EngineLoop.Run(1f);
+            Assert.InRange(30 - Player.Inventory.GetAmountResource(typeof(Mp44Ammo)), 9, 11);
+
+            Click("Slot1");
+            var left = Player.Inventory.GetAmountResource(typeof(Mp44Ammo));
+            EngineLoop.Run(0.5f);
+            UICamera.Release(attack);
+            Assert.Equal(left, Player.Inventory.GetAmountResource(typeof(Mp44Ammo)));
+        }
+
+        [Fact]
         public void TheCrossbowHitsAndReloadsWhileBoltsRemain()
         {
             Player.Inventory.Slots[5] = FactoryManager.ItemHolderFactory.GetItem("SmallBolt", 2);

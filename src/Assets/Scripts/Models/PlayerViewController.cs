@@ -128,6 +128,8 @@ namespace Assets.Scripts.Models
 
         private bool _attackButtonPressed;
 
+        private Coroutine _machineAttackCoroutine;
+
         private BowController _bowController;
 
         private SmallCrossbowController _smallCrossbowController;
@@ -865,17 +867,22 @@ namespace Assets.Scripts.Models
         {
             _attackButtonPressed = state;
             // Automatic weapons fire from press and release: the coroutine keeps shooting while
-            // the button flag stays true.
+            // the button flag stays true and the weapon stays in hand; each press or release ends
+            // the loop of the one before, so only one runs.
+            if (_machineAttackCoroutine != null)
+            {
+                StopCoroutine(_machineAttackCoroutine);
+            }
             if (QuickslotsPanel.ActiveSlot != null && QuickslotsPanel.ActiveSlot.Item != null)
             {
                 if (QuickslotsPanel.ActiveSlot.Item.Item.Name == "Mp44")
                 {
-                    StartCoroutine(WeaponMachineAttack(typeof(Mp44Ammo), 0.12f, QuickslotsPanel.ActiveSlot.Item.Item.DamagePoints));
+                    _machineAttackCoroutine = StartCoroutine(WeaponMachineAttack(typeof(Mp44Ammo), 0.12f, QuickslotsPanel.ActiveSlot.Item.Item.DamagePoints));
                 }
                 
                 if (QuickslotsPanel.ActiveSlot.Item.Item.Name == "Sten")
                 {
-                    StartCoroutine(WeaponMachineAttack(typeof(StenAmmo), 0.15f, QuickslotsPanel.ActiveSlot.Item.Item.DamagePoints));
+                    _machineAttackCoroutine = StartCoroutine(WeaponMachineAttack(typeof(StenAmmo), 0.15f, QuickslotsPanel.ActiveSlot.Item.Item.DamagePoints));
                 }
             }
         }
@@ -1112,7 +1119,8 @@ namespace Assets.Scripts.Models
 
         private IEnumerator WeaponMachineAttack(Type ammoType, float delay, float damage)
         {
-            while (_attackButtonPressed)
+            var weapon = QuickslotsPanel.ActiveSlot.Item;
+            while (_attackButtonPressed && QuickslotsPanel.ActiveSlot.Item == weapon)
             {
                 WeaponAttack(ammoType, damage);
                 yield return new WaitForSeconds(delay);
