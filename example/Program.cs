@@ -78,14 +78,14 @@ public static class Program
         return true;
     }
 
-    // One finger: down at one point, moved to another in the next frame, held there while time passes, lifted.
+    // One finger: down at one point, moved to another in the next frame, held still there while time passes, lifted.
     public static void Touch(Vector2 from, Vector2 to, float seconds)
     {
         Input.touches = new[] { new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Began, position = from } };
         EngineLoop.Step(EngineLoop.FrameTime);
         Input.touches = new[] { new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Moved, position = to, deltaPosition = to - from } };
         EngineLoop.Step(EngineLoop.FrameTime);
-        Input.touches = new[] { new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Moved, position = to } };
+        Input.touches = new[] { new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Stationary, position = to } };
         EngineLoop.Run(seconds);
         Input.touches = new[] { new UnityEngine.Touch { fingerId = 0, phase = TouchPhase.Ended, position = to } };
         EngineLoop.Step(EngineLoop.FrameTime);

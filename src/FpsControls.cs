@@ -102,6 +102,8 @@ public class FpsControls : MonoBehaviour
 
 	    if (!KeyControls)
 	    {
+		    // The look delta lasts one frame: a finger held still moves nothing.
+		    RightFingerInput = new Vector2(0, 0);
 		    foreach (Touch t in Input.touches)
 		    {
 			    if (t.phase == TouchPhase.Began)
