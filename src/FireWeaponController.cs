@@ -297,7 +297,7 @@ public class FireWeaponController : MonoBehaviour
     }
 
 
-    private void OnDestory()
+    private void OnDestroy()
     {
        if(_gameManager != null && _gameManager.Player != null)
         {
