@@ -131,6 +131,7 @@ public class FireWeaponController : MonoBehaviour
             _currentItem.CurrentMagazine = amount;
         }
 
+        if (_gameManager.Player.MainHud == null) { return; }
         var label = _gameManager.Player.MainHud.CurrentAmmoObject.GetComponentInChildren<UILabel>();
         label.text = _currentItem.CurrentMagazine + "/" + (amount - _currentItem.CurrentMagazine);
     }
