@@ -107,8 +107,8 @@ public partial class Animal : MonoBehaviour
   }
 
   /// <summary>
-  /// The idle sound keeps ticking after death. PlayIdleSound only skips it when the state is not
-  /// Idle.
+  /// The idle sound is ticked before the death check; PlayIdleSound skips it when the state is not
+  /// Idle, as it is not after death.
   /// </summary>
   private void Update()
   {
@@ -141,6 +141,7 @@ public partial class Animal : MonoBehaviour
     if (Health <= 0)
     {
       IsDead = true;
+      CurrentState = AnimalState.Dead;
 
       SetAnimationState("Death");
 
