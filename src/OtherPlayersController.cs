@@ -22,9 +22,9 @@ public class OtherPlayersController : MonoBehaviour
     {
         var globalProbability = PlayerPrefs.GetInt("AnotherPlayerIslands", 0);
 
-        // Random.Range(0,100) gives 0–99, so with <= a ProbabilityStranger of N succeeds N+1 times
-        // in 100; a value of 99 or more always spawns.
-        if (globalProbability == 1 && Random.Range(0, 100) <= ProbabilityStranger)
+        // Random.Range(0,100) gives 0–99, so a ProbabilityStranger of N succeeds N times in 100; a
+        // value of 100 or more always spawns.
+        if (globalProbability == 1 && Random.Range(0, 100) < ProbabilityStranger)
         {
             _gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
             _player = GameObject.FindWithTag("Player").GetComponent<PlayerViewController>();
