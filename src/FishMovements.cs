@@ -43,7 +43,7 @@ public class FishMovements : MonoBehaviour {
     {
         foreach (ContactPoint contact in collision.contacts)
         {
-            rndShift = maxDist * contact.normal;
+            rndShift = startingPoint + maxDist * contact.normal;
             rndShift.y = startingPoint.y;
         }
     }
