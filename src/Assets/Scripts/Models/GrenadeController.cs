@@ -64,7 +64,7 @@ namespace Assets.Scripts.Models
                     float proximity = (location - enemy.transform.position).magnitude;
                     // Falloff example: Radius 10 at 4 units gives effect 0.6. An enemy takes 60 of
                     // 100 damage.
-                    float effect = 1 - (proximity / Radius);
+                    float effect = Mathf.Max(0f, 1 - (proximity / Radius));
                     if (enemy.IsHunter)
                     {
                         enemy.Hunter.Hit(damage * effect);
@@ -79,7 +79,7 @@ namespace Assets.Scripts.Models
                 if(player != null)
                 {
                     float proximity = (location - col.transform.position).magnitude;
-                    float effect = 1 - (proximity / Radius);
+                    float effect = Mathf.Max(0f, 1 - (proximity / Radius));
                     // Player damage is always 100 scaled by distance and ignores the damage
                     // argument.
                     player.MakeDamage(100 * effect);
