@@ -215,7 +215,7 @@ public class FpsControls : MonoBehaviour
 
             CameraPivot.localRotation =
                 Quaternion.Slerp(CameraPivot.localRotation,
-                Quaternion.Euler(CameraPivot.localRotation.x - RotationY, 0, 0),
+                Quaternion.Euler(-RotationY, 0, 0),
                 0.3f
                 );
         }
