@@ -66,7 +66,7 @@ namespace Game.Tests
         [Fact]
         public void AFoundationBuiltAtNegativeXComesBackWhereItStood()
         {
-            Look(_game, 270f, 20f);
+            Look(_game, 275f, 20f); // the aim meets the ground inside a cell, off its edge at z = 0
             TakeInHand(_game, 3, "Wood Foundation");
             EngineLoop.Run(0.5f);
             Click("AttackButton");
