@@ -288,43 +288,37 @@ namespace Assets.Scripts.Models.MapConstructions
             // nothing to clear and sends no second message.
             if (UWall)
             {
-                var uw = UWall;
-                var partmarker = uw.GetComponent<ConstructionPartMarker>();
+                var partmarker = UWall.GetComponent<ConstructionPartMarker>();
                 PartWasDestroyed(partmarker);
                 partmarker.SelfDestroy();
             }
             if (DWall)
             {
-                var uw = DWall;
-                var partmarker = uw.GetComponent<ConstructionPartMarker>();
+                var partmarker = DWall.GetComponent<ConstructionPartMarker>();
                 PartWasDestroyed(partmarker);
                 partmarker.SelfDestroy();
             }
             if (LWall)
             {
-                var uw = LWall;
-                var partmarker = uw.GetComponent<ConstructionPartMarker>();
+                var partmarker = LWall.GetComponent<ConstructionPartMarker>();
                 PartWasDestroyed(partmarker);
                 partmarker.SelfDestroy();
             }
             if (RWall)
             {
-                var uw = RWall;
-                var partmarker = uw.GetComponent<ConstructionPartMarker>();
+                var partmarker = RWall.GetComponent<ConstructionPartMarker>();
                 PartWasDestroyed(partmarker);
                 partmarker.SelfDestroy();
             }
             if (Ceiling)
             {
-                var uw = Ceiling;
-                var partmarker = uw.GetComponent<ConstructionPartMarker>();
+                var partmarker = Ceiling.GetComponent<ConstructionPartMarker>();
                 PartWasDestroyed(partmarker);
                 partmarker.SelfDestroy();
             }
             if (Stairs)
             {
-                var uw = Stairs;
-                var partmarker = uw.GetComponent<ConstructionPartMarker>();
+                var partmarker = Stairs.GetComponent<ConstructionPartMarker>();
                 PartWasDestroyed(partmarker);
                 partmarker.SelfDestroy();
             }
