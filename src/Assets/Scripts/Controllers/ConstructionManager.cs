@@ -149,8 +149,8 @@ namespace Assets.Scripts.Controllers
                 // An empty stage list means the new foundation has no walls yet.
                 construcSquare.StagesList = new List<Dictionary<string, string>>();
                 ConstructionSquares.Add(construcSquare);
-                var instanceT = Instantiate(_foundationPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-                SqToContrLink[construcSquare] = instanceT.GetComponent<ConstructionFoundationController>();
+                var instance = Instantiate(_foundationPrefab, Vector3.zero, Quaternion.identity);
+                SqToContrLink[construcSquare] = instance.GetComponent<ConstructionFoundationController>();
                 SqToContrLink[construcSquare].Init(construcSquare, _gameManager, item);
                 // When the foundation is destroyed, squares marked destroyed are dropped from the
                 // list.
@@ -158,7 +158,7 @@ namespace Assets.Scripts.Controllers
                 // The foundation sits at the cell origin plus the first slot of the item, so the
                 // item must list at least one slot.
                 var position = new Vector3(construcSquare.PosX + item.PositionsInBuildSquare[0].x, construcSquare.Height, construcSquare.PosZ + item.PositionsInBuildSquare[0].z);
-                instanceT.transform.localPosition = position;
+                instance.transform.localPosition = position;
             }
         }
 
@@ -189,12 +189,12 @@ namespace Assets.Scripts.Controllers
                 return;
             }
             // All three foundation prefabs are loaded up front on every rebuild.
-            WoodFoundation item = new WoodFoundation();
-            GameObject foundPrefab = Resources.Load<GameObject>(item.ConstructionPrefab);
-            var item1 = new StoneFoundation();
-            GameObject foundPrefab1 = Resources.Load<GameObject>(item1.ConstructionPrefab);
-            var item2 = new BrickFoundation();
-            GameObject foundPrefab2 = Resources.Load<GameObject>(item2.ConstructionPrefab);
+            var woodItem = new WoodFoundation();
+            GameObject woodPrefab = Resources.Load<GameObject>(woodItem.ConstructionPrefab);
+            var stoneItem = new StoneFoundation();
+            GameObject stonePrefab = Resources.Load<GameObject>(stoneItem.ConstructionPrefab);
+            var brickItem = new BrickFoundation();
+            GameObject brickPrefab = Resources.Load<GameObject>(brickItem.ConstructionPrefab);
 
             foreach (var constructionSquare in ConstructionSquares)
             {
@@ -204,34 +204,34 @@ namespace Assets.Scripts.Controllers
                     continue;
                 }
                 ConstructionItem factoryItem = null;
-                GameObject prefabT = null;
+                GameObject prefab = null;
                 // Any name that is not one of these two strings, null included, falls back to the
                 // wood foundation.
                 if (constructionSquare.ItemName == "Stone Foundation")
                 {
-                    factoryItem = item1;
-                    prefabT = foundPrefab1;
+                    factoryItem = stoneItem;
+                    prefab = stonePrefab;
                 }
                 else if (constructionSquare.ItemName == "BrickFoundation")
                 {
-                    factoryItem = item2;
-                    prefabT = foundPrefab2;
+                    factoryItem = brickItem;
+                    prefab = brickPrefab;
                 }
                 else
                 {
-                    factoryItem = item;
-                    prefabT = foundPrefab;
+                    factoryItem = woodItem;
+                    prefab = woodPrefab;
                 }
 
-                var instanceT = Instantiate(prefabT, Vector3.zero, Quaternion.identity) as GameObject;
-                SqToContrLink[constructionSquare] = instanceT.GetComponent<ConstructionFoundationController>();
+                var instance = Instantiate(prefab, Vector3.zero, Quaternion.identity);
+                SqToContrLink[constructionSquare] = instance.GetComponent<ConstructionFoundationController>();
                 SqToContrLink[constructionSquare].Init(constructionSquare, _gameManager, factoryItem);
                 SqToContrLink[constructionSquare].OnDestroyAction += RefreshMapConstructions;
 
                 var position = new Vector3(constructionSquare.PosX + factoryItem.PositionsInBuildSquare[0].x,
                     constructionSquare.Height,
                     constructionSquare.PosZ + factoryItem.PositionsInBuildSquare[0].z);
-                instanceT.transform.localPosition = position;
+                instance.transform.localPosition = position;
 
                 // i is the stage index: entry i of StagesList maps to StagesControllers[i].
                 int i = 0;
@@ -242,131 +242,125 @@ namespace Assets.Scripts.Controllers
                     if (!string.IsNullOrEmpty(dict[ConstructionSquare.Lwall])
                         && SqToContrLink[constructionSquare].StagesControllers.Count > i)
                     {
-                        var itemPath = dict[ConstructionSquare.Lwall];
+                        var itemName = dict[ConstructionSquare.Lwall];
                         // The part item is looked up by the stored name, and the prefab cache is
                         // keyed by that same name.
-                        var itemT = ItemHolderFactory.GetItem(itemPath, 1).Item as ConstructionItem;
-                        if (!ConstructionPrefabsDict.ContainsKey(itemPath))
+                        var partItem = ItemHolderFactory.GetItem(itemName, 1).Item as ConstructionItem;
+                        if (!ConstructionPrefabsDict.ContainsKey(itemName))
                         {
-                            var partPrefab = Resources.Load<GameObject>(itemT.ConstructionPrefab);
-                            ConstructionPrefabsDict[itemPath] = partPrefab;
+                            var partPrefab = Resources.Load<GameObject>(partItem.ConstructionPrefab);
+                            ConstructionPrefabsDict[itemName] = partPrefab;
                         }
 
-                        instanceT = Instantiate(ConstructionPrefabsDict[itemPath], Vector3.zero, Quaternion.identity)
-                            as GameObject;
+                        instance = Instantiate(ConstructionPrefabsDict[itemName], Vector3.zero, Quaternion.identity);
                         // The part is placed at its collider's position and rotation on the stage,
                         // and the marker is bound to that stage.
-                        SqToContrLink[constructionSquare].StagesControllers[i].LWall = instanceT;
-                        instanceT.transform.position = SqToContrLink[constructionSquare].StagesControllers[i].LWallCollider.transform.position;
-                        instanceT.transform.localRotation = SqToContrLink[constructionSquare].StagesControllers[i].LWallCollider.transform.localRotation;
-                        var cpm = instanceT.GetComponent<ConstructionPartMarker>();
+                        SqToContrLink[constructionSquare].StagesControllers[i].LWall = instance;
+                        instance.transform.position = SqToContrLink[constructionSquare].StagesControllers[i].LWallCollider.transform.position;
+                        instance.transform.localRotation = SqToContrLink[constructionSquare].StagesControllers[i].LWallCollider.transform.localRotation;
+                        var cpm = instance.GetComponent<ConstructionPartMarker>();
                         cpm.Init(SqToContrLink[constructionSquare].StagesControllers[i]);
-                        AddAdditionalItem(cpm, itemT.AdditionalItemPrefab);
+                        AddAdditionalItem(cpm, partItem.AdditionalItemPrefab);
                     }
                     //Generate RWall
                     if (!string.IsNullOrEmpty(dict[ConstructionSquare.Rwall]) 
                         && SqToContrLink[constructionSquare].StagesControllers.Count > i)
                     {
-                        var itemPath = dict[ConstructionSquare.Rwall];
-                        var itemT = ItemHolderFactory.GetItem(itemPath, 1).Item as ConstructionItem;
-                        if (!ConstructionPrefabsDict.ContainsKey(itemPath))
+                        var itemName = dict[ConstructionSquare.Rwall];
+                        var partItem = ItemHolderFactory.GetItem(itemName, 1).Item as ConstructionItem;
+                        if (!ConstructionPrefabsDict.ContainsKey(itemName))
                         {
-                            var partPrefab = Resources.Load<GameObject>(itemT.ConstructionPrefab);
-                            ConstructionPrefabsDict[itemPath] = partPrefab;
+                            var partPrefab = Resources.Load<GameObject>(partItem.ConstructionPrefab);
+                            ConstructionPrefabsDict[itemName] = partPrefab;
                         }
 
-                        instanceT = Instantiate(ConstructionPrefabsDict[itemPath], Vector3.zero, Quaternion.identity)
-                            as GameObject;
-                        SqToContrLink[constructionSquare].StagesControllers[i].RWall = instanceT;
-                        instanceT.transform.position = SqToContrLink[constructionSquare].StagesControllers[i].RWallCollider.transform.position;
-                        instanceT.transform.localRotation = SqToContrLink[constructionSquare].StagesControllers[i].RWallCollider.transform.localRotation;
-                        var cpm = instanceT.GetComponent<ConstructionPartMarker>();
+                        instance = Instantiate(ConstructionPrefabsDict[itemName], Vector3.zero, Quaternion.identity);
+                        SqToContrLink[constructionSquare].StagesControllers[i].RWall = instance;
+                        instance.transform.position = SqToContrLink[constructionSquare].StagesControllers[i].RWallCollider.transform.position;
+                        instance.transform.localRotation = SqToContrLink[constructionSquare].StagesControllers[i].RWallCollider.transform.localRotation;
+                        var cpm = instance.GetComponent<ConstructionPartMarker>();
                         cpm.Init(SqToContrLink[constructionSquare].StagesControllers[i]);
-                        AddAdditionalItem(cpm, itemT.AdditionalItemPrefab);
+                        AddAdditionalItem(cpm, partItem.AdditionalItemPrefab);
                     }
                     //Generate UWall
                     if (!string.IsNullOrEmpty(dict[ConstructionSquare.Uwall])
                         && SqToContrLink[constructionSquare].StagesControllers.Count > i)
                     {
-                        var itemPath = dict[ConstructionSquare.Uwall];
-                        var itemT = ItemHolderFactory.GetItem(itemPath, 1).Item as ConstructionItem;
-                        if (!ConstructionPrefabsDict.ContainsKey(itemPath))
+                        var itemName = dict[ConstructionSquare.Uwall];
+                        var partItem = ItemHolderFactory.GetItem(itemName, 1).Item as ConstructionItem;
+                        if (!ConstructionPrefabsDict.ContainsKey(itemName))
                         {
-                            var partPrefab = Resources.Load<GameObject>(itemT.ConstructionPrefab);
-                            ConstructionPrefabsDict[itemPath] = partPrefab;
+                            var partPrefab = Resources.Load<GameObject>(partItem.ConstructionPrefab);
+                            ConstructionPrefabsDict[itemName] = partPrefab;
                         }
 
-                        instanceT = Instantiate(ConstructionPrefabsDict[itemPath], Vector3.zero, Quaternion.identity)
-                            as GameObject;
-                        SqToContrLink[constructionSquare].StagesControllers[i].UWall = instanceT;
-                        instanceT.transform.position = SqToContrLink[constructionSquare].StagesControllers[i].UWallCollider.transform.position;
-                        instanceT.transform.localRotation = SqToContrLink[constructionSquare].StagesControllers[i].UWallCollider.transform.localRotation;
-                        var cpm = instanceT.GetComponent<ConstructionPartMarker>();
+                        instance = Instantiate(ConstructionPrefabsDict[itemName], Vector3.zero, Quaternion.identity);
+                        SqToContrLink[constructionSquare].StagesControllers[i].UWall = instance;
+                        instance.transform.position = SqToContrLink[constructionSquare].StagesControllers[i].UWallCollider.transform.position;
+                        instance.transform.localRotation = SqToContrLink[constructionSquare].StagesControllers[i].UWallCollider.transform.localRotation;
+                        var cpm = instance.GetComponent<ConstructionPartMarker>();
                         cpm.Init(SqToContrLink[constructionSquare].StagesControllers[i]);
-                        AddAdditionalItem(cpm, itemT.AdditionalItemPrefab);
+                        AddAdditionalItem(cpm, partItem.AdditionalItemPrefab);
                     }
                     //Generate DWall
                     if (!string.IsNullOrEmpty(dict[ConstructionSquare.Dwall])
                         && SqToContrLink[constructionSquare].StagesControllers.Count > i)
                     {
-                        var itemPath = dict[ConstructionSquare.Dwall];
-                        var itemT = ItemHolderFactory.GetItem(itemPath, 1).Item as ConstructionItem;
-                        if (!ConstructionPrefabsDict.ContainsKey(itemPath))
+                        var itemName = dict[ConstructionSquare.Dwall];
+                        var partItem = ItemHolderFactory.GetItem(itemName, 1).Item as ConstructionItem;
+                        if (!ConstructionPrefabsDict.ContainsKey(itemName))
                         {
-                            var partPrefab = Resources.Load<GameObject>(itemT.ConstructionPrefab);
-                            ConstructionPrefabsDict[itemPath] = partPrefab;
+                            var partPrefab = Resources.Load<GameObject>(partItem.ConstructionPrefab);
+                            ConstructionPrefabsDict[itemName] = partPrefab;
                         }
 
-                        instanceT = Instantiate(ConstructionPrefabsDict[itemPath], Vector3.zero, Quaternion.identity)
-                            as GameObject;
-                        SqToContrLink[constructionSquare].StagesControllers[i].DWall = instanceT;
-                        instanceT.transform.position = SqToContrLink[constructionSquare].StagesControllers[i].DWallCollider.transform.position;
-                        instanceT.transform.localRotation = SqToContrLink[constructionSquare].StagesControllers[i].DWallCollider.transform.localRotation;
-                        var cpm = instanceT.GetComponent<ConstructionPartMarker>();
+                        instance = Instantiate(ConstructionPrefabsDict[itemName], Vector3.zero, Quaternion.identity);
+                        SqToContrLink[constructionSquare].StagesControllers[i].DWall = instance;
+                        instance.transform.position = SqToContrLink[constructionSquare].StagesControllers[i].DWallCollider.transform.position;
+                        instance.transform.localRotation = SqToContrLink[constructionSquare].StagesControllers[i].DWallCollider.transform.localRotation;
+                        var cpm = instance.GetComponent<ConstructionPartMarker>();
                         cpm.Init(SqToContrLink[constructionSquare].StagesControllers[i]);
-                        AddAdditionalItem(cpm, itemT.AdditionalItemPrefab);
+                        AddAdditionalItem(cpm, partItem.AdditionalItemPrefab);
                     }
                     //Generate Ceiling
                     if (!string.IsNullOrEmpty(dict[ConstructionSquare.Ceil]) 
                         && SqToContrLink[constructionSquare].StagesControllers.Count > i)
                     {
-                        var itemPath = dict[ConstructionSquare.Ceil];
-                        var itemT = ItemHolderFactory.GetItem(itemPath, 1).Item as ConstructionItem;
-                        if (!ConstructionPrefabsDict.ContainsKey(itemPath))
+                        var itemName = dict[ConstructionSquare.Ceil];
+                        var partItem = ItemHolderFactory.GetItem(itemName, 1).Item as ConstructionItem;
+                        if (!ConstructionPrefabsDict.ContainsKey(itemName))
                         {
-                            var partPrefab = Resources.Load<GameObject>(itemT.ConstructionPrefab);
-                            ConstructionPrefabsDict[itemPath] = partPrefab;
+                            var partPrefab = Resources.Load<GameObject>(partItem.ConstructionPrefab);
+                            ConstructionPrefabsDict[itemName] = partPrefab;
                         }
 
-                        instanceT = Instantiate(ConstructionPrefabsDict[itemPath], Vector3.zero, Quaternion.identity)
-                            as GameObject;
-                        SqToContrLink[constructionSquare].StagesControllers[i].Ceiling = instanceT;
-                        instanceT.transform.position = SqToContrLink[constructionSquare].StagesControllers[i].CeilingCollider.transform.position;
-                        instanceT.transform.localRotation = SqToContrLink[constructionSquare].StagesControllers[i].CeilingCollider.transform.localRotation;
-                        var cpm = instanceT.GetComponent<ConstructionPartMarker>();
+                        instance = Instantiate(ConstructionPrefabsDict[itemName], Vector3.zero, Quaternion.identity);
+                        SqToContrLink[constructionSquare].StagesControllers[i].Ceiling = instance;
+                        instance.transform.position = SqToContrLink[constructionSquare].StagesControllers[i].CeilingCollider.transform.position;
+                        instance.transform.localRotation = SqToContrLink[constructionSquare].StagesControllers[i].CeilingCollider.transform.localRotation;
+                        var cpm = instance.GetComponent<ConstructionPartMarker>();
                         cpm.Init(SqToContrLink[constructionSquare].StagesControllers[i]);
-                        AddAdditionalItem(cpm, itemT.AdditionalItemPrefab);
+                        AddAdditionalItem(cpm, partItem.AdditionalItemPrefab);
                     }
                     //Generate Stairs
                     if (!string.IsNullOrEmpty(dict[ConstructionSquare.Stairs])
                         && SqToContrLink[constructionSquare].StagesControllers.Count > i)
                     {
-                        var itemPath = dict[ConstructionSquare.Stairs];
-                        var itemT = ItemHolderFactory.GetItem(itemPath, 1).Item as ConstructionItem;
-                        if (!ConstructionPrefabsDict.ContainsKey(itemPath))
+                        var itemName = dict[ConstructionSquare.Stairs];
+                        var partItem = ItemHolderFactory.GetItem(itemName, 1).Item as ConstructionItem;
+                        if (!ConstructionPrefabsDict.ContainsKey(itemName))
                         {
-                            var partPrefab = Resources.Load<GameObject>(itemT.ConstructionPrefab);
-                            ConstructionPrefabsDict[itemPath] = partPrefab;
+                            var partPrefab = Resources.Load<GameObject>(partItem.ConstructionPrefab);
+                            ConstructionPrefabsDict[itemName] = partPrefab;
                         }
 
-                        instanceT = Instantiate(ConstructionPrefabsDict[itemPath], Vector3.zero, Quaternion.identity)
-                            as GameObject;
-                        SqToContrLink[constructionSquare].StagesControllers[i].Stairs = instanceT;
-                        instanceT.transform.position = SqToContrLink[constructionSquare].StagesControllers[i].StairsCollider.transform.position;
-                        instanceT.transform.localRotation = SqToContrLink[constructionSquare].StagesControllers[i].StairsCollider.transform.localRotation;
-                        var cpm = instanceT.GetComponent<ConstructionPartMarker>();
+                        instance = Instantiate(ConstructionPrefabsDict[itemName], Vector3.zero, Quaternion.identity);
+                        SqToContrLink[constructionSquare].StagesControllers[i].Stairs = instance;
+                        instance.transform.position = SqToContrLink[constructionSquare].StagesControllers[i].StairsCollider.transform.position;
+                        instance.transform.localRotation = SqToContrLink[constructionSquare].StagesControllers[i].StairsCollider.transform.localRotation;
+                        var cpm = instance.GetComponent<ConstructionPartMarker>();
                         cpm.Init(SqToContrLink[constructionSquare].StagesControllers[i]);
-                        AddAdditionalItem(cpm, itemT.AdditionalItemPrefab);
+                        AddAdditionalItem(cpm, partItem.AdditionalItemPrefab);
                     }
 
                     // After all parts of a stage are placed, colliders and the stage limit are
@@ -448,7 +442,7 @@ namespace Assets.Scripts.Controllers
             if (placerObj != null)
             {
                 var instance = Instantiate(ConstructionPrefabsDict[itemName], placerObj.transform.position,
-                    Quaternion.identity) as GameObject;
+                    Quaternion.identity);
                 var cPM = instance.GetComponent<ConstructionPartMarker>();
                 var bCollider = placerObj.GetComponent<BoxCollider>();
                 AddAdditionalItem(cPM, item.AdditionalItemPrefab);
@@ -532,8 +526,7 @@ namespace Assets.Scripts.Controllers
             if (constPartMark.DoorPlacer != null && !String.IsNullOrEmpty(prefabName))
             {
                 var prefab = Resources.Load<GameObject>(prefabName);
-                var instance = Instantiate(prefab, Vector3.zero, Quaternion.identity)
-                    as GameObject;
+                var instance = Instantiate(prefab, Vector3.zero, Quaternion.identity);
                 // Parented to the slot and zeroed, so the door follows the slot's placement.
                 instance.transform.parent = constPartMark.DoorPlacer.transform;
                 instance.transform.localPosition = Vector3.zero;
@@ -543,8 +536,7 @@ namespace Assets.Scripts.Controllers
             else if(constPartMark.WindowPlacer != null && !String.IsNullOrEmpty(prefabName))
             {
                 var prefab = Resources.Load<GameObject>(prefabName);
-                var instance = Instantiate(prefab, Vector3.zero, Quaternion.identity)
-                    as GameObject;
+                var instance = Instantiate(prefab, Vector3.zero, Quaternion.identity);
                 instance.transform.parent = constPartMark.WindowPlacer.transform;
                 instance.transform.localPosition = Vector3.zero;
                 instance.transform.localRotation = Quaternion.identity;
