@@ -143,11 +143,11 @@ namespace Assets.Scripts.Models.MultiplayerWorld
                     _prefabsDictionary[r.PrefabName] = Resources.Load<GameObject>(GameResourcesPaths.Paths[r.PrefabName]);
                 }
 
-                GameObject prefab =
+                GameObject instance =
                     Instantiate(_prefabsDictionary[r.PrefabName],
                         new Vector3(r.PosX, r.PosY, r.PosZ),
-                        Quaternion.Euler(new Vector3(r.RotX, r.RotY, r.RotZ))) as GameObject;
-                CraftResourceSpawner spawner = prefab.GetComponent<CraftResourceSpawner>();
+                        Quaternion.Euler(new Vector3(r.RotX, r.RotY, r.RotZ)));
+                CraftResourceSpawner spawner = instance.GetComponent<CraftResourceSpawner>();
                 spawner.Amount = r.Amount;
                 spawner.MaxMinedAmount = r.MaxMinedAmount;
                 spawner.MinMinedAmount = r.MinMinedAmount;

@@ -35,16 +35,16 @@ namespace Assets.Scripts.Models.MultiplayerWorld
             }
         }
 
-        public static void RemoveWorldItem(int item)
+        public static void RemoveWorldItem(int globalId)
         {
             if (WorldItemsPool == null)
             {
                 WorldItemsPool = new Dictionary<int, WorldItem>();
             }
-            if (WorldItemsPool.ContainsKey(item))
+            if (WorldItemsPool.ContainsKey(globalId))
             {
-                WorldItemsPool[item].DestroyItem();
-                WorldItemsPool.Remove(item);
+                WorldItemsPool[globalId].DestroyItem();
+                WorldItemsPool.Remove(globalId);
             }
         }
 
@@ -67,19 +67,19 @@ namespace Assets.Scripts.Models.MultiplayerWorld
             }
         }
 
-        public static void RemoveResourceSpawner(int item)
+        public static void RemoveResourceSpawner(int globalId)
         {
             if (ResourceSpawnersPool == null)
             {
                 ResourceSpawnersPool = new Dictionary<int, CraftResourceSpawner>();
             }
-            if (ResourceSpawnersPool.ContainsKey(item))
+            if (ResourceSpawnersPool.ContainsKey(globalId))
             {
-                if (!ResourceSpawnersPool[item].OnDestroyState)
+                if (!ResourceSpawnersPool[globalId].OnDestroyState)
                 {
-                    ResourceSpawnersPool[item].DestroyObject();
+                    ResourceSpawnersPool[globalId].DestroyObject();
                 }
-                ResourceSpawnersPool.Remove(item);
+                ResourceSpawnersPool.Remove(globalId);
             }
         }
 
