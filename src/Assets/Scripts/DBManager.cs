@@ -129,7 +129,7 @@ namespace Assets.Scripts
         {
             int playerSaveId = GetPlayerSaveId();
             string query = string.Empty;
-            string returnMessage = string.Empty;
+            string countQuery = string.Empty;
             bool hasRow = false;
 
             try
@@ -139,10 +139,10 @@ namespace Assets.Scripts
                     Connect();
                 }
 
-                returnMessage = "select count(*) has_row from game_saves where save_id = " + playerSaveId;
+                countQuery = "select count(*) has_row from game_saves where save_id = " + playerSaveId;
                 using (_connection)
                 {
-                    using (cmd = new MySqlCommand(returnMessage, _connection))
+                    using (cmd = new MySqlCommand(countQuery, _connection))
                     {
                         cmd.CommandTimeout = _commandTimeOut;
 
@@ -152,7 +152,7 @@ namespace Assets.Scripts
                         {
                             while (rdr.Read())
                             {
-                                hasRow = int.Parse(rdr["has_row"].ToString()) == 0 ? false : true;
+                                hasRow = int.Parse(rdr["has_row"].ToString()) != 0;
                             }
                         }
 
