@@ -87,7 +87,7 @@ namespace Assets.Scripts.Controllers
                 StartCoroutine(StartScanning());
             }
         }
-        private void OnDestoy()
+        private void OnDestroy()
         {
             StopAllCoroutines(); 
         }
