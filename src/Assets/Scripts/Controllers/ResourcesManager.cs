@@ -18,7 +18,7 @@ namespace Assets.Scripts.Controllers
         public GameObject Instantiate(string path)
         {
             var prefab = LoadPrefab(path);
-            return prefab == null ? null : (GameObject)Object.Instantiate(prefab);
+            return prefab == null ? null : Object.Instantiate(prefab);
         }
 
         public GameObject AddChild(GameObject parent, string path)

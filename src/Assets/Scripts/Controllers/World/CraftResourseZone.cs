@@ -27,7 +27,7 @@ namespace Assets.Scripts.Controllers.World
             {
                 if (Random.Range(0f, 100f) < AppearPercent)
                 {
-                    var node = (GameObject)Instantiate(ResourcePrefab, place.position, place.rotation);
+                    var node = Instantiate(ResourcePrefab, place.position, place.rotation);
                     node.GetComponent<CraftResourceSpawner>().Init(_gameManager);
                 }
             }
