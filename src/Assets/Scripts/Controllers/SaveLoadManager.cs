@@ -26,17 +26,17 @@ namespace Assets.Scripts.Controllers
         {
             if (PlayerPrefs.HasKey("Save01") || fromServer)
             {
-                string decoded;
+                string encoded;
                 if (fromServer)
                 {
-                    decoded = _gameManager.DbManager.GetSaveById(PlayerPrefs.GetInt("PlayerSaveId"));
+                    encoded = _gameManager.DbManager.GetSaveById(PlayerPrefs.GetInt("PlayerSaveId"));
                 }
                 else
                 {
-                    decoded = PlayerPrefs.GetString("Save01");
+                    encoded = PlayerPrefs.GetString("Save01");
                 }
 
-                var decrypted = AES.Decrypt(decoded, string.Empty);
+                var decrypted = AES.Decrypt(encoded, string.Empty);
                 
                 JSON.Instance.Parameters.EnableAnonymousTypes = true;
                 
@@ -318,8 +318,8 @@ namespace Assets.Scripts.Controllers
             }
             if (PlayerPrefs.HasKey("Save01"))
             {
-                var decoded = PlayerPrefs.GetString("Save01");
-                var decrypted = AES.Decrypt(decoded, string.Empty);
+                var encoded = PlayerPrefs.GetString("Save01");
+                var decrypted = AES.Decrypt(encoded, string.Empty);
 
                 JSON.Instance.Parameters.EnableAnonymousTypes = true;
 
@@ -673,8 +673,8 @@ namespace Assets.Scripts.Controllers
 
         public void SaveProgressOnEnemyIslands()
         {
-            string decoded = PlayerPrefs.GetString("Save01");
-            var decrypted = AES.Decrypt(decoded, string.Empty);
+            string encoded = PlayerPrefs.GetString("Save01");
+            var decrypted = AES.Decrypt(encoded, string.Empty);
 
             JSON.Instance.Parameters.EnableAnonymousTypes = true;
 
