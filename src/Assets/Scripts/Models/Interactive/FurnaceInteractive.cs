@@ -125,7 +125,7 @@ namespace Assets.Scripts.Models.Interactive
                 {
                     if (CurrentFuel == null ||  CurrentFuel.Amount == 0)
                     {
-                        CurrentFuel = new ItemHolder(holder.Item as WoodResource, 1);
+                        CurrentFuel = new ItemHolder(holder.Item, 1);
                         holder.ChangeAmount( -1 );
                         _currentBurnOutTime = CurrentFuel.Item.TimeOfBurning;
                         if (holder.Amount == 0)

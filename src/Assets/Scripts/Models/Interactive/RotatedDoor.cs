@@ -49,7 +49,7 @@ namespace Assets.Scripts.Models.Interactive
         public void PlaceC4()
         {
             C4Placed = true;
-            var charge = (GameObject)Instantiate(C4Prefab, transform.position, transform.rotation);
+            var charge = Instantiate(C4Prefab, transform.position, transform.rotation);
             var c4 = charge.GetComponent<C4Controller>();
             c4.StartCoroutine(c4.Explose(gameObject, DoorMesh, null));
         }
