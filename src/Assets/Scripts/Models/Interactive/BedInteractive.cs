@@ -50,8 +50,8 @@ namespace Assets.Scripts.Models.Interactive
                 _panelPrefab = Resources.Load<GameObject>("Prefabs/UI/SleepInBedPanel");
             }
 
-            var v = _gameManager.DisplayManager.ShowView(_panelPrefab, null);
-            v.Init(_gameManager);
+            var view = _gameManager.DisplayManager.ShowView(_panelPrefab, null);
+            view.Init(_gameManager);
 
             return true;
         }

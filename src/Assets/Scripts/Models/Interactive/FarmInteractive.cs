@@ -50,7 +50,7 @@ namespace Assets.Scripts.Models.Interactive
             _panel = _gameManager.DisplayManager.ShowView(PanelPrefab) as FarmPanel;
             _panel.Init(_gameManager, this);
             _panel.Hide();
-            StartCoroutine(PrefreshProgress());
+            StartCoroutine(RefreshProgress());
         }
 
         public bool Use()
@@ -81,7 +81,7 @@ namespace Assets.Scripts.Models.Interactive
         /// 100 the scale is 0.5 and the age is 0. At 50, the scale is 1.0 and the age is 0.5, and
         /// the scale stays at 1 after that.
         /// </summary>
-        private IEnumerator PrefreshProgress()
+        private IEnumerator RefreshProgress()
         {
             while ( true )
             {
@@ -124,7 +124,7 @@ namespace Assets.Scripts.Models.Interactive
             }
             
             var modelPrefab = Resources.Load<GameObject>( model.Item.GroundPlacementPrefab );
-            var animal      = ( GameObject ) Instantiate( modelPrefab );
+            var animal      = Instantiate( modelPrefab );
             animal.transform.position = GetPointInside();
             var script      = animal.GetComponent<Pig>();
             script.Interactive = this;
@@ -173,15 +173,15 @@ namespace Assets.Scripts.Models.Interactive
             if (inventoryList != null && inventoryList.Count > 0)
             {
                 Inventory = inventoryList[0];
-                foreach ( var items in Inventory.Slots )
+                foreach ( var holder in Inventory.Slots )
                 {
-                    if ( items != null && items.Item != null )
+                    if ( holder != null && holder.Item != null )
                     {
                         // Each call reuses the same holder as the key, so _animals keeps only the
                         // last animal spawned for each slot.
-                        for ( int index = 0; index < items.Amount; index++ )
+                        for ( int index = 0; index < holder.Amount; index++ )
                         {
-                            AddAnimal(false,items);
+                            AddAnimal(false,holder);
                         }
                     }
                 }

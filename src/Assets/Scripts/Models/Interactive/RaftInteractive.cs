@@ -68,12 +68,12 @@ namespace Assets.Scripts.Models.Interactive
         /// </summary>
         public void SetPosition()
         {
-            RaycastHit hitLeft;
-            Physics.Raycast(transform.position, -Vector3.up, out hitLeft, 10f);
-            if (hitLeft.collider != null && hitLeft.collider.gameObject.tag == "Water")
+            RaycastHit hit;
+            Physics.Raycast(transform.position, -Vector3.up, out hit, 10f);
+            if (hit.collider != null && hit.collider.gameObject.tag == "Water")
             {
                 _onWater = true;
-                StartPosition = new Vector3(transform.position.x,hitLeft.collider.transform.position.y + 0.4f,transform.position.z);
+                StartPosition = new Vector3(transform.position.x,hit.collider.transform.position.y + 0.4f,transform.position.z);
                 transform.position = StartPosition;
             }
             else
