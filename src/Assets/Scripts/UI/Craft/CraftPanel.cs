@@ -236,12 +236,12 @@ namespace Assets.Scripts.UI.Craft
                 {
                     // Elapsed time is measured against wall-clock time from StartCraftTime, so a
                     // craft can complete while the panel is closed and is settled on the next
-                    // call. Example: started 95 s ago with CraftTime 60 gives passScheinds 95,
+                    // call. Example: started 95 s ago with CraftTime 60 gives passedSeconds 95,
                     // which finishes it.
-                    var passScheinds = ((System.DateTime.Now - GameManager.Player.StartCraftTime).TotalSeconds);
+                    var passedSeconds = ((System.DateTime.Now - GameManager.Player.StartCraftTime).TotalSeconds);
                     // A batch takes CraftTime times the amount, as the slot's progress bar shows.
                     var craftTime = item.CraftTime * GameManager.Player.currentCraftItemAmount;
-                    if (passScheinds >= craftTime)
+                    if (passedSeconds >= craftTime)
                     {
                         // EndCraftAction is invoked only when subscribers exist; Init adds
                         // EndCraft here, so completion places the item into the inventory or the
@@ -257,7 +257,7 @@ namespace Assets.Scripts.UI.Craft
                     }
                     else
                         GameManager.Player.MainHud.CraftController.ConditionCraft(item,
-                            craftTime - (int)passScheinds, GameManager.Player.currentCraftItemAmount);
+                            craftTime - (int)passedSeconds, GameManager.Player.currentCraftItemAmount);
                 }
             }
         }

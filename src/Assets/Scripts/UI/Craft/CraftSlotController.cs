@@ -136,8 +136,8 @@ namespace Assets.Scripts.UI.Craft
             if (!string.IsNullOrEmpty(_gameManager.Player.CurrentCraftItem))
                 if (_gameManager.Player.CurrentCraftItem == _item.Name)
                 {
-                    System.TimeSpan dateTime = (System.DateTime.Now - _gameManager.Player.StartCraftTime);
-                    double milliSeconds = dateTime.TotalMilliseconds;
+                    System.TimeSpan elapsed = (System.DateTime.Now - _gameManager.Player.StartCraftTime);
+                    double milliSeconds = elapsed.TotalMilliseconds;
                     // Progress covers the whole batch: CraftTime times amount. Example: CraftTime
                     // 10 and amount 3 gives 30000 ms; at 15000 ms percent is 0.5.
                     float percent = (float) milliSeconds/(_item.CraftTime*_gameManager.Player.currentCraftItemAmount*1000);
@@ -154,7 +154,7 @@ namespace Assets.Scripts.UI.Craft
                     // The fill counts down from full to empty as the craft proceeds.
                     CraftProgressSprite.fillAmount = 1 - percent;
                     // Remaining seconds go negative once the batch time has passed.
-                    CraftProgressLabel.text = GetTime((int)(_item.CraftTime*_gameManager.Player.currentCraftItemAmount - dateTime.TotalSeconds)); 
+                    CraftProgressLabel.text = GetTime((int)(_item.CraftTime*_gameManager.Player.currentCraftItemAmount - elapsed.TotalSeconds)); 
                 }
         }
 
