@@ -135,8 +135,8 @@ namespace Assets.Scripts.UI.InventoryControllers
             _dragObject.transform.parent = transform;
             _dragObject.transform.localPosition = Vector3.zero;
             _dragObject.transform.localScale = Vector3.one;
-            var windowController = _dragObject.GetComponent<InventoryDraggableItem>();
-            windowController.Init(Item);
+            var dragObjectController = _dragObject.GetComponent<InventoryDraggableItem>();
+            dragObjectController.Init(Item);
         }
 
         private void OnDragStart()

@@ -186,11 +186,11 @@ namespace Assets.Scripts.UI.InventoryControllers
             // No pigs are listed, so the shop opens on the first UIRoot instead.
             if (_availableItems.Count == 0)
             {
-                var iGshopPanelObj = Resources.Load<GameObject>("Prefabs/UI/IngameShopPanel");
-                var iGshopPanel = NGUITools.AddChild(UIRoot.list[0].gameObject, iGshopPanelObj).GetComponent<UiIngameShopView>();
-                iGshopPanel.Init(GameManager);
-                iGshopPanel.SelectCategory("MainCategory");
-                iGshopPanel.OnCloseAction += () =>
+                var shopPanelPrefab = Resources.Load<GameObject>("Prefabs/UI/IngameShopPanel");
+                var shopPanel = NGUITools.AddChild(UIRoot.list[0].gameObject, shopPanelPrefab).GetComponent<UiIngameShopView>();
+                shopPanel.Init(GameManager);
+                shopPanel.SelectCategory("MainCategory");
+                shopPanel.OnCloseAction += () =>
                 {
                     UpdateAvailableItems();
                 };

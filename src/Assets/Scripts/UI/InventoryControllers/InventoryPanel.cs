@@ -328,9 +328,9 @@ namespace Assets.Scripts.UI.InventoryControllers
         private void OpenChestPanel(GameObject go)
         {
             // The prefab is loaded by path, so it must stay under a Resources folder at this path.
-            var inventoryPanelPrefab = Resources.Load<GameObject>("Prefabs/UI/ChestsPanel");
-            var inventoryPanel = GameManager.DisplayManager.ShowView(inventoryPanelPrefab);
-            inventoryPanel.Init(GameManager);
+            var chestsPanelPrefab = Resources.Load<GameObject>("Prefabs/UI/ChestsPanel");
+            var chestsPanel = GameManager.DisplayManager.ShowView(chestsPanelPrefab);
+            chestsPanel.Init(GameManager);
         }
 
         private void UpdateBackpack(BackpackType type)

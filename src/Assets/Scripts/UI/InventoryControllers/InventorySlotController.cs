@@ -176,13 +176,13 @@ namespace Assets.Scripts.UI.InventoryControllers
             {
                 return;
             }
-            var dragTransform = _dragObject.transform.localPosition;
+            var dragPosition = _dragObject.transform.localPosition;
             // Drag deltas come in screen pixels. Multiplying by the root's pixel size adjustment
             // converts them to UI units. For example, 10 px at a factor of 2 moves 20 units.
             var factor = _gameManager.DisplayManager.UIRoot.pixelSizeAdjustment;
-            dragTransform.x += delta.x*factor;
-            dragTransform.y += delta.y*factor;
-            _dragObject.transform.localPosition = dragTransform;
+            dragPosition.x += delta.x*factor;
+            dragPosition.y += delta.y*factor;
+            _dragObject.transform.localPosition = dragPosition;
         }
 
         
