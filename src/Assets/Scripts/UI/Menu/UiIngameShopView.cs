@@ -20,7 +20,7 @@ namespace Assets.Scripts.UI.Menu
     public class UiIngameShopView : UIView
     {
         /// <summary>
-        /// Neither of these two flags is ever set in the shown code.
+        /// Never set.
         /// </summary>
         private bool _disablePause;
         private GameManager _gameManager;
