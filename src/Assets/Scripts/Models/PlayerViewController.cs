@@ -486,10 +486,10 @@ namespace Assets.Scripts.Models
                 IsDead = true;
                 Destroy(MainHud.gameObject);
                 MoveController.Locked = true;
-                var dNotificationResource = Resources.Load<GameObject>("Prefabs/UI/AfterDeathPanel");
-                var dNotification =
-                    GameManager.DisplayManager.ShowView(dNotificationResource);
-                dNotification.Init(GameManager);
+                var panelPrefab = Resources.Load<GameObject>("Prefabs/UI/AfterDeathPanel");
+                var panel =
+                    GameManager.DisplayManager.ShowView(panelPrefab);
+                panel.Init(GameManager);
                 MoveController.MainCameraFootStepAnimation.Play("PlayerDied");
                 return true;
             }
@@ -504,10 +504,10 @@ namespace Assets.Scripts.Models
                 // energy exceeds 5.
                 IsSleeping = true;
                 MoveController.Locked = true;
-                var dNotificationResource = Resources.Load<GameObject>("Prefabs/UI/FellAsleepPanel");
-                var dNotification =
-                    GameManager.DisplayManager.ShowView(dNotificationResource);
-                dNotification.Init(GameManager);
+                var panelPrefab = Resources.Load<GameObject>("Prefabs/UI/FellAsleepPanel");
+                var panel =
+                    GameManager.DisplayManager.ShowView(panelPrefab);
+                panel.Init(GameManager);
                 return true;
             }
             return false;
@@ -766,10 +766,10 @@ namespace Assets.Scripts.Models
                     {
                         // The error key is read before Use so it reflects the state at the time of
                         // the attempt; a null key falls back to the generic skills message.
-                        string useEror = InteractivePanel.IsNotUsingLocalization;
+                        string useError = InteractivePanel.IsNotUsingLocalization;
                         if (!InteractivePanel.Use())
                         {
-                            MainHud.InfoLog.ShowText(Localization.Get(useEror ?? "ui-dont_have_skills_to_use"), type: InfoLogTextColor.Yellow);
+                            MainHud.InfoLog.ShowText(Localization.Get(useError ?? "ui-dont_have_skills_to_use"), type: InfoLogTextColor.Yellow);
                         }
                         return;
                     }
@@ -988,15 +988,15 @@ namespace Assets.Scripts.Models
                     {
                         // The placement slot's parent carries the stage controller that decides
                         // whether the slot is free.
-                        var sqController = constrObjController.gameObject.transform.parent.gameObject.GetComponent<ConstructionStageController>();
-                        if (sqController.CanPlace(hit.collider as BoxCollider))
+                        var stageController = constrObjController.gameObject.transform.parent.gameObject.GetComponent<ConstructionStageController>();
+                        if (stageController.CanPlace(hit.collider as BoxCollider))
                         {
                             var constrPartPrefab = Resources.Load<GameObject>(constructionItem.ConstructionPrefab);
-                            var itemGo = Instantiate(constrPartPrefab, hit.point, Quaternion.identity) as GameObject;
+                            var itemGo = Instantiate(constrPartPrefab, hit.point, Quaternion.identity);
                             var constrPartMark = itemGo.GetComponent<ConstructionPartMarker>();
                             AddAdditionalConstrItem(constrPartMark, constructionItem.AdditionalItemPrefab);
 
-                            sqController.SetConstructionPart(itemGo, hit.collider as BoxCollider);
+                            stageController.SetConstructionPart(itemGo, hit.collider as BoxCollider);
                             itemGo.transform.position = hit.collider.transform.position;
                             itemGo.transform.localRotation = hit.collider.transform.localRotation;
 
@@ -1019,7 +1019,7 @@ namespace Assets.Scripts.Models
                     {
                         var item = QuickslotsPanel.ActiveSlot.Item.Item as ConstructionItem;
                         var constrPartPrefab = Resources.Load<GameObject>(constructionItem.ConstructionPrefab);
-                        var itemGo = Instantiate(constrPartPrefab, hit.point, Quaternion.identity) as GameObject;
+                        var itemGo = Instantiate(constrPartPrefab, hit.point, Quaternion.identity);
                         itemGo.transform.position = hit.point;
                         Vector3 itemPos = itemGo.transform.localPosition;
                         itemPos = ConstructionManager.GetConstrItemPos(constructionItem, itemPos);
@@ -1030,13 +1030,13 @@ namespace Assets.Scripts.Models
                         itemPos.y += ConstructionHeightMod;
                         itemGo.transform.localPosition = itemPos;
                         var constrSquare = GameManager.ConstructionManager.PlaceFoundation(itemPos, item);
-                        var menager = itemGo.GetComponent<ConstructionFoundationController>();
-                        menager.Init(constrSquare, GameManager, item);
+                        var foundation = itemGo.GetComponent<ConstructionFoundationController>();
+                        foundation.Init(constrSquare, GameManager, item);
                         // Links the square to its controller so construction mode and clearing
                         // reach it.
-                        GameManager.ConstructionManager.SqToContrLink[constrSquare] = menager;
-                        menager.OnDestroyAction += GameManager.ConstructionManager.RefreshMapConstructions;
-                        menager.SendCreateInMPMessage();
+                        GameManager.ConstructionManager.SqToContrLink[constrSquare] = foundation;
+                        foundation.OnDestroyAction += GameManager.ConstructionManager.RefreshMapConstructions;
+                        foundation.SendCreateInMPMessage();
 
                         QuickslotsPanel.ActiveSlot.Item.ChangeAmount(-1);
                         InventoryPanel.Refresh();
@@ -1278,18 +1278,18 @@ namespace Assets.Scripts.Models
             if (constPartMark.DoorPlacer != null && !string.IsNullOrEmpty(prefabName))
             {
                 var prefab = Resources.Load<GameObject>(prefabName);
-                var item = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
-                item.transform.parent = constPartMark.DoorPlacer.transform;
-                item.transform.localPosition = Vector3.zero;
-                item.transform.localRotation = Quaternion.identity;
+                var instance = Instantiate(prefab, Vector3.zero, Quaternion.identity);
+                instance.transform.parent = constPartMark.DoorPlacer.transform;
+                instance.transform.localPosition = Vector3.zero;
+                instance.transform.localRotation = Quaternion.identity;
             }
             else if (constPartMark.WindowPlacer != null && !string.IsNullOrEmpty(prefabName))
             {
                 var prefab = Resources.Load<GameObject>(prefabName);
-                var item = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
-                item.transform.parent = constPartMark.WindowPlacer.transform;
-                item.transform.localPosition = Vector3.zero;
-                item.transform.localRotation = Quaternion.identity;
+                var instance = Instantiate(prefab, Vector3.zero, Quaternion.identity);
+                instance.transform.parent = constPartMark.WindowPlacer.transform;
+                instance.transform.localPosition = Vector3.zero;
+                instance.transform.localRotation = Quaternion.identity;
             }
         }
 
@@ -1797,7 +1797,7 @@ namespace Assets.Scripts.Models
 				string participantId = players[i].ParticipantId;
 				if (participantId == MyParticipantId)
 				    continue;
-            	GameObject go = (GameObject)Instantiate(OpponentPrefab);
+            	GameObject go = Instantiate(OpponentPrefab);
                 OpponentViewController opponentScript = go.GetComponent<OpponentViewController>();
                 _opponentScripts[participantId] = opponentScript;
             }
