@@ -49,9 +49,9 @@ namespace Assets.Scripts.Models
 
         private void CheckInWater()
         {
-            RaycastHit hitLeft;
-            Physics.Raycast(transform.position, -Vector3.up, out hitLeft, 10f);
-            if (hitLeft.collider != null && hitLeft.collider.gameObject.tag == "Water")
+            RaycastHit hit;
+            Physics.Raycast(transform.position, -Vector3.up, out hit, 10f);
+            if (hit.collider != null && hit.collider.gameObject.tag == "Water")
             {
                 _inWater = true;
             }
@@ -90,11 +90,11 @@ namespace Assets.Scripts.Models
 
         public override bool Place()
         {
-            var coll = base.Place();
+            var placed = base.Place();
             // Water is checked again after being put down, so a trap carried onto land stops
             // catching.
             CheckInWater();
-            return coll;
+            return placed;
         }
 
         private void OnDestroy()
