@@ -140,7 +140,7 @@ namespace Assets.Scripts.Models.Enemies
             _hunters.Remove(zombie);
         }
 
-        void OnDestoy()
+        void OnDestroy()
         {
             StopAllCoroutines();
         }
