@@ -75,8 +75,8 @@ public class BoatPanel : UIView
 			// its label red.
 			if (showShop)
 			{
-				GameObject ingameShopShopPanel = Resources.Load<GameObject>("Prefabs/UI/IngameShopPanel");
-				UiIngameShopView view = NGUITools.AddChild(UIRoot.list[0].gameObject, ingameShopShopPanel).GetComponent<UiIngameShopView>();
+				GameObject ingameShopPanel = Resources.Load<GameObject>("Prefabs/UI/IngameShopPanel");
+				UiIngameShopView view = NGUITools.AddChild(UIRoot.list[0].gameObject, ingameShopPanel).GetComponent<UiIngameShopView>();
 				view.Init(GameManager);
 			}
 			else
@@ -96,7 +96,7 @@ public class BoatPanel : UIView
 
 	public static void ShowPanel(string panelPath)
 	{
-		GameObject panelPrafab = Resources.Load<GameObject>(panelPath);
-		NGUITools.AddChild(UIRoot.list[0].gameObject, panelPrafab);
+		GameObject panelPrefab = Resources.Load<GameObject>(panelPath);
+		NGUITools.AddChild(UIRoot.list[0].gameObject, panelPrefab);
 	}
 }

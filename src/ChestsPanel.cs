@@ -84,8 +84,8 @@ public class ChestsPanel : UIView
             Award();
         }else
         {
-            GameObject ingameShopShopPanel = Resources.Load<GameObject>("Prefabs/UI/IngameShopPanel");
-            UiIngameShopView view = NGUITools.AddChild(UIRoot.list[0].gameObject, ingameShopShopPanel).GetComponent<UiIngameShopView>();
+            GameObject ingameShopPanel = Resources.Load<GameObject>("Prefabs/UI/IngameShopPanel");
+            UiIngameShopView view = NGUITools.AddChild(UIRoot.list[0].gameObject, ingameShopPanel).GetComponent<UiIngameShopView>();
             view.Init(GameManager);
         }
     }

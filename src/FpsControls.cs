@@ -70,7 +70,7 @@ public class FpsControls : MonoBehaviour
     private PlayerViewController _playerViewController;
     private Vector3 _cameraVelocity;
     private Vector3 _velocity;
-    private Vector3 _velocityJ;
+    private Vector3 _jumpVelocity;
     private bool _doubleJumpingEnabled = false;
 
     private float _stepSoundTime = 0;
@@ -274,23 +274,23 @@ public class FpsControls : MonoBehaviour
                 if (Jump && _jumpingEnabled)
                 {
                     // A jump keeps a third of the current velocity as momentum.
-                    _velocityJ = _character.velocity / 3f;
-                    _velocityJ.y = _jumpSpeed;
+                    _jumpVelocity = _character.velocity / 3f;
+                    _jumpVelocity.y = _jumpSpeed;
                 }
                 else
                 {
-                    _velocityJ = new Vector3(0.0f, 0.0f, 0.0f);
+                    _jumpVelocity = new Vector3(0.0f, 0.0f, 0.0f);
                 }
             }
             else
             {
                 if (!_doubleJump && Jump && _doubleJumpingEnabled)
                 {
-                    _velocityJ = _character.velocity / 3f;
-                    _velocityJ.y = _jumpSpeed;
+                    _jumpVelocity = _character.velocity / 3f;
+                    _jumpVelocity.y = _jumpSpeed;
                     _doubleJump = true;
                 }
-                _velocityJ.y += Physics.gravity.y * Time.smoothDeltaTime;
+                _jumpVelocity.y += Physics.gravity.y * Time.smoothDeltaTime;
             }
         }
         else
@@ -325,7 +325,7 @@ public class FpsControls : MonoBehaviour
             MoveDirection *= Speed * 0.5f * LeftFingerInput.y;
         }
 
-	    MoveDirection += _velocityJ;
+	    MoveDirection += _jumpVelocity;
 	    // Jump velocity is added after gravity and both are scaled by smoothDeltaTime.
 	    _character.Move(MoveDirection *Time.smoothDeltaTime);
 

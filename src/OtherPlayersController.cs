@@ -41,8 +41,8 @@ public class OtherPlayersController : MonoBehaviour
         var spawnedPlayerComponent = Instantiate(OtherPlayerPrefab).GetComponent<OtherPlayer>();
         spawnedPlayerComponent.Init(_gameManager, _player, HomeTarget);
         // StartPositions must not be empty, or indexing throws.
-        var startTransaform = StartPositions[Random.Range(0, StartPositions.Count)];
-        spawnedPlayerComponent.transform.localPosition = startTransaform.localPosition;
-        spawnedPlayerComponent.transform.localRotation = startTransaform.localRotation;
+        var startTransform = StartPositions[Random.Range(0, StartPositions.Count)];
+        spawnedPlayerComponent.transform.localPosition = startTransform.localPosition;
+        spawnedPlayerComponent.transform.localRotation = startTransform.localRotation;
     }
 }

@@ -35,7 +35,7 @@ public class ZombieHunter : Assets.Scripts.Models.Enemies.Hunter
     private bool _attackInProgress;
     private float _damageTimer;
     private Coroutine _damagePlayerCor;
-    private float _idleSountLength = 5f;
+    private float _idleSoundLength = 5f;
     private float _idleSoundDelay;
 
     private Coroutine _damageHunterCor;
@@ -234,7 +234,7 @@ public class ZombieHunter : Assets.Scripts.Models.Enemies.Hunter
         {
             // The walk sound repeats at a random gap of 5-25 s. The same countdown is shared with
             // the eat sound.
-            _idleSoundDelay = UnityEngine.Random.Range(_idleSountLength, _idleSountLength + 20f);
+            _idleSoundDelay = UnityEngine.Random.Range(_idleSoundLength, _idleSoundLength + 20f);
             _gameManager.SoundManager.PlaySound(WalkSound.name, AudioSoure, 0.5f);
         }
         _idleSoundDelay -= Time.deltaTime;
@@ -266,7 +266,7 @@ public class ZombieHunter : Assets.Scripts.Models.Enemies.Hunter
 
         if (_idleSoundDelay <= 0)
         {
-            _idleSoundDelay = UnityEngine.Random.Range(_idleSountLength, _idleSountLength + 10f);
+            _idleSoundDelay = UnityEngine.Random.Range(_idleSoundLength, _idleSoundLength + 10f);
             _gameManager.SoundManager.PlaySound(EatSound.name, AudioSoure, 1f);
         }
         _idleSoundDelay -= Time.deltaTime;
