@@ -56,7 +56,7 @@ public class Wolf : Animal
 
         }
 
-        // Runs even when the wolf is dead, so FearAmount keeps changing after death.
+        // Runs also without a player, whose absence then ends the frame.
         CalculateFearAmount();
         if (Player == null)
         {
